@@ -1,0 +1,43 @@
+namespace DravaLix.Mobile.Cryptos.Droid.IoC
+{
+    using System.Collections.Generic;
+
+    #region DravaLix.DependencyInjection
+
+    using DravaLix.DependencyInjection.Abstractions.Standard;
+
+    #endregion
+
+    #region DravaLix.Mobile.Cryptos
+
+    using DravaLix.Mobile.Base.Droid.Services.Contracts;
+    using DravaLix.Mobile.Cryptos.Base.IoC;
+    using DravaLix.Mobile.Cryptos.Droid.Services.Implementations;
+
+    #endregion
+
+    public static class IoCModuleRegistration
+    {
+        public static List<IModule> Register()
+        {
+            // Shared base modules come first and this Android module last; each call builds fresh
+            // module instances.
+            var list = new List<IModule>
+            {
+                new DravaLix.Mobile.Base.Droid.IoC.IoCModule(),
+                new DravaLix.Mobile.Cryptos.Base.IoC.IoCModule(),
+                new IoCModule()
+            };
+
+            return list;
+        }
+    }
+
+    public class IoCModule : IModule
+    {
+        /// <summary>
+        /// Transient means every resolve creates a new AppManager, which holds no state.
+        /// </summary>
+        public void Register(IServiceCollection services) => services.AddTransient<IAppManager, AppManager>();
+    }
+}

@@ -1,0 +1,35 @@
+using System;
+using System.Collections.Generic;
+
+namespace DravaLix.Mobile.Domain.Entities
+{
+    /// <summary>
+    /// Flat post summary for lists: author and company appear as names and URLs rather than nested
+    /// objects.
+    /// </summary>
+    public class PostSimple
+    {
+        public Guid Id { get; set; }
+        public string Title { get; set; }
+        public string Summary { get; set; }
+        public string Category { get; set; }
+        public IEnumerable<string> Tags { get; set; }
+        public DateTime PublicationTime { get; set; }
+        public Uri ImageUrl { get; set; }
+        public Uri FullUrl { get; set; }
+        public string AuthorName { get; set; }
+        public string CompanyName { get; set; }
+        public Uri AuthorUrl { get; set; }
+        public Uri CompanyUrl { get; set; }
+        public string CultureName { get; set; }
+        public bool IsFuture { get; set; }
+
+        /// <summary>
+        /// Shows the title only, for list display and debugging; returns null when Title is null.
+        /// </summary>
+        public override string ToString()
+        {
+            return Title;
+        }
+    }
+}

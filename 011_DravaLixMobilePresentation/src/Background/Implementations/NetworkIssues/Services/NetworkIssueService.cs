@@ -1,0 +1,59 @@
+using System;
+namespace DravaLix.Mobile.Presentation.Background.Implementations.NetworkIssues.Services
+{
+    using System.Collections.Generic;
+    using System.Linq;
+    using System.Threading.Tasks;
+    using DravaLix.Mobile.Presentation.Background.Contracts.NetworkIssues.Services;
+    using DravaLix.Mobile.Presentation.Background.Contracts.NetworkIssues.Strategies;
+    using DravaLix.Mobile.Domain.DTOs;
+    using DravaLix.Practices.Common.Standard.Utility;
+
+    /// <summary>
+    /// Picks the first strategy that matches a status and, when it reports true, re-runs the
+    /// status's retry callback.
+    /// </summary>
+    public class NetworkIssueService : INetworkIssueService
+    {
+        private readonly IEnumerable<INetworkIssueStrategy> strategies;
+        private bool alertIsActive;
+
+        public NetworkIssueService(IEnumerable<INetworkIssueStrategy> strategies)
+        {
+            this.strategies = Guard.ArgumentNotNullAndReturn(strategies, nameof(strategies));
+            alertIsActive = false;
+        }
+
+        public async Task CheckNetworkStatus(NetworkStatusDto networkStatusDto)
+        {
+            // While one alert is pending, further statuses are dropped, not queued, so failures
+            // arriving together show a single alert.
+            if (alertIsActive) return;
+
+            alertIsActive = true;
+
+            // Registration order decides which strategy wins when several match.
+            var strategy = strategies.FirstOrDefault(x => x.IsMatch(networkStatusDto));
+
+            if (strategy != null)
+            {
+                if (await strategy.ExecuteAsync(networkStatusDto))
+                {
+                    await InvokeCallback(networkStatusDto);
+                }
+            }
+
+            // If a strategy or callback throws, this reset is skipped and every later status is
+            // ignored.
+            alertIsActive = false;
+        }
+
+        private async Task InvokeCallback(NetworkStatusDto networkStatusDto)
+        {
+            // The callback is skipped when its delegate has no target, which is also the case for
+            // a static method.
+            if (networkStatusDto != null && networkStatusDto.RetryCallback != null && networkStatusDto.RetryCallback.Target != null)
+                networkStatusDto.RetryCallback.Invoke();
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace DravaLix.Mobile.ServiceLibrary.Configuration.Contracts
+{
+    /// <summary>
+    /// Settings for signal push notifications.
+    /// </summary>
+    public interface ISignalsNotificationConfiguration
+    {
+        string PushNotificationSubscription { get; }
+    }
+}

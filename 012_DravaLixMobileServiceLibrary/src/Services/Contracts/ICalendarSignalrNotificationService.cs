@@ -1,0 +1,10 @@
+namespace DravaLix.Mobile.ServiceLibrary.Services.Contracts
+{
+    /// <summary>
+    /// Opens the live calendar notification connection.
+    /// </summary>
+    public interface ICalendarSignalrNotificationService
+    {
+        void InitializeConnection();
+    }
+}

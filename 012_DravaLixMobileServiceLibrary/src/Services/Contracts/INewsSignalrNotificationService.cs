@@ -1,0 +1,10 @@
+namespace DravaLix.Mobile.ServiceLibrary.Services.Contracts
+{
+    /// <summary>
+    /// Opens the live news notification connection.
+    /// </summary>
+    public interface INewsSignalrNotificationService
+    {
+        void InitializeConnection();
+    }
+}
