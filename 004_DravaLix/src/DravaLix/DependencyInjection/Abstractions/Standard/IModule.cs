@@ -1,0 +1,7 @@
+namespace DravaLix.DependencyInjection.Abstractions.Standard
+{
+    public interface IModule
+    {
+        void Register(IServiceCollection services);
+    }
+}
