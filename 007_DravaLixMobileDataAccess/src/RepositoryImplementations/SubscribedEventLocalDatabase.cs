@@ -2,7 +2,6 @@ using DravaLix.Logging.Abstractions.Standard;
 using DravaLix.Mobile.DataAccess.Database.Factory;
 using DravaLix.Mobile.DataAccess.EntityDb;
 using DravaLix.Mobile.DataAccess.Mappers.Contracts;
-using DravaLix.Mobile.Domain.EventArguments;
 using DravaLix.Mobile.Domain.Entities.Calendar;
 using DravaLix.Mobile.Domain.RepositoryContracts;
 using DravaLix.Practices.Common.Standard.Utility;

@@ -1,0 +1,10 @@
+namespace DravaLix.Mobile.Framework.Enums
+{
+    public enum GDPRStatusType
+    {
+        Initial,
+        Accepted,
+        Rejected,
+        NotRequired
+    }
+}

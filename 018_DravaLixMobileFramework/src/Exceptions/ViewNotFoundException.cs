@@ -1,0 +1,11 @@
+using System;
+
+namespace DravaLix.Mobile.Framework.Exceptions
+{
+    public class ViewNotFoundException : Exception
+    {
+        public ViewNotFoundException(string message) : base(message)
+        {
+        }
+    }
+}

@@ -1,0 +1,7 @@
+namespace DravaLix.Mobile.Framework.Logging
+{
+    public interface ILoggerConfig
+    {
+        void RegisterLogger();
+    }
+}

@@ -1,0 +1,7 @@
+namespace DravaLix.Mobile.Framework.Mappers.Contracts
+{
+    public interface IAnalyticsScreenMapper
+    {
+        string Convert(string source);
+    }
+}

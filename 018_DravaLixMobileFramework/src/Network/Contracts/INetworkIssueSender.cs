@@ -1,0 +1,9 @@
+namespace DravaLix.Mobile.Framework.Network.Contracts
+{
+    /// <summary>
+    /// Sender of the "CheckNetworkStatus" message.
+    /// </summary>
+    public interface INetworkIssueSender
+    {
+    }
+}

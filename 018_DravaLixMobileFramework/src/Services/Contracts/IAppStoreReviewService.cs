@@ -1,0 +1,11 @@
+namespace DravaLix.Mobile.Framework.Services.Contracts
+{
+    public interface IAppStoreReviewService
+    {
+        void OpenStoreListing();
+
+        void OpenStoreReviewPage();
+
+        void RequestReview();
+    }
+}

@@ -1,0 +1,7 @@
+namespace DravaLix.Mobile.Framework.Services.Contracts
+{
+    public interface IKeyboardService
+    {
+        void HideKeyboard();
+    }
+}

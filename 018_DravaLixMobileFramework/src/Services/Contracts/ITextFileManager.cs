@@ -1,0 +1,7 @@
+namespace DravaLix.Mobile.Framework.Services.Contracts
+{
+    public interface ITextFileManager
+    {
+        string GetContent(string fileName);
+    }
+}
