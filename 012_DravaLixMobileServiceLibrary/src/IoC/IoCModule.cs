@@ -1,5 +1,4 @@
 using DravaLix.DependencyInjection.Abstractions.Standard;
-using DravaLix.Mobile.DataAccess.RepositoryContracts;
 using DravaLix.Mobile.DataAccess.RepositoryImplementations;
 using DravaLix.Mobile.Framework.Enums;
 using DravaLix.Mobile.ServiceLibrary.Configuration.Contracts;

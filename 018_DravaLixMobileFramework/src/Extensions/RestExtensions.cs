@@ -11,9 +11,13 @@ namespace DravaLix.Mobile.Framework.Extensions
             request.Headers["Authorization"] = value;
         }
 
+        /// <summary>
+        /// Asks for the content only if it changed since eTag; a null eTag adds nothing.
+        /// </summary>
         public static void AddETag(this RestRequest request, string eTag)
         {
-            request.Headers["If-None-Match"] = eTag;
+            if (!string.IsNullOrWhiteSpace(eTag))
+                request.Headers["If-None-Match"] = eTag;
         }
 
         /// <summary>

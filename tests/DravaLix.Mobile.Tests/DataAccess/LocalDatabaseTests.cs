@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
 using DravaLix.Mobile.Domain.DTOs;
@@ -16,9 +15,8 @@ namespace DravaLix.Mobile.Tests.DataAccess
     {
         public LocalDatabaseTests()
         {
-            TestModule.Settings["LocalDatabaseName"] = Path.Combine(Path.GetTempPath(), "dravalix-tests-" + Guid.NewGuid());
-            ServiceLocator.Register(new Serialization.Standard.IoC.IoCModule(), new Mobile.Framework.IoC.IoCModule(),
-                new Mobile.DataAccess.IoC.IoCModule(), new TestModule());
+            TestApp.LoadSettings("009_DravaLixMobileForexDroid", "http://127.0.0.1:1");
+            TestApp.RegisterServices();
         }
 
         [Fact]

@@ -23,8 +23,7 @@ namespace DravaLix.Mobile.Tests.Framework
         [Fact]
         public void ServiceLocator_resolves_the_later_module_all_registrations_and_null_for_unknown_types()
         {
-            ServiceLocator.Register(new Serialization.Standard.IoC.IoCModule(), new Mobile.Framework.IoC.IoCModule(),
-                new Mobile.DataAccess.IoC.IoCModule(), new TestModule(), new OtherConvertModule());
+            ServiceLocator.Register(new Serialization.Standard.IoC.IoCModule(), new Mobile.Framework.IoC.IoCModule(), new TestModule(), new OtherConvertModule());
 
             Assert.IsType<OtherConvert>(ServiceLocator.Resolve<IConvert>());
             Assert.Equal(2, ServiceLocator.Resolve<IEnumerable<IConvert>>().Count());

@@ -1,25 +1,30 @@
 using System;
 using System.Collections.Generic;
-using DravaLix.Configuration.Abstractions.Standard;
 using DravaLix.DependencyInjection.Abstractions.Standard;
+using DravaLix.Mobile.Framework.Events;
 using DravaLix.Mobile.Framework.Logging;
 
 namespace DravaLix.Mobile.Tests.Helpers
 {
-    /// <summary>Registers what the device head would: its logger and its configuration, read from a dictionary.</summary>
+    /// <summary>Registers what the device head and the screens would: a logger that records, and messaging that records what is sent.</summary>
     public class TestModule : IModule
     {
-        public static readonly Dictionary<string, string> Settings = new Dictionary<string, string>();
-
         public void Register(IServiceCollection services)
         {
             services.AddSingleton<IDeviceLogger, RecordingDeviceLogger>();
-            services.AddSingleton<IConfiguration, DictionaryConfiguration>();
+            services.AddSingleton<IMessaging, RecordingMessaging>();
         }
 
-        public class DictionaryConfiguration : IConfiguration
+        public class RecordingMessaging : IMessaging
         {
-            public T GetValue<T>(string key) => (T)System.Convert.ChangeType(Settings[key], typeof(T));
+            public static readonly List<string> Sent = new List<string>();
+            private static void Add(string message) { lock (Sent) Sent.Add(message); }
+            public void Send<TSender>(TSender sender, string message) where TSender : class => Add(message);
+            public void Send<TSender, TArgs>(TSender sender, string message, TArgs args) where TSender : class => Add(message);
+            public void Subscribe<TSender>(object subscriber, string message, Action<TSender> callback, TSender source = null) where TSender : class { }
+            public void Subscribe<TSender, TArgs>(object subscriber, string message, Action<TSender, TArgs> callback, TSender source = null) where TSender : class { }
+            public void Unsubscribe<TSender>(object subscriber, string message) where TSender : class { }
+            public void Unsubscribe<TSender, TArgs>(object subscriber, string message) where TSender : class { }
         }
 
         public class RecordingDeviceLogger : IDeviceLogger

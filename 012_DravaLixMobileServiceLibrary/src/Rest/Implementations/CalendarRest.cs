@@ -17,7 +17,6 @@ using System.Linq;
 using System.Text;
 using System.Threading.Tasks;
 using static DravaLix.Practices.Common.Standard.Utility.Guard;
-using Constants = DravaLix.Mobile.Domain.Constants;
 
 namespace DravaLix.Mobile.ServiceLibrary.Rest.Implementations
 {

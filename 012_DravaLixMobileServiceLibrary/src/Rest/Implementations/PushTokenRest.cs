@@ -50,7 +50,7 @@ namespace DravaLix.Mobile.ServiceLibrary.Rest.Implementations
             {
                 Uri = new Uri(iRestConfiguration.MobileGatewayBaseUrl),
                 Resource = "/api/v1.0/markettools/pushtoken",
-                Method = Method.Get
+                Method = Method.GET
             };
 
             RestResponse restResponse = await ExecuteRequestWithRetryAsync(request, iRestConfiguration.MaxRestRetry);

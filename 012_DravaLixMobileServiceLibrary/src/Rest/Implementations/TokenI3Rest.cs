@@ -59,7 +59,7 @@ namespace DravaLix.Mobile.ServiceLibrary.Rest.Implementations
                     {
                         Uri = new Uri(iRestConfiguration.MobileGatewayBaseUrl),
                         Resource = "/api/v1.0/i3/token",
-                        Method = Method.Get
+                        Method = Method.GET
                     };
 
                     RestResponse response = await ExecuteRequestWithRetryAsync(request, iRestConfiguration.MaxRestRetry);

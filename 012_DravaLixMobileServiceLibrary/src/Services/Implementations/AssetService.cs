@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using System.Threading.Tasks;
 using DravaLix.Mobile.Domain.DTOs;
 using DravaLix.Mobile.Domain.Entities;
@@ -34,7 +35,7 @@ namespace DravaLix.Mobile.ServiceLibrary.Services.Implementations
 
 			var response = await iAssetRest.GetAsync(etag);
 
-			if (response.Type == Rest.Models.Enums.SdkRestResponseType.Success)
+			if (response.Type == Rest.Models.Enum.SdkResponseType.New)
 			{
                 // Clear all
                 iEtagService.AddOrUpdate(ETAG_KEY, response.ETag);

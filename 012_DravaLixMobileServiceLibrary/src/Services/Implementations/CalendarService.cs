@@ -41,7 +41,7 @@ namespace DravaLix.Mobile.ServiceLibrary.Services.Implementations
 
 			var apiResult = await iCalendarRest.GetByFilterAsync(filter);
 
-			if (apiResult.Type == Rest.Models.Enums.SdkRestResponseType.Success)
+			if (apiResult.Type == Rest.Models.Enum.SdkResponseType.New)
 			{
 				if (apiResult.Data == null)
 				{
@@ -71,7 +71,7 @@ namespace DravaLix.Mobile.ServiceLibrary.Services.Implementations
 
 			var apiResult = await iCalendarRest.GetByIdAsync(postId);
 
-			if (apiResult.Type == Rest.Models.Enums.SdkRestResponseType.Success)
+			if (apiResult.Type == Rest.Models.Enum.SdkResponseType.New)
 			{
 				result = apiResult.Data;
 			}

@@ -27,7 +27,7 @@ namespace DravaLix.Mobile.ServiceLibrary.Services.Implementations
 
 			var apiResult = await iPostsRest.GetByFilterAsync(filter);
 
-			if (apiResult.Type == Rest.Models.Enums.SdkRestResponseType.Success)
+			if (apiResult.Type == Rest.Models.Enum.SdkResponseType.New)
 			{
 				result = apiResult.Data;
 			}
@@ -44,7 +44,7 @@ namespace DravaLix.Mobile.ServiceLibrary.Services.Implementations
 
 			var apiResult = await iPostsRest.GetByIdAsync(postId);
 
-			if (apiResult.Type == Rest.Models.Enums.SdkRestResponseType.Success)
+			if (apiResult.Type == Rest.Models.Enum.SdkResponseType.New)
 			{
 				result = apiResult.Data;
 			}

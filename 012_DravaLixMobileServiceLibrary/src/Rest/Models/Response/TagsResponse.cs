@@ -1,0 +1,9 @@
+using System.Collections.Generic;
+
+namespace DravaLix.Mobile.ServiceLibrary.Rest.Models.Response
+{
+    public class TagsResponse
+    {
+        public IEnumerable<TagResponse> Tags { get; set; }
+    }
+}
