@@ -34,7 +34,7 @@ namespace DravaLix.Mobile.ViewModels.ViewModels
         private const int MaxCandlesLoaded = 800;
         private const int MaxYearsLoaded = 10;
         private const string CandleStickFilterDateFormat = "yyyyMMdd";
-        private const CandlePeriodType DefaultCandleType = CandlePeriodType.Hour1;
+        private const CandlePeriodType DefaultCandleType = CandlePeriodType.INTRADAY_60;
 
         private readonly ILogger iLogger;
         private readonly ICandleStickService iCandleStickService;
@@ -59,7 +59,7 @@ namespace DravaLix.Mobile.ViewModels.ViewModels
         {
             get => selectedCandlePeriodType;
             // Setting the period also updates Title through SetTitle.
-            set => ChangePropertyValue(ref selectedCandlePeriodType, value, SetTitle);
+            set => ChangePropertyValue(ref selectedCandlePeriodType, value, onChanged: SetTitle);
         }
 
         public Asset CurrentAsset
@@ -116,7 +116,7 @@ namespace DravaLix.Mobile.ViewModels.ViewModels
         {
             // Each time the page appears it reloads Hour1 candles, whatever period was selected
             // before.
-            await OnLoadCandles(CandlePeriodType.Hour1);
+            await OnLoadCandles(CandlePeriodType.INTRADAY_60);
             ReSubscribePush();
             TrackScreen();
         }

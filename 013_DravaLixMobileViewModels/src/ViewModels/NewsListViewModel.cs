@@ -322,7 +322,7 @@ namespace DravaLix.Mobile.ViewModels.ViewModels
             if (selectedItem == null || selectedItem.ShowAsTextAd) return;
 
             NewsModelNavigationDto postSimpleFilterModelNavigationDto = CreatePostSimpleNavigation(selectedItem);
-            await iNavigationService.NavigateToAsync<NewsDetailCarouselViewModel>(postSimpleFilterModelNavigationDto, showBackButton: true);
+            await iNavigationService.NavigateToAsync<NewsDetailCarouselViewModel>(postSimpleFilterModelNavigationDto);
         }
 
         private NewsModelNavigationDto CreatePostSimpleNavigation(SimpleNewsModel current)

@@ -13,7 +13,6 @@ using DravaLix.Mobile.ViewModels.Commands;
 using DravaLix.Mobile.ViewModels.Configuration;
 using DravaLix.Mobile.ViewModels.Contracts;
 using DravaLix.Mobile.ViewModels.Enums;
-using DravaLix.Mobile.ViewModels.ExtensionMethods;
 using DravaLix.Mobile.ViewModels.Mappers.Contracts;
 using DravaLix.Mobile.ViewModels.Models;
 using DravaLix.Mobile.ViewModels.Models.DTOs;
@@ -212,7 +211,7 @@ namespace DravaLix.Mobile.ViewModels.ViewModels
                 return;
             }
             Asset asset = await this.iAssetService.GetByIdAsync(tickModel.AssetId);
-            await this.iNavigationService.NavigateToAsync<LiveChartViewModel>(asset, animated: true);
+            await this.iNavigationService.NavigateToAsync<LiveChartViewModel>(asset);
         }
 
         private async Task LoadAssetsByPreset(string preset)

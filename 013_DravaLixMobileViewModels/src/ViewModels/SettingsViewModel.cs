@@ -297,9 +297,9 @@ namespace DravaLix.Mobile.ViewModels.ViewModels
 
         private async Task OnItemTapped()
         {
-            // The saved language id preselects the current choice. When no settings are stored
-            // yet, Guid.Empty is passed.
-            await iNavigationService.NavigateToAsync<LanguageSelectorViewModel>((await iSettingsLocalDatabase.GetAsync())?.LanguageId ?? Guid.Empty, true);
+            // The saved language code preselects the current choice. When no settings are stored
+            // yet, null is passed and the picker falls back to the current culture.
+            await iNavigationService.NavigateToAsync<LanguageSelectorViewModel>((await iSettingsLocalDatabase.GetAsync())?.LanguageCode, true);
         }
 
     }

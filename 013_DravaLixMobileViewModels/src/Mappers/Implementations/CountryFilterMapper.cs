@@ -2,6 +2,7 @@ using DravaLix.Mobile.ViewModels.Configuration.Models;
 using DravaLix.Mobile.ViewModels.Mappers.Contracts;
 using DravaLix.Mobile.ViewModels.Models;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace DravaLix.Mobile.ViewModels.Mappers.Implementations
 {
