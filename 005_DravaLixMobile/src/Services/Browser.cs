@@ -30,7 +30,7 @@ namespace DravaLix.Mobile.Services
 
 		Task<bool> IBrowser.OpenAsync(Uri uri, BrowserLaunchMode launchMode)
 		{
-			return XF.Essentials.Browser.OpenAsync(uri, (XF.Essentials.BrowserLaunchMode)launchMode);
+			return XF.Essentials.Browser.OpenAsync(uri, new XF.Essentials.BrowserLaunchOptions { LaunchMode = (XF.Essentials.BrowserLaunchMode)launchMode });
 		}
 	}
 }

@@ -1,12 +1,9 @@
 using DravaLix.Mobile.Forex.Base.IoC;
 using DravaLix.Mobile.Framework.IoC;
-using DravaLix.Mobile.Framework.LogicProperty;
 using DravaLix.Mobile.Presentation;
 using DravaLix.Mobile.Presentation.Navigation;
 using DravaLix.Mobile.Presentation.Navigation.Contracts;
-using DravaLix.Mobile.Presentation.Resources.I18N;
 using DravaLix.Mobile.Presentation.Views;
-using DravaLix.Mobile.Presentation.Views.Elements;
 using DravaLix.Mobile.ViewModels.ViewModels;
 using System;
 using System.Collections.Generic;

@@ -1,6 +1,5 @@
 using DravaLix.Mobile.Presentation.Navigation;
 using DravaLix.Mobile.Presentation.Navigation.Contracts;
-using DravaLix.Mobile.Presentation.Resources.I18N;
 using DravaLix.Mobile.ViewModels.ViewModels;
 using DravaLix.Practices.Common.Standard.Utility;
 using System;

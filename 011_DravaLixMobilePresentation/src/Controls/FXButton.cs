@@ -1,5 +1,4 @@
 using DravaLix.Mobile.Framework.Extensions;
-using DravaLix.Presentation.Controls;
 using Xamarin.Forms;
 
 namespace DravaLix.Mobile.Presentation.Controls

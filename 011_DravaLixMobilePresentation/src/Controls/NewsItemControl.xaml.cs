@@ -9,7 +9,6 @@ using Xamarin.Forms.Xaml;
 
 namespace DravaLix.Mobile.Presentation.Controls
 {
-    [XamlFilePath("Controls/NewsItemControl.xaml")]
     public partial class NewsItemControl : ViewCell
     {
         #region Properties

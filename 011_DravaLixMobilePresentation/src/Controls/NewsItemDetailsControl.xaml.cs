@@ -9,7 +9,6 @@ using Xamarin.Forms.Xaml;
 
 namespace DravaLix.Mobile.Presentation.Controls
 {
-    [XamlFilePath("Controls/NewsItemDetailsControl.xaml")]
     public partial class NewsItemDetailsControl : ViewCell
     {
         #region Public static members

@@ -1,5 +1,6 @@
 using System;
 using System.Globalization;
+using System.Linq;
 using Xamarin.Forms;
 
 namespace DravaLix.Mobile.Presentation.Converters

@@ -1,4 +1,3 @@
-using DravaLix.Mobile.Presentation.AdMob;
 using DravaLix.Mobile.ViewModels.Base;
 using Xamarin.Forms;
 

@@ -2,11 +2,8 @@ namespace DravaLix.Mobile.Presentation.Views
 {
     using DravaLix.Mobile.Constants;
     using DravaLix.Mobile.Presentation.Base;
-    using DravaLix.Mobile.Presentation.Base.Interfaces;
     using DravaLix.Mobile.Presentation.Converters;
     using DravaLix.Mobile.Presentation.Resources.Enums;
-    using DravaLix.Mobile.Resources.Enums;
-    using DravaLix.Mobile.Resources.Strings;
     using DravaLix.Mobile.ViewModels.Base;
     using Xamarin.Forms;
 

@@ -1,6 +1,5 @@
 using CarouselView.FormsPlugin.Abstractions;
 using DravaLix.Logging.Abstractions.Standard;
-using DravaLix.Mobile.Domain.Models;
 using DravaLix.Mobile.Framework.IoC;
 using DravaLix.Mobile.Presentation.Base;
 using DravaLix.Mobile.ViewModels;

@@ -1,7 +1,6 @@
 using DravaLix.Logging.Abstractions.Standard;
 using DravaLix.Mobile.Framework.IoC;
 using Xamarin.Forms.Xaml;
-using AdSmart.Mobile.UI.Standard.Controls;
 
 namespace DravaLix.Mobile.Presentation.Views
 {

@@ -26,11 +26,8 @@ namespace DravaLix.Mobile.Presentation.Mappers.Implementations
 
         public string Convert(string imageName, ImageType imageType)
         {
-            // An ImageType without an entry here throws.
-            if (!foldersByImageTypes.TryGetValue(imageType, out var imageFolder))
-            {
-                throw new NotSupportedException();
-            }
+            // An ImageType without an entry here has no folder, like Default.
+            foldersByImageTypes.TryGetValue(imageType, out var imageFolder);
 
             var iconPathBuilder = new StringBuilder(imageFolder + imageName);
 

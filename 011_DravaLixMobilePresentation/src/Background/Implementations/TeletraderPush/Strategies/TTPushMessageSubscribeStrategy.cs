@@ -9,6 +9,7 @@ using DravaLix.Mobile.ViewModels.Mappers.Contracts;
 using DravaLix.Mobile.ViewModels.Models.Response;
 using DravaLix.Practices.Common.Standard.Utility;
 using DravaLix.Serialization.Abstractions.Standard;
+using System.Linq;
 
 namespace DravaLix.Mobile.Presentation.Background.Implementations.TeletraderPush.Strategies
 {

@@ -1,0 +1,6 @@
+namespace DravaLix.Mobile.Presentation.Navigation.Strategies.Contracts
+{
+    public interface ISettingsRouteStrategy : IPageRouteStrategy
+    {
+    }
+}
