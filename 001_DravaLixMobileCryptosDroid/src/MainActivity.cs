@@ -9,7 +9,7 @@ namespace DravaLix.Mobile.Cryptos.Droid
     /// rotation.
     /// </summary>
     [Activity(ScreenOrientation = ScreenOrientation.Portrait, ConfigurationChanges = ConfigChanges.ScreenSize | ConfigChanges.Orientation)]
-    public class MainActivity : Base.Android.BaseActivity
+    public class MainActivity : DravaLix.Mobile.Base.Android.BaseActivity
     {
         protected override void CreateApplication(Bundle savedInstanceState)
         {

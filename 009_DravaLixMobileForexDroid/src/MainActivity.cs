@@ -3,7 +3,7 @@ using Android.Content.PM;
 using Android.OS;
 using DravaLix.Mobile.Base.Android;
 using DravaLix.Mobile.Forex.Droid.IoC;
-using MobileApp = DravaLix.Mobile.Forex.Droid.App;
+using MobileApp = DravaLix.Mobile.App;
 
 namespace DravaLix.Mobile.Forex.Droid
 {
@@ -11,7 +11,7 @@ namespace DravaLix.Mobile.Forex.Droid
     /// Rotation and resize are handled in place, so the activity is not recreated and the loaded
     /// app keeps its state.
     /// </summary>
-    [Activity(ScreenOrientation = ScreenOrientation.Portrait, ConfigurationChanges = ConfigChanges.ScreenSize | ConfigChanges.Orientation)]
+    [Activity(MainLauncher = true, ScreenOrientation = ScreenOrientation.Portrait, ConfigurationChanges = ConfigChanges.ScreenSize | ConfigChanges.Orientation)]
     public class MainActivity : BaseActivity
     {
         protected override void CreateApplication(Bundle savedInstanceState)

@@ -5,7 +5,6 @@ using Android.OS;
 using Android.Runtime;
 using Android.Views;
 using Android.Widget;
-using DravaLix.Practices.Common.Models;
 using DravaLix.Practices.Common.Standard;
 using DravaLix.Practices.Common.Standard.Utility;
 using Newtonsoft.Json.Linq;
@@ -38,7 +37,7 @@ namespace DravaLix.Mobile.Base.Droid.Configuration
 
         private static string ReadAsString(string filename)
         {
-            using (Stream stream = Android.App.Application.Context.Assets.Open(filename))
+            using (Stream stream = global::Android.App.Application.Context.Assets.Open(filename))
             using (var reader = new StreamReader(stream))
             {
                 // Blocks until the whole asset is read, so this runs synchronously on the calling

@@ -25,7 +25,7 @@ namespace DravaLix.Mobile.Base.Droid.IoC
             services.AddSingleton<IAdsManager, AdsManager>();
             services.AddTransient<IInterstitialAdManager, InterstitialAdManager>();
             services.AddSingleton<ICloseApplication, CloseApplication>();
-            services.AddSingleton<INotificationManager, NotificationManager>();
+            services.AddSingleton<INotificationManager, Services.NotificationManager>();
             services.AddSingleton<IKeyboardService, KeyboardService>();
             services.AddSingleton<IApplicationIdLauncherService, ApplicationIdLauncherService>();
             services.AddTransient<IAnalyticsService, AnalyticsService>();

@@ -1,5 +1,6 @@
 using Android.Content;
 
+using SciChart.Charting;
 using SciChart.Charting.Model.DataSeries;
 using SciChart.Charting.Modifiers;
 using SciChart.Charting.Visuals;
@@ -14,16 +15,11 @@ using System.Linq;
 
 using AndroidColor = Android.Graphics.Color;
 
-using ISciChartSurface = DravaLix.Mobile.Presentation.Controls.LiveChart.ISciChartSurface;
 
 using Candle = DravaLix.Mobile.Domain.Entities.Candle;
-using ITickIndicatorsViewModel = DravaLix.Mobile.ViewModels.Contracts.ITickIndicatorsViewModel;
-using IndicatorPair = DravaLix.Mobile.Framework.Tuple<string, object>;
 
 using DravaLix.Mobile.Presentation.Chart.Implementations;
-using DravaLix.Mobile.Presentation.Chart.Indicators.Maps;
 using DravaLix.Mobile.Presentation.Controls.LiveChart;
-using DravaLix.Mobile.Presentation.Services;
 
 using DravaLix.Mobile.Base.Droid.Extensions;
 using DravaLix.Mobile.Base.Droid.LiveChart.Providers;
@@ -32,7 +28,6 @@ using DravaLix.Mobile.Base.Droid.Listeners;
 using DravaLix.Logging.Abstractions.Standard;
 using DravaLix.Mobile.Framework.Threading;
 
-using DravaLix.DependencyInjection.Abstractions.Standard.Extensions;
 
 using DravaLix.Mobile.ViewModels.Models;
 

@@ -12,6 +12,8 @@ using DravaLix.Practices.Common.Standard.Utility;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 
+[assembly: ExportRenderer(typeof(AdSmartBannerView), typeof(DravaLix.Mobile.Base.Droid.Renderers.AdSmartBannerViewRenderer))]
+
 namespace DravaLix.Mobile.Base.Droid.Renderers
 {
     /// <summary>

@@ -14,6 +14,8 @@ using Xamarin.Forms.Platform.Android;
 using Xamarin.Forms.Platform.Android.AppCompat;
 using View = Android.Views.View;
 
+[assembly: ExportRenderer(typeof(DravaLix.Mobile.Presentation.Controls.BottomNavTabPage), typeof(DravaLix.Mobile.Base.Droid.Renderers.BottomNavTabRenderer))]
+
 namespace DravaLix.Mobile.Base.Droid.Renderers
 {
     /// <summary>
@@ -74,9 +76,9 @@ namespace DravaLix.Mobile.Base.Droid.Renderers
             // Must run before AddBadgeToTab, which reads bottomTabStrip set here.
             InitLayout();
             //Si se añaden mas tab con numeros, es añadir el indice de la pageTab a esta llamada.
-            AddBadgeToTab(TabsApp.Home);
+            AddBadgeToTab(TabsApp.News);
             // Each enum value is used as a tab index, so the tab order must match TabsApp.
-            AddBadgeToTab(TabsApp.Notifications);
+            AddBadgeToTab(TabsApp.Calendar);
         }
 
         /// <summary>

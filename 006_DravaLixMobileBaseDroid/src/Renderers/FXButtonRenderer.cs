@@ -46,7 +46,7 @@ namespace DravaLix.Mobile.Base.Droid.Renderers
             }
         }
 
-        protected override void OnElementChanged(ElementChangedEventArgs<Button> e)
+        protected override void OnElementChanged(ElementChangedEventArgs<Xamarin.Forms.Button> e)
         {
             try
             {
@@ -78,7 +78,7 @@ namespace DravaLix.Mobile.Base.Droid.Renderers
                 var typedValue = Context.ObtainStyledAttributes(new[] { 16843664 });
                 // When the theme attribute gives no colour, pressed and disabled fall back to gray
                 // rather than staying transparent.
-                var defaultBackground = typedValue.GetColor(0, (int)Android.Graphics.Color.Gray);
+                var defaultBackground = typedValue.GetColor(0, (int)global::Android.Graphics.Color.Gray);
 
                 normal = new GradientDrawable();
                 normal.SetColor(button.NormalBackgroundColor.ToAndroid());
@@ -99,9 +99,9 @@ namespace DravaLix.Mobile.Base.Droid.Renderers
                 // disabled first, then pressed, then plain enabled. If enabled came before
                 // pressed, a pressed enabled button would never show the pressed look.
                 var states = new StateListDrawable();
-                states.AddState(new[] { -Android.Resource.Attribute.StateEnabled }, disabled);
-                states.AddState(new[] { Android.Resource.Attribute.StatePressed }, pressed);
-                states.AddState(new[] { Android.Resource.Attribute.StateEnabled }, normal);
+                states.AddState(new[] { -global::Android.Resource.Attribute.StateEnabled }, disabled);
+                states.AddState(new[] { global::Android.Resource.Attribute.StatePressed }, pressed);
+                states.AddState(new[] { global::Android.Resource.Attribute.StateEnabled }, normal);
 
                 // Below API 16 only the older background setter exists.
                 if ((int)Build.VERSION.SdkInt < 16)
@@ -126,12 +126,12 @@ namespace DravaLix.Mobile.Base.Droid.Renderers
                 var textStates = new global::Android.Content.Res.ColorStateList(
                     new[]
                     {
-                        new[] { -Android.Resource.Attribute.StateEnabled },
-                        new[] { Android.Resource.Attribute.StateEnabled },
-                        new[] { -Android.Resource.Attribute.StateChecked },
-                        new[] { Android.Resource.Attribute.StatePressed }
+                        new[] { -global::Android.Resource.Attribute.StateEnabled },
+                        new[] { global::Android.Resource.Attribute.StateEnabled },
+                        new[] { -global::Android.Resource.Attribute.StateChecked },
+                        new[] { global::Android.Resource.Attribute.StatePressed }
                     },
-                    new[]
+                    new int[]
                     {
                         button.DisabledTextColor.ToAndroid(),
                         button.NormalTextColor.ToAndroid(),

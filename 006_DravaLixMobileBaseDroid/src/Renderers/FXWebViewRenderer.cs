@@ -50,7 +50,7 @@ namespace DravaLix.Mobile.Base.Droid.Renderers
                 this.fxWebView = fxWebView;
             }
 
-            public override async void OnPageFinished(Android.Webkit.WebView view, string url)
+            public override async void OnPageFinished(global::Android.Webkit.WebView view, string url)
             {
                 if (fxWebView.TryGetTarget(out var xElement))
                 {
@@ -65,9 +65,9 @@ namespace DravaLix.Mobile.Base.Droid.Renderers
                 base.OnPageFinished(view, url);
             }
 
-            public override bool ShouldOverrideUrlLoading(Android.Webkit.WebView view, IWebResourceRequest request)
+            public override bool ShouldOverrideUrlLoading(global::Android.Webkit.WebView view, IWebResourceRequest request)
             {
-                if ((int)Android.OS.Build.VERSION.SdkInt >= 24)
+                if ((int)global::Android.OS.Build.VERSION.SdkInt >= 24)
                 {
                     // Android 24 and above
                     if (fxWebView.TryGetTarget(out var fxWebViewCall))
@@ -81,11 +81,11 @@ namespace DravaLix.Mobile.Base.Droid.Renderers
             }
 
             [System.Obsolete("This will be called on Android 23 or lower.")]
-            public override bool ShouldOverrideUrlLoading(Android.Webkit.WebView view, string url)
+            public override bool ShouldOverrideUrlLoading(global::Android.Webkit.WebView view, string url)
             {
                 // On API 24 and above both overloads may be called, so each one only acts on its
                 // own API range to avoid handling a link twice.
-                if ((int)Android.OS.Build.VERSION.SdkInt < 24)
+                if ((int)global::Android.OS.Build.VERSION.SdkInt < 24)
                 {
                     // Android 23 and below
                     if (fxWebView.TryGetTarget(out var fxWebViewCall))
@@ -112,9 +112,9 @@ namespace DravaLix.Mobile.Base.Droid.Renderers
         /// <summary>
         /// Disable scroll as we are having 2 scroll views.
         /// </summary>
-        private class DisableScrollListener : Java.Lang.Object, Android.Views.View.IOnTouchListener
+        private class DisableScrollListener : Java.Lang.Object, global::Android.Views.View.IOnTouchListener
         {
-            public bool OnTouch(Android.Views.View v, MotionEvent e)
+            public bool OnTouch(global::Android.Views.View v, MotionEvent e)
             {
                 return e.Action == MotionEventActions.Move;
             }

@@ -14,13 +14,13 @@ namespace DravaLix.Mobile.Base.Droid.Renderers
     /// No ExportRenderer attribute appears here, so this renderer takes effect only if it is
     /// registered somewhere else.
     /// </summary>
-    public class RadioButtonRenderer : ViewRenderer<CustomRadioButton, RadioButton>
+    public class RadioButtonRenderer : ViewRenderer<CustomRadioButton, global::Android.Widget.RadioButton>
     {
         private global::Android.Content.Res.ColorStateList defaultTextColor;
 
         private readonly Context context;
         private readonly ILogger iLogger;
-        private readonly Android.Graphics.Typeface fontStyle;
+        private readonly global::Android.Graphics.Typeface fontStyle;
 
         /// <summary>
         /// Initializes a new instance of the <see cref="RadioButtonRenderer"/> class.
@@ -37,7 +37,7 @@ namespace DravaLix.Mobile.Base.Droid.Renderers
             if (resource is OnPlatform<string> fontName)
             {
                 // Unlike FXButtonRenderer, this uses the normal weight rather than bold.
-                fontStyle = Android.Graphics.Typeface.Create(fontName.Android, Android.Graphics.TypefaceStyle.Normal);
+                fontStyle = global::Android.Graphics.Typeface.Create(fontName.Android, global::Android.Graphics.TypefaceStyle.Normal);
             }
         }
 
@@ -51,7 +51,7 @@ namespace DravaLix.Mobile.Base.Droid.Renderers
 
             if (Control == null)
             {
-                var button = new RadioButton(this.context);
+                var button = new global::Android.Widget.RadioButton(this.context);
                 // The theme's original text colours are saved so that setting TextColor back to
                 // Default can restore them.
                 this.defaultTextColor = button.TextColors;

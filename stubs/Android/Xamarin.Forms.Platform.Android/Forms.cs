@@ -1,6 +1,6 @@
 // Stand-in for Xamarin.Forms.Platform.Android's Forms class: a headless Xamarin.Forms platform.
-// Main-thread calls go to the SynchronizationContext of the thread that called Init; nothing is
-// drawn.
+// Main-thread calls go to the SynchronizationContext of the thread that called Init; the
+// [ExportRenderer] registrations are read; nothing is drawn.
 using System;
 using System.IO;
 using System.Net.Http;
@@ -27,6 +27,8 @@ namespace Xamarin.Forms
             Device.Info = new HeadlessDeviceInfo();
             Device.SetIdiom(TargetIdiom.Phone);
             DependencyService.Register<ISystemResourcesProvider, HeadlessResources>();
+            Registrar.RegisterAll(new[] { typeof(ExportRendererAttribute) });
+            Platform.Android.Platform.Context = activity;
             IsInitialized = true;
         }
 

@@ -81,7 +81,7 @@ namespace DravaLix.Mobile.Base.Android
                 iLogger.LogError(exception, message);
             }
 
-            global::Android.Gms.Ads.MobileAds.Initialize(ApplicationContext, "YOUR_MOBILE_ADS_APPLICATION_ID");
+            global::Android.Gms.Ads.MobileAds.Initialize(ApplicationContext, iConfiguration.MobileAdsApplicationCode);
 
             IsPlayServicesAvailable();
             CreateNotificationChannel();

@@ -1,0 +1,126 @@
+// Stand-in for Firebase (app, instance id, cloud messaging, analytics): topic subscriptions are
+// kept and reported, screens and events are reported; nothing is delivered by itself.
+using System;
+using System.Collections.Generic;
+using Android.App;
+using Android.Content;
+using Android.OS;
+
+namespace Firebase
+{
+    public class FirebaseApp : Java.Lang.Object
+    {
+        public static FirebaseApp InitializeApp(Context context) => new FirebaseApp();
+    }
+}
+
+namespace Firebase.Iid
+{
+    public class FirebaseInstanceIdService : Service
+    {
+        public virtual void OnTokenRefresh()
+        {
+        }
+    }
+
+    public class FirebaseInstanceId : Java.Lang.Object
+    {
+        public static FirebaseInstanceId Instance { get; } = new FirebaseInstanceId();
+
+        public string Token { get; } = Guid.NewGuid().ToString("N");
+    }
+}
+
+namespace Firebase.Messaging
+{
+    public class FirebaseMessaging : Java.Lang.Object
+    {
+        private readonly HashSet<string> topics = new HashSet<string>();
+
+        public static FirebaseMessaging Instance { get; } = new FirebaseMessaging();
+
+        public void SubscribeToTopic(string topic)
+        {
+            lock (topics)
+                topics.Add(topic);
+            Console.WriteLine($"[Firebase] subscribed to topic {topic}");
+        }
+
+        public void UnsubscribeFromTopic(string topic)
+        {
+            lock (topics)
+                topics.Remove(topic);
+            Console.WriteLine($"[Firebase] unsubscribed from topic {topic}");
+        }
+    }
+
+    public class FirebaseMessagingService : Service
+    {
+        public virtual void OnMessageReceived(RemoteMessage message)
+        {
+        }
+    }
+
+    /// <summary>A message as cloud messaging hands it to the app: its notification part and its data.</summary>
+    public class RemoteMessage : Java.Lang.Object
+    {
+        private readonly Notification notification;
+
+        public RemoteMessage(Notification notification, IDictionary<string, string> data)
+        {
+            this.notification = notification;
+            Data = data ?? new Dictionary<string, string>();
+        }
+
+        public IDictionary<string, string> Data { get; }
+
+        public Notification GetNotification() => notification;
+
+        public class Notification : Java.Lang.Object
+        {
+            public string Title { get; set; }
+            public string Body { get; set; }
+            public string BodyLocalizationKey { get; set; }
+            public string TitleLocalizationKey { get; set; }
+            public string Tag { get; set; }
+            public string Sound { get; set; }
+            public string Icon { get; set; }
+            public string ClickAction { get; set; }
+            public string Color { get; set; }
+            public Android.Net.Uri Link { get; set; }
+            public string[] BodyLocalizationArgs { get; set; }
+            public string[] TitleLocalizationArgs { get; set; }
+
+            public string[] GetBodyLocalizationArgs() => BodyLocalizationArgs;
+
+            public string[] GetTitleLocalizationArgs() => TitleLocalizationArgs;
+        }
+    }
+}
+
+namespace Firebase.Analytics
+{
+    public class FirebaseAnalytics : Java.Lang.Object
+    {
+        public static class Param
+        {
+            public const string ItemId = "item_id";
+            public const string ContentType = "content_type";
+        }
+
+        public static class Event
+        {
+            public const string SelectContent = "select_content";
+        }
+
+        private static readonly FirebaseAnalytics instance = new FirebaseAnalytics();
+
+        public static FirebaseAnalytics GetInstance(Context context) => instance;
+
+        public void SetCurrentScreen(Activity activity, string screenName, string screenClassOverride) =>
+            Console.WriteLine($"[Analytics] screen {screenName}");
+
+        public void LogEvent(string name, Bundle parameters) =>
+            Console.WriteLine($"[Analytics] event {name} {string.Join(",", parameters.KeySet())}");
+    }
+}
