@@ -84,7 +84,8 @@ namespace DravaLix.StandIn.AndroidHost
 
         public Type LauncherActivity { get; }
 
-        public string AssetsFolder { get; }
+        /// <summary>The head's Assets folder, unless another is given.</summary>
+        public string AssetsFolder { get; set; }
 
         public string DataFolder { get; }
 

@@ -139,7 +139,7 @@ public static class StandInServer
         app.MapPost("/admin/posts", async (JsonObject post, IHubContext<NewsHub> hub) =>
         {
             post["id"] ??= Guid.NewGuid().ToString();
-            post["hoursAgo"] = 0;
+            post["hoursAgo"] = 0d;
             posts.Enqueue(post);
             await hub.Clients.Group(NewsHub.Language((string?)post["culture"])).SendAsync(config["PostPushEvent"]!, post["id"]!.ToString());
             return Results.Json(post);

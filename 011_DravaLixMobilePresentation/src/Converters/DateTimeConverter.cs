@@ -40,9 +40,13 @@ namespace DravaLix.Mobile.Presentation.Converters
             return string.Empty;
         }
 
+        /// <summary>
+        /// The controls bind dates two-way, so the text they hold is offered back; it is not a
+        /// date, and the source keeps its value.
+        /// </summary>
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            throw new NotImplementedException();
+            return Binding.DoNothing;
         }
 
         #endregion

@@ -197,6 +197,8 @@ namespace Xamarin.Forms.Platform.Android
         /// <summary>Creates the registered renderer of the element and of each element it holds, down to the next page.</summary>
         private void Render(Element element)
         {
+            if (element is VisualElement shownElement)
+                shownElement.IsPlatformEnabled = true;
             if (element is VisualElement visual && !renderers.ContainsKey(visual))
             {
                 var rendererType = Registrar.Registered.GetHandlerType(visual.GetType());

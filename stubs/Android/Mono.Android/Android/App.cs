@@ -47,13 +47,15 @@ namespace Android.App
 
     public class Application : Context
     {
-        private static readonly List<IActivityLifecycleCallbacks> callbacks = new List<IActivityLifecycleCallbacks>();
+        private readonly List<IActivityLifecycleCallbacks> callbacks = new List<IActivityLifecycleCallbacks>();
+
+        internal readonly List<Activity> Running = new List<Activity>();
 
         public static Context Context { get; set; }
 
         public void RegisterActivityLifecycleCallbacks(IActivityLifecycleCallbacks callback) => callbacks.Add(callback);
 
-        internal static void Notify(Action<IActivityLifecycleCallbacks> action) => callbacks.ToList().ForEach(action);
+        internal void Notify(Action<IActivityLifecycleCallbacks> action) => callbacks.ToList().ForEach(action);
     }
 
     /// <summary>Drives an activity through its lifecycle, as the system does.</summary>
@@ -62,44 +64,46 @@ namespace Android.App
         public void CallActivityOnCreate(Activity activity, Bundle bundle)
         {
             activity.OnCreate(bundle);
-            Application.Notify(c => c.OnActivityCreated(activity, bundle));
+            activity.Application?.Notify(c => c.OnActivityCreated(activity, bundle));
         }
 
         public void CallActivityOnStart(Activity activity)
         {
             activity.OnStart();
-            Application.Notify(c => c.OnActivityStarted(activity));
+            activity.Application?.Notify(c => c.OnActivityStarted(activity));
         }
 
         public void CallActivityOnResume(Activity activity)
         {
             activity.OnResume();
-            Application.Notify(c => c.OnActivityResumed(activity));
+            activity.Application?.Notify(c => c.OnActivityResumed(activity));
         }
 
         public void CallActivityOnPause(Activity activity)
         {
             activity.OnPause();
-            Application.Notify(c => c.OnActivityPaused(activity));
+            activity.Application?.Notify(c => c.OnActivityPaused(activity));
         }
 
         public void CallActivityOnStop(Activity activity)
         {
             activity.OnStop();
-            Application.Notify(c => c.OnActivityStopped(activity));
+            activity.Application?.Notify(c => c.OnActivityStopped(activity));
         }
 
         public void CallActivityOnDestroy(Activity activity)
         {
             activity.OnDestroy();
-            Application.Notify(c => c.OnActivityDestroyed(activity));
+            activity.Application?.Notify(c => c.OnActivityDestroyed(activity));
         }
     }
 
     public class Activity : Context
     {
-        private static readonly List<Activity> running = new List<Activity>();
         private ScreenOrientation requestedOrientation;
+
+        /// <summary>The app the activity runs in: the application context it was started from.</summary>
+        public Application Application { get; internal set; }
 
         public Context ApplicationContext => Application.Context;
 
@@ -125,12 +129,12 @@ namespace Android.App
             }
         }
 
-        protected internal virtual void OnCreate(Bundle savedInstanceState) => running.Add(this);
+        protected internal virtual void OnCreate(Bundle savedInstanceState) => Application?.Running.Add(this);
         protected internal virtual void OnStart() { }
         protected internal virtual void OnResume() { }
         protected internal virtual void OnPause() { }
         protected internal virtual void OnStop() { }
-        protected internal virtual void OnDestroy() => running.Remove(this);
+        protected internal virtual void OnDestroy() => Application?.Running.Remove(this);
 
         public virtual void OnBackPressed() => Finish();
 
@@ -147,7 +151,7 @@ namespace Android.App
         }
 
         /// <summary>Finishes this activity and every one below it: the app closes.</summary>
-        public void FinishAffinity() => running.ToList().ForEach(a => a.Finish());
+        public void FinishAffinity() => Application?.Running.ToList().ForEach(a => a.Finish());
 
         /// <summary>Starts the activity the intent names on the main thread, after the current work; one marked NoHistory is finished when it is left.</summary>
         public override void StartActivity(Intent intent)

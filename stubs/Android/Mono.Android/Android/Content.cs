@@ -60,6 +60,7 @@ namespace Android.Content
             {
                 var activity = (Activity)Activator.CreateInstance(intent.Component);
                 activity.Intent = intent;
+                activity.Application = Application.Context as Application;
                 Console.WriteLine($"[Activity] {intent.Component.Name} started");
                 var instrumentation = new Instrumentation();
                 instrumentation.CallActivityOnCreate(activity, null);
