@@ -137,8 +137,10 @@ namespace DravaLix.StandIn.AndroidHost
             var dataIndex = Array.IndexOf(args, "--data");
             var data = dataIndex > 0 ? args[dataIndex + 1]
                 : Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".local", "share", "dravalix-android");
-            var root = Path.GetFullPath(Path.Combine(AppContext.BaseDirectory, "../../../../.."));
-            var host = new AppHost(Path.Combine(root, head), Path.GetFullPath(data));
+            var root = new DirectoryInfo(AppContext.BaseDirectory);
+            while (!Directory.Exists(Path.Combine(root.FullName, head)))
+                root = root.Parent;
+            var host = new AppHost(Path.Combine(root.FullName, head), Path.GetFullPath(data));
             host.Finished += host.Looper.Quit;
             Console.CancelKeyPress += (s, e) => { e.Cancel = true; host.Looper.Quit(); };
             AppDomain.CurrentDomain.ProcessExit += (s, e) => host.Looper.Quit();
