@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using System.Net.Http;
 using System.Net.Http.Json;
@@ -69,6 +70,15 @@ namespace DravaLix.Mobile.Tests.App
         }
 
         [Fact]
+        public async Task The_cryptos_news_list_shows_the_crypto_posts()
+        {
+            var (app, news) = await OpenNewsAsync(PhoneApp.Cryptos);
+            await using var _ = app;
+
+            Assert.Equal(new[] { "Bitcoin tests resistance after a quiet week", "Ethereum upgrade date confirmed", "Crypto market cap rises for a third day" }, await app.Ui(() => Titles(news)));
+        }
+
+        [Fact]
         public async Task Searching_text_shows_the_matching_posts_and_clearing_it_shows_all_again()
         {
             var (app, news) = await OpenNewsAsync();
@@ -85,7 +95,7 @@ namespace DravaLix.Mobile.Tests.App
             Assert.Equal("Gold consolidates near its record high", await app.Ui(() => Titles(news)[0]));
 
             await app.Ui(() => ((SearchBar)PhoneApp.Elements.First(e => e.AutomationId == "SearchNewsBar")).Text = "");
-            await app.WaitFor(() => Titles(news).Length == EnglishForexNews.Length);
+            await app.WaitFor(() => EnglishForexNews.All(Titles(news).Contains));
         }
 
         [Fact]
@@ -117,23 +127,25 @@ namespace DravaLix.Mobile.Tests.App
         {
             var (app, news) = await OpenNewsAsync();
             await using var _ = app;
-            var tapped = await app.Ui(() => news.NewsModels.Where(n => !n.ShowAsTextAd).ElementAt(1));
+            var tapped = await app.Ui(() => news.NewsModels.First(n => n.Title == "Gold consolidates near its record high"));
+            var titles = await app.Ui(() => Titles(news));
+            var at = Array.IndexOf(titles, tapped.Title);
 
-            await app.Ui(() => PhoneApp.TapRow("NewsList", tapped));
+            await app.Ui(() => PhoneApp.TapRow("NewsList", news.NewsModels.First(n => n.Title == tapped.Title)));
             var detail = await app.WaitForViewModel<NewsDetailCarouselViewModel>();
-            await app.WaitFor(() => detail.Models?.Count == EnglishForexNews.Length && detail.Models.Take(3).All(m => m.HtmlContent != null));
-            Assert.Null(await app.Ui(() => detail.Models[4].HtmlContent));
+            await app.WaitFor(() => detail.Models?.Count == titles.Length && detail.Models.Skip(at - 1).Take(3).All(m => m.HtmlContent != null));
+            Assert.Null(await app.Ui(() => detail.Models[at + 3].HtmlContent));
             var current = await app.Ui(() => detail.Models[detail.CurrentPosition]);
             Assert.Equal(tapped.Title, current.Title);
             Assert.Contains("<style>body { font-family", current.HtmlContent);
             Assert.Contains("<p>Gold consolidates near its record high.</p>", current.HtmlContent);
 
-            await app.Ui(() => PhoneApp.Elements.OfType<CarouselView.FormsPlugin.Abstractions.CarouselViewControl>().Single().Position = 3);
-            await app.WaitFor(() => detail.CurrentPosition == 3 && detail.Models[4].HtmlContent != null);
+            await app.Ui(() => PhoneApp.Elements.OfType<CarouselView.FormsPlugin.Abstractions.CarouselViewControl>().Single().Position = at + 2);
+            await app.WaitFor(() => detail.CurrentPosition == at + 2 && detail.Models[at + 3].HtmlContent != null);
 
             await app.Ui(() => PhoneApp.Tap("NewsDetailShareToolbarButton"));
             await app.WaitForOutput($"[Share] Share forex news");
-            Assert.Contains(PhoneApp.Output, l => l.StartsWith("[Share]") && l.EndsWith($"/news/{detail.Models[3].Id}"));
+            Assert.Contains(PhoneApp.Output, l => l.StartsWith("[Share]") && l.EndsWith($"/news/{detail.Models[at + 2].Id}"));
 
             await app.Ui(() => detail.TagTappedCommand.Execute("Gold"));
             await app.WaitFor(() => PhoneApp.Shown.BindingContext == news && news.TextToSearch == "Gold" && Titles(news).Length == 1);

@@ -57,7 +57,7 @@ namespace DravaLix.Mobile.Tests.Helpers
             var host = new AppHost(Path.Combine(TestApp.Root, head), dataFolder ??= Directory.CreateTempSubdirectory("dravalix-app-").FullName) { AssetsFolder = assets };
             // A phone starts each app in a new process; here the one static database connection
             // is dropped so that this start opens the database of its own data folder.
-            typeof(Mobile.Database.Implementations.LocalDatabaseFactory).GetField("database", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
+            TestApp.UseNewDataFolder();
             var app = new PhoneApp(host) { DataRoot = dataFolder };
             app.thread.Start();
             await host.Looper.InvokeAsync(host.Launch);

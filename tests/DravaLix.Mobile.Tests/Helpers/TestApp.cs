@@ -20,6 +20,13 @@ namespace DravaLix.Mobile.Tests.Helpers
         internal static void UseOwnDataFolder() =>
             Environment.SetEnvironmentVariable("XDG_DATA_HOME", Directory.CreateTempSubdirectory("dravalix-tests-").FullName);
 
+        /// <summary>Gives the next app a new data folder, and drops the static database connection so it opens the database there.</summary>
+        public static void UseNewDataFolder()
+        {
+            UseOwnDataFolder();
+            typeof(Mobile.Database.Implementations.LocalDatabaseFactory).GetField("database", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
+        }
+
         public static async Task<WebApplication> StartServerAsync(params string[] args)
         {
             var port = TestHttpServer.FreePort();

@@ -25,6 +25,7 @@ namespace DravaLix.Mobile.Tests.ServiceLibrary
         {
             server = await TestApp.StartServerAsync("--PushTokenSeconds", "2");
             url = server.Urls.First();
+            TestApp.UseNewDataFolder();
             TestApp.LoadSettings(Forex, url);
             TestApp.RegisterServices();
             ServiceLocator.Resolve<IUserConfigurationService>().CurrentTwoLetterISOLanguageName = "en";

@@ -1,0 +1,151 @@
+using System;
+using System.Globalization;
+using System.Linq;
+using System.Threading.Tasks;
+using DravaLix.Mobile.Framework.Events;
+using DravaLix.Mobile.Presentation.Behaviors;
+using DravaLix.Mobile.Presentation.Controls;
+using DravaLix.Mobile.Presentation.Converters;
+using DravaLix.Mobile.Presentation.Navigation;
+using DravaLix.Mobile.Presentation.Resources.Colors;
+using DravaLix.Mobile.Presentation.Views;
+using DravaLix.Mobile.ServiceLibrary.Services.Contracts;
+using DravaLix.Mobile.Tests.Helpers;
+using DravaLix.Mobile.ViewModels.Enums;
+using DravaLix.Mobile.ViewModels.Models.DTOs;
+using DravaLix.Mobile.ViewModels.Navigation;
+using DravaLix.Mobile.ViewModels.ViewModels;
+using Xamarin.Forms;
+using Xunit;
+
+namespace DravaLix.Mobile.Tests.Presentation
+{
+    public class PresentationTests
+    {
+        private static object Convert(IValueConverter converter, object value, object parameter = null) =>
+            converter.Convert(value, typeof(object), parameter, CultureInfo.InvariantCulture);
+
+        [Fact]
+        public void Converters_turn_changes_dates_volatility_and_country_options_into_what_the_screens_show()
+        {
+            var color = new ChangeToColorConverter();
+            Assert.Equal(Color.FromHex(ColorResources.Green), Convert(color, 0.5));
+            Assert.Equal(Color.FromHex(ColorResources.Red), Convert(color, -0.5));
+            Assert.Equal(Color.FromHex(ColorResources.PrimaryTextColor), Convert(color, 0d));
+            Assert.Equal(Color.FromHex(ColorResources.PrimaryTextColor), Convert(color, 1));
+            var text = new ChangeToTextConverter();
+            Assert.Equal(string.Format("+{0:0.00}%", 1.234), Convert(text, 1.234));
+            Assert.Equal(string.Format("-{0:0.00}%", 0.5), Convert(text, -0.5));
+            Assert.Equal("-", Convert(text, null));
+
+            var volatility = new VolatilityToIsEnabledConverter();
+            Assert.Equal(true, Convert(volatility, 2, "1"));
+            Assert.Equal(false, Convert(volatility, 1, "1"));
+            Assert.Equal(true, Convert(volatility, 0, ""));
+            var option = new CountryOptionToIntConverter();
+            Assert.Equal(2, Convert(option, CountryOption.None));
+            Assert.Equal(CountryOption.Default, option.ConvertBack(-1, typeof(CountryOption), null, CultureInfo.InvariantCulture));
+            Assert.Equal(CountryOption.Custom, option.ConvertBack(3, typeof(CountryOption), null, CultureInfo.InvariantCulture));
+        }
+
+        [Fact]
+        public void Dates_show_in_utc_with_gmt_or_in_local_time_as_the_setting_says()
+        {
+            TestApp.LoadSettings(PhoneApp.Forex, "http://127.0.0.1:1");
+            TestApp.RegisterServices();
+            var userConfiguration = PhoneApp.Resolve<IUserConfigurationService>();
+            var now = DateTime.UtcNow;
+            var lastYear = new DateTime(now.Year - 1, 3, 4, 5, 6, 0, DateTimeKind.Utc);
+
+            userConfiguration.LocaltimezoneIsActive = false;
+            Assert.Equal(now.ToString("HH:mm") + " GMT", Convert(new DateTimeConverter(), now));
+            Assert.Equal(lastYear.ToString("MMM dd yyyy, HH:mm") + " GMT", Convert(new DateTimeConverter(), lastYear));
+            userConfiguration.LocaltimezoneIsActive = true;
+            Assert.Equal(lastYear.ToLocalTime().ToString("MMM dd yyyy, HH:mm"), Convert(new DateTimeConverter(), lastYear));
+            Assert.Equal(string.Empty, Convert(new DateTimeConverter(), "not a date"));
+        }
+
+        [Fact]
+        public void EventToCommandBehavior_passes_the_converted_event_argument_or_its_own_parameter()
+        {
+            object received = null;
+            var bar = new SearchBar();
+            var behavior = new EventToCommandBehavior { EventName = "TextChanged", Converter = new TextChangedEventArgsToTextConverter(), Command = new Command(p => received = p) };
+            bar.Behaviors.Add(behavior);
+
+            bar.Text = "gold";
+            Assert.Equal("gold", received);
+
+            behavior.CommandParameter = true;
+            bar.Text = "oil";
+            Assert.Equal(true, received);
+        }
+
+        [Fact]
+        public void RoundingRadius_reads_one_or_four_radii()
+        {
+            var converter = new RoundingRadiusTypeConverter();
+
+            var uniform = (RoundingRadius)converter.ConvertFromInvariantString("4");
+            var corners = (RoundingRadius)converter.ConvertFromInvariantString("1,2,3,4");
+
+            Assert.Equal((4d, 4d, 4d, 4d), (uniform.TopLeft, uniform.TopRight, uniform.BottomRight, uniform.BottomLeft));
+            Assert.Equal((1d, 2d, 3d, 4d), (corners.TopLeft, corners.TopRight, corners.BottomRight, corners.BottomLeft));
+            Assert.Throws<InvalidOperationException>(() => converter.ConvertFromInvariantString("1,2"));
+        }
+
+        [Fact]
+        public async Task The_factory_builds_a_page_with_its_view_model_and_badge_and_the_router_picks_stack_modal_or_popup()
+        {
+            await using var app = await PhoneApp.StartAsync(PhoneApp.Forex);
+            await app.AgreeToTermsAsync();
+            var news = await app.WaitForViewModel<NewsListViewModel>();
+            await app.WaitFor(() => news.NewsModels != null);
+            var factory = PhoneApp.Resolve<IFactoryPage>();
+            var navigation = PhoneApp.Resolve<INavigationService>();
+
+            var page = await app.Ui(() => factory.CreatePage<NewsListViewModel>());
+            await app.Ui(() => ((NewsListViewModel)page.BindingContext).Count = "3");
+            Assert.IsType<NewsListView>(page);
+            Assert.Equal("3", Badge.GetBadgeText(page));
+
+            await app.Ui(() => navigation.NavigateToAsync<NewsDetailCarouselViewModel>(new NewsModelNavigationDto { Result = news.NewsModels.Where(n => !n.ShowAsTextAd).ToList(), CurrentPosition = 0 }, false));
+            await app.WaitFor(() => PhoneApp.MainTab.CurrentPage.Navigation.NavigationStack.Count == 2);
+            await app.Ui(() => navigation.GoBackAsync());
+            await app.WaitFor(() => PhoneApp.MainTab.CurrentPage.Navigation.NavigationStack.Count == 1);
+
+            await app.Ui(() => navigation.NavigateToAsync<NewsFilterViewModel>(null, false));
+            await app.WaitFor(() => PhoneApp.MainTab.Navigation.ModalStack.Count == 1);
+            await app.Ui(() => navigation.GoBackAsync(new[] { "Gold" }));
+            await app.WaitFor(() => PhoneApp.MainTab.Navigation.ModalStack.Count == 0 && news.NewsModels.Count(n => !n.ShowAsTextAd) == 1);
+
+            await app.Ui(() => navigation.NavigateToAsync<LanguageSelectorViewModel>("en-US", false));
+            await app.WaitFor(() => Rg.Plugins.Popup.Services.PopupNavigation.Instance.PopupStack.Count == 1);
+            await app.Ui(() => navigation.GoBackAsync());
+            await app.WaitFor(() => Rg.Plugins.Popup.Services.PopupNavigation.Instance.PopupStack.Count == 0);
+        }
+
+        private class Sender
+        {
+        }
+
+        [Fact]
+        public void Messaging_delivers_to_subscribers_of_the_message_and_sender_until_they_unsubscribe()
+        {
+            IMessaging messaging = new Mobile.Presentation.Events.Messaging();
+            var subscriber = new object();
+            var from = new Sender();
+            var received = new System.Collections.Generic.List<string>();
+            messaging.Subscribe<Sender, int>(subscriber, "Count", (s, n) => received.Add("any " + n));
+            messaging.Subscribe<Sender>(subscriber, "Ping", s => received.Add("from"), from);
+
+            messaging.Send(new Sender(), "Count", 1);
+            messaging.Send(new Sender(), "Ping");
+            messaging.Send(from, "Ping");
+            messaging.Unsubscribe<Sender, int>(subscriber, "Count");
+            messaging.Send(from, "Count", 2);
+
+            Assert.Equal(new[] { "any 1", "from" }, received);
+        }
+    }
+}
