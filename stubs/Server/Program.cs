@@ -1,5 +1,5 @@
 // Stand-in for the market-data servers the apps talk to: the REST gateway, the SignalR news and
-// calendar hubs and (later) the live-price push. Answers are computed from data.json and from a
+// calendar hubs and the live-price push (Bayeux). Answers are computed from data.json and from a
 // seeded price walk; nothing is canned. Listens on 127.0.0.1 at the "Port" setting.
 using System.Collections.Concurrent;
 using System.Globalization;
@@ -39,6 +39,7 @@ public static class StandInServer
         var builder = WebApplication.CreateBuilder(new WebApplicationOptions { Args = args, ContentRootPath = AppContext.BaseDirectory });
         builder.Services.AddSignalR();
         builder.Services.AddSingleton<PushTokens>();
+        builder.Services.AddSingleton<BayeuxSessions>();
         var port = builder.Configuration.GetValue("Port", 5080);
         builder.WebHost.UseUrls($"http://127.0.0.1:{port}");
         var app = builder.Build();
@@ -154,6 +155,7 @@ public static class StandInServer
             return Results.Json(calendarEvent);
         });
 
+        BayeuxSessions.Map(app, data, app.Services.GetRequiredService<PushTokens>());
         app.MapHub<NewsHub>(config["NewsHub"]!);
         app.MapHub<CalendarHub>(config["CalendarHub"]!);
         return app;

@@ -1,8 +1,21 @@
-// Stand-in for CometD.NetCore: the Bayeux client types the app calls.
+// Stand-in for CometD.NetCore: a Bayeux client over HTTP long-polling with the members the app
+// calls. Handshake sends the given fields and waits for the server's reply, throwing when it is
+// refused; a background loop then holds a /meta/connect open and hands each message that arrives
+// to the listeners of its channel: meta replies to those added with AddListener, data to those
+// subscribed. Subscriptions asked for before the handshake are sent after it.
+using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
+using System.Linq;
+using System.Net.Http;
+using System.Text;
+using System.Threading;
+using System.Threading.Tasks;
 using CometD.NetCore.Bayeux;
 using CometD.NetCore.Bayeux.Client;
 using CometD.NetCore.Client.Transport;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 
 namespace CometD.NetCore.Bayeux
 {
@@ -51,22 +64,147 @@ namespace CometD.NetCore.Client.Transport
 
 namespace CometD.NetCore.Client
 {
+    /// <summary>A Bayeux message: its fields by name, with "channel" and, for data, "data".</summary>
+    public class Message : Dictionary<string, object>, IMessage
+    {
+        public string Channel => TryGetValue("channel", out var channel) ? channel?.ToString() : null;
+    }
+
     public class BayeuxClient
     {
-        public BayeuxClient(string url, IList<ClientTransport> transports)
-        {
-        }
+        private static readonly HttpClient http = new HttpClient { Timeout = TimeSpan.FromSeconds(60) };
+        private static readonly JsonSerializerSettings settings = new JsonSerializerSettings { DateParseHandling = DateParseHandling.None };
+        private readonly string url;
+        private readonly ConcurrentDictionary<string, SessionChannel> channels = new ConcurrentDictionary<string, SessionChannel>();
+        private readonly CancellationTokenSource stop = new CancellationTokenSource();
+        private int messageId;
+        private string clientId;
+
+        public BayeuxClient(string url, IList<ClientTransport> transports) => this.url = url;
 
         public bool Connected { get; private set; }
 
+        /// <summary>Sends the handshake with the given fields and waits for the reply; a refused one throws.</summary>
         public void Handshake(IDictionary<string, object> fields)
         {
+            var handshake = new JObject
+            {
+                ["channel"] = "/meta/handshake",
+                ["version"] = "1.0",
+                ["supportedConnectionTypes"] = new JArray("long-polling")
+            };
+            foreach (var field in fields ?? new Dictionary<string, object>())
+                handshake[field.Key] = field.Value == null ? JValue.CreateNull() : JToken.FromObject(field.Value);
+            var reply = Send(handshake).GetAwaiter().GetResult().FirstOrDefault(m => m.Channel == "/meta/handshake");
+            if (reply == null || !true.Equals(reply["successful"]))
+            {
+                Dispatch(reply);
+                throw new InvalidOperationException($"Bayeux handshake refused: {(reply != null && reply.TryGetValue("error", out var error) ? error : "no reply")}");
+            }
+            clientId = reply["clientId"].ToString();
+            Connected = true;
+            Dispatch(reply);
+            foreach (var channel in channels.Values.Where(c => c.Subscribers.Count > 0))
+                _ = SendMeta("/meta/subscribe", channel.Id);
+            Task.Run(ConnectLoop);
         }
 
-        public IClientSessionChannel GetChannel(string channelId) => null;
+        public IClientSessionChannel GetChannel(string channelId) => channels.GetOrAdd(channelId, id => new SessionChannel(this, id));
 
         public void Disconnect()
         {
+            if (!Connected)
+                return;
+            Connected = false;
+            stop.Cancel();
+            _ = SendMeta("/meta/disconnect", null);
+        }
+
+        private async Task ConnectLoop()
+        {
+            while (Connected)
+            {
+                try
+                {
+                    foreach (var message in await Send(new JObject { ["channel"] = "/meta/connect", ["clientId"] = clientId, ["connectionType"] = "long-polling" }, stop.Token))
+                        Dispatch(message);
+                }
+                catch (Exception) when (Connected)
+                {
+                    await Task.Delay(1000);
+                }
+                catch (Exception)
+                {
+                }
+            }
+        }
+
+        internal async Task SendMeta(string channel, string subscription)
+        {
+            var message = new JObject { ["channel"] = channel, ["clientId"] = clientId };
+            if (subscription != null)
+                message["subscription"] = subscription;
+            try
+            {
+                foreach (var reply in await Send(message))
+                    Dispatch(reply);
+            }
+            catch (Exception)
+            {
+            }
+        }
+
+        private async Task<List<Message>> Send(JObject message, CancellationToken cancellation = default)
+        {
+            message["id"] = Interlocked.Increment(ref messageId).ToString();
+            var content = new StringContent(new JArray(message).ToString(Formatting.None), Encoding.UTF8, "application/json");
+            var response = await http.PostAsync(url, content, cancellation).ConfigureAwait(false);
+            var body = await response.Content.ReadAsStringAsync().ConfigureAwait(false);
+            return JsonConvert.DeserializeObject<List<Message>>(body, settings) ?? new List<Message>();
+        }
+
+        private void Dispatch(Message message)
+        {
+            if (message?.Channel == null)
+                return;
+            if (!channels.TryGetValue(message.Channel, out var channel))
+                return;
+            var listeners = message.Channel.StartsWith("/meta/") ? channel.Listeners : channel.Subscribers.Concat(channel.Listeners);
+            foreach (var listener in listeners.OfType<IMessageListener>().ToList())
+                listener.OnMessage(channel, message);
+        }
+
+        private class SessionChannel : IClientSessionChannel
+        {
+            private readonly BayeuxClient client;
+
+            public SessionChannel(BayeuxClient client, string id)
+            {
+                this.client = client;
+                Id = id;
+            }
+
+            public string Id { get; }
+
+            public List<IClientSessionChannelListener> Listeners { get; } = new List<IClientSessionChannelListener>();
+
+            public List<IMessageListener> Subscribers { get; } = new List<IMessageListener>();
+
+            public void AddListener(IClientSessionChannelListener listener) => Listeners.Add(listener);
+
+            public void Subscribe(IMessageListener listener)
+            {
+                Subscribers.Add(listener);
+                if (client.Connected && Subscribers.Count == 1)
+                    _ = client.SendMeta("/meta/subscribe", Id);
+            }
+
+            public void Unsubscribe()
+            {
+                Subscribers.Clear();
+                if (client.Connected)
+                    _ = client.SendMeta("/meta/unsubscribe", Id);
+            }
         }
     }
 }

@@ -97,12 +97,16 @@ namespace DravaLix.Mobile.Tests.App
             await using var _ = app;
             await app.Ui(() => tabs.CurrentPage = tabs.Children[2]);
             var week = (CalendarBaseViewModel)await app.Ui(() => tabs.Children[2].BindingContext);
-            var events = await EventsOf(app, week);
-            var chosen = events[1];
+            await EventsOf(app, week);
 
-            await app.Ui(() => week.ItemTappedCommand.Execute(chosen));
+            var (chosen, count) = await app.Ui(() =>
+            {
+                var shown = week.CalendarDayModels.SelectMany(d => d).ToList();
+                week.ItemTappedCommand.Execute(shown[1]);
+                return (shown[1], shown.Count);
+            });
             var detail = await app.WaitForViewModel<CalendarDetailCarouselViewModel>();
-            await app.WaitFor(() => detail.Models?.Count == events.Length && detail.CurrentPosition == 1);
+            await app.WaitFor(() => detail.Models?.Count == count && detail.CurrentPosition == 1);
             var topic = $"FX{chosen.EventId}".ToUpper();
 
             await app.Ui(() => PhoneApp.Elements.OfType<Button>().Single(b => b.CommandParameter == chosen).SendClicked());

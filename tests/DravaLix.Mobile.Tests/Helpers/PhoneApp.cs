@@ -41,6 +41,8 @@ namespace DravaLix.Mobile.Tests.Helpers
 
         public static string ServerUrl => server.Value.Result.Urls.First();
 
+        public static Task<WebApplication> Server => server.Value;
+
         public static IReadOnlyList<string> Output => capture.Lines;
 
         /// <summary>Starts the head with a new data folder, or the given one to start again where a run stopped.</summary>
@@ -55,8 +57,7 @@ namespace DravaLix.Mobile.Tests.Helpers
                 appSettings[key] = value;
             File.WriteAllText(Path.Combine(assets, "appsettings.json"), JsonConvert.SerializeObject(appSettings));
             var host = new AppHost(Path.Combine(TestApp.Root, head), dataFolder ??= Directory.CreateTempSubdirectory("dravalix-app-").FullName) { AssetsFolder = assets };
-            // A phone starts each app in a new process; here the one static database connection
-            // is dropped so that this start opens the database of its own data folder.
+            // A phone starts each app in a new process.
             TestApp.UseNewDataFolder();
             var app = new PhoneApp(host) { DataRoot = dataFolder };
             app.thread.Start();

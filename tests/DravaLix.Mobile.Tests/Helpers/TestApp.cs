@@ -20,11 +20,16 @@ namespace DravaLix.Mobile.Tests.Helpers
         internal static void UseOwnDataFolder() =>
             Environment.SetEnvironmentVariable("XDG_DATA_HOME", Directory.CreateTempSubdirectory("dravalix-tests-").FullName);
 
-        /// <summary>Gives the next app a new data folder, and drops the static database connection so it opens the database there.</summary>
+        /// <summary>
+        /// Starts the next app as a new process would: a new data folder, no open database
+        /// connection and no cached push token (both are static in the app).
+        /// </summary>
         public static void UseNewDataFolder()
         {
             UseOwnDataFolder();
-            typeof(Mobile.Database.Implementations.LocalDatabaseFactory).GetField("database", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
+            const System.Reflection.BindingFlags statics = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static;
+            typeof(Mobile.Database.Implementations.LocalDatabaseFactory).GetField("database", statics).SetValue(null, null);
+            typeof(Mobile.ServiceLibrary.Services.Implementations.PushTokenService).GetField("currentToken", statics).SetValue(null, null);
         }
 
         public static async Task<WebApplication> StartServerAsync(params string[] args)
