@@ -8,12 +8,12 @@ namespace DravaLix.Mobile.Base.Droid.Services
     public class KeyboardService : IKeyboardService
     {
         /// <summary>
-        /// Does nothing unless the application context is an Activity and the input method manager
-        /// is available.
+        /// Hides the keyboard of the current activity; does nothing when there is none or the input
+        /// method manager is not available.
         /// </summary>
         public void HideKeyboard()
         {
-            var ctx = Application.Context;
+            var ctx = Plugin.CurrentActivity.CrossCurrentActivity.Current.Activity;
             var manager = ctx.GetSystemService(Context.InputMethodService) as InputMethodManager;
             if(manager != null && ctx is Activity)
             {

@@ -149,6 +149,7 @@ namespace DravaLix.Mobile.Tests.App
 
             await app.Ui(() => detail.TagTappedCommand.Execute("Gold"));
             await app.WaitFor(() => PhoneApp.Shown.BindingContext == news && news.TextToSearch == "Gold" && Titles(news).Length == 1);
+            Assert.Contains("[Keyboard] hidden", PhoneApp.Output);
         }
     }
 }
