@@ -1,3 +1,5 @@
+// Part of the stand-in market-data server: the live-price push endpoint (Bayeux over HTTP
+// long-polling), fed by the same price walk as the candle history.
 using System.Collections.Concurrent;
 using System.Globalization;
 using System.Text.Json.Nodes;

@@ -1,3 +1,4 @@
+// Part of the stand-in market-data server: the seeded price walk behind its candles and ticks.
 namespace DravaLix.StandIn.Server;
 
 /// <summary>Candle periods, named as the app's CandlePeriodType.</summary>
