@@ -21,6 +21,16 @@ namespace DravaLix.Mobile.Tests.DataAccess
         }
 
         [Fact]
+        public async Task Repositories_used_at_once_on_a_new_database_wait_for_its_tables()
+        {
+            var settings = ServiceLocator.Resolve<ISettingsLocalDatabase>().GetAsync();
+            var filter = ServiceLocator.Resolve<ICalendarFilterLocalDatabase>().GetAsync();
+
+            Assert.Null(await filter);
+            Assert.Null(await settings);
+        }
+
+        [Fact]
         public async Task Assets_are_filtered_by_ids_then_taken_and_cleared()
         {
             var assets = ServiceLocator.Resolve<IAssetLocalDatabase>();

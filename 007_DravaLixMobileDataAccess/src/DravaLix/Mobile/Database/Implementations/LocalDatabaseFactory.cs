@@ -17,6 +17,8 @@ namespace DravaLix.Mobile.Database.Implementations
     {
         private readonly IDatabaseConfiguration iDatabaseConfiguration;
         static SQLiteAsyncConnection database;
+        static Task initialized;
+        static readonly object gate = new object();
 
         public LocalDatabaseFactory(IDatabaseConfiguration iDatabaseConfiguration)
         {
@@ -25,14 +27,21 @@ namespace DravaLix.Mobile.Database.Implementations
 
         public async Task<SQLiteAsyncConnection> GetDatabaseAsync()
         {
-            // The null check is not locked, so two first callers can both open a connection and
-            // create the tables twice.
-            if (database == null)
+            // The first caller opens the connection and starts creating the tables; every caller
+            // waits for the tables before it uses the connection.
+            SQLiteAsyncConnection connection;
+            Task tables;
+            lock (gate)
             {
-                database = new SQLiteAsyncConnection(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), iDatabaseConfiguration.LocalDatabaseName + ".db3"));
-                await InitializeDatabase();
+                if (database == null)
+                {
+                    database = new SQLiteAsyncConnection(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), iDatabaseConfiguration.LocalDatabaseName + ".db3"));
+                    initialized = InitializeDatabase();
+                }
+                (connection, tables) = (database, initialized);
             }
-            return database;
+            await tables;
+            return connection;
         }
 
         /// <summary>
