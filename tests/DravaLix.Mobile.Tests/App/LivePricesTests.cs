@@ -19,11 +19,7 @@ namespace DravaLix.Mobile.Tests.App
         private static async Task<(PhoneApp App, RatesTableViewModel Rates)> OpenRatesAsync(params (string, string)[] settings)
         {
             var app = await PhoneApp.StartAsync(PhoneApp.Forex, null, settings);
-            await app.AgreeToTermsAsync();
-            await app.Ui(() => PhoneApp.MainTab.CurrentPage = PhoneApp.MainTab.Children[1]);
-            var rates = await app.WaitForViewModel<RatesTableViewModel>();
-            await app.WaitFor(() => rates.IsLoaded);
-            return (app, rates);
+            return (app, await RatesJobTests.OpenRatesAsync(app));
         }
 
         /// <summary>The candles in the chart's data series on screen.</summary>

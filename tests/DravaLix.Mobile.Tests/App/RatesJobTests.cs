@@ -11,7 +11,8 @@ namespace DravaLix.Mobile.Tests.App
 {
     public class RatesJobTests
     {
-        private static async Task<RatesTableViewModel> OpenRatesAsync(PhoneApp app, bool firstStart = true)
+        /// <summary>Agrees to the terms on a first start, opens the rates tab and waits for its rows.</summary>
+        internal static async Task<RatesTableViewModel> OpenRatesAsync(PhoneApp app, bool firstStart = true)
         {
             if (firstStart)
                 await app.AgreeToTermsAsync();

@@ -25,6 +25,8 @@ namespace DravaLix.Mobile.Tests.Helpers
         private static readonly Lazy<Task<WebApplication>> server = new Lazy<Task<WebApplication>>(() => TestApp.StartServerAsync());
         private static readonly OutputCapture capture = new OutputCapture();
         private readonly Thread thread;
+        /// <summary>Where this app's own lines begin in Output.</summary>
+        private readonly int outputStart = capture.Lines.Count;
 
         private PhoneApp(AppHost host)
         {
@@ -138,7 +140,8 @@ namespace DravaLix.Mobile.Tests.Helpers
             return value;
         }
 
-        public Task WaitForOutput(string text, int seconds = 15) => WaitFor(() => Output.Any(l => l.Contains(text)), seconds);
+        /// <summary>Waits for a line with the text among the lines this app printed.</summary>
+        public Task WaitForOutput(string text, int seconds = 15) => WaitFor(() => Output.Skip(outputStart).Any(l => l.Contains(text)), seconds);
 
         public async ValueTask DisposeAsync()
         {
