@@ -3,6 +3,7 @@
 using System.Collections.Concurrent;
 using System.Globalization;
 using System.Text.Json.Nodes;
+using static DravaLix.StandIn.Server.StandInServer;
 
 namespace DravaLix.StandIn.Server;
 
@@ -110,7 +111,6 @@ public class BayeuxSessions
             return;
         session.Subscriptions[symbolId] = last;
         var close = PriceWalk.At(code, basePrice, now.Date.AddTicks(-1));
-        string Num(double value) => value.ToString("0.########", CultureInfo.InvariantCulture);
         var values = new JsonObject
         {
             ["symbolId"] = int.Parse(symbolId), ["last"] = Num(last), ["dateTime"] = now.ToString("dd.MM.yyyy HH:mm:ss", CultureInfo.InvariantCulture),

@@ -77,7 +77,7 @@ public static class StandInServer
             var asset = data["assets"]!.AsArray().FirstOrDefault(a => (string?)a!["providerAssetCode"] == fields["symbol"]);
             if (asset == null || !Enum.TryParse<Period>(fields["period"], out var period))
                 return Results.NotFound();
-            var start = DateTime.ParseExact(fields["start"], "yyyyMMdd", CultureInfo.InvariantCulture, DateTimeStyles.AdjustToUniversal | DateTimeStyles.AssumeUniversal);
+            var start = Day(fields["start"]);
             var lines = PriceWalk.Candles(fields["symbol"], (double)asset["basePrice"]!, period, int.Parse(fields["take"]), start, DateTime.UtcNow)
                 .Select(c => string.Join(';', c.Start.ToString("yyyy-MM-ddTHH:mm:ssZ", CultureInfo.InvariantCulture),
                     Num(c.Open), Num(c.High), Num(c.Low), Num(c.Close), Num(c.Volume)));
@@ -164,7 +164,7 @@ public static class StandInServer
     private static JsonObject Pick(JsonObject source, params string[] names) =>
         new(names.Select(n => KeyValuePair.Create(n, source[n]?.DeepClone())));
 
-    private static string Num(double value) => value.ToString("0.########", CultureInfo.InvariantCulture);
+    internal static string Num(double value) => value.ToString("0.########", CultureInfo.InvariantCulture);
 
     private static string Origin(HttpContext context) => $"{context.Request.Scheme}://{context.Request.Host}";
 

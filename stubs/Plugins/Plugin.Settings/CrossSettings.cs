@@ -33,22 +33,29 @@ namespace Plugin.Settings
     {
         private readonly object gate = new object();
 
+        /// <summary>Each settings file's values, read once; every write goes through to the file.</summary>
+        private readonly Dictionary<string, Dictionary<string, string>> loaded = new Dictionary<string, Dictionary<string, string>>();
+
         private static string PathOf(string fileName) =>
             Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create),
                 (fileName ?? "Settings") + ".json");
 
-        private Dictionary<string, string> Load(string fileName)
+        private Dictionary<string, string> Load(string path)
         {
-            var path = PathOf(fileName);
-            return File.Exists(path)
-                ? JsonConvert.DeserializeObject<Dictionary<string, string>>(File.ReadAllText(path)) ?? new Dictionary<string, string>()
-                : new Dictionary<string, string>();
+            if (!loaded.TryGetValue(path, out var values))
+            {
+                values = File.Exists(path)
+                    ? JsonConvert.DeserializeObject<Dictionary<string, string>>(File.ReadAllText(path)) ?? new Dictionary<string, string>()
+                    : new Dictionary<string, string>();
+                loaded[path] = values;
+            }
+            return values;
         }
 
         public string GetValueOrDefault(string key, string defaultValue, string fileName = null)
         {
             lock (gate)
-                return Load(fileName).TryGetValue(key, out var value) ? value : defaultValue;
+                return Load(PathOf(fileName)).TryGetValue(key, out var value) ? value : defaultValue;
         }
 
         public int GetValueOrDefault(string key, int defaultValue, string fileName = null)
@@ -61,9 +68,10 @@ namespace Plugin.Settings
         {
             lock (gate)
             {
-                var values = Load(fileName);
+                var path = PathOf(fileName);
+                var values = Load(path);
                 values[key] = value;
-                File.WriteAllText(PathOf(fileName), JsonConvert.SerializeObject(values, Formatting.Indented));
+                File.WriteAllText(path, JsonConvert.SerializeObject(values, Formatting.Indented));
             }
             return true;
         }
