@@ -2,11 +2,13 @@
 // Properties/AndroidManifest.xml (package, launcher activity) and its Assets folder, gives the app
 // its own data folder, runs a main-thread loop and starts the launcher activity, which the
 // activity stand-ins take through create, start and resume. It runs until stopped or until the
-// app finishes its last activity.
+// app finishes its last activity. Program reads a person's commands from standard input, one a
+// line, and runs each on the main thread (the screen's commands, and `push` for cloud messaging).
 using System;
 using System.Collections.Concurrent;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Xml.Linq;
@@ -14,6 +16,8 @@ using Android.App;
 using Android.Content;
 using Android.Content.Res;
 using Android.OS;
+using Firebase.Messaging;
+using Xamarin.Forms.Platform.Android;
 
 namespace DravaLix.StandIn.AndroidHost
 {
@@ -145,9 +149,30 @@ namespace DravaLix.StandIn.AndroidHost
             Console.CancelKeyPress += (s, e) => { e.Cancel = true; host.Looper.Quit(); };
             AppDomain.CurrentDomain.ProcessExit += (s, e) => host.Looper.Quit();
             host.Looper.Post(_ => host.Launch(), null);
+            Platform.ReadsCommands = true;
+            new Thread(() =>
+            {
+                for (var line = Console.ReadLine(); line != null; line = Console.ReadLine())
+                {
+                    var command = line;
+                    host.Looper.Post(_ => Run(command), null);
+                }
+                host.Looper.Post(_ => Platform.ReadsCommands = false, null);
+            }) { IsBackground = true }.Start();
             host.Looper.Loop();
             Console.WriteLine("[Host] stopped");
             return 0;
+        }
+
+        /// <summary>`push &lt;topic or -&gt; &lt;title&gt; | &lt;body&gt;` sends a cloud message; any other line goes to the screen.</summary>
+        public static void Run(string line)
+        {
+            var push = Regex.Match(line, @"^\s*push\s+(\S+)\s+(.*?)\s*\|\s*(.*?)\s*$");
+            if (!push.Success)
+                Platform.Run(line);
+            else if (!FirebaseMessaging.Send(push.Groups[1].Value == "-" ? null : push.Groups[1].Value,
+                new RemoteMessage(new RemoteMessage.Notification { Title = push.Groups[2].Value, Body = push.Groups[3].Value }, null)))
+                Console.WriteLine($"[Firebase] not delivered: the app is not subscribed to {push.Groups[1].Value}");
         }
     }
 }

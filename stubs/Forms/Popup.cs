@@ -1,9 +1,11 @@
 // Stand-in for Rg.Plugins.Popup: a working popup stack over the app's pages. A popup shown is put
 // on the stack and told it appears; one closed is taken off and told it disappears.
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using Rg.Plugins.Popup.Contracts;
+using Rg.Plugins.Popup.Events;
 using Rg.Plugins.Popup.Pages;
 using Rg.Plugins.Popup.Services;
 using Xamarin.Forms;
@@ -15,10 +17,26 @@ namespace Rg.Plugins.Popup.Pages
     }
 }
 
+namespace Rg.Plugins.Popup.Events
+{
+    public class PopupNavigationEventArgs : EventArgs
+    {
+        public PopupNavigationEventArgs(PopupPage page) => Page = page;
+
+        public PopupPage Page { get; }
+    }
+}
+
 namespace Rg.Plugins.Popup.Contracts
 {
+    using Rg.Plugins.Popup.Events;
+
     public interface IPopupNavigation
     {
+        event EventHandler<PopupNavigationEventArgs> Pushed;
+
+        event EventHandler<PopupNavigationEventArgs> Popped;
+
         IReadOnlyList<PopupPage> PopupStack { get; }
 
         Task PushAsync(PopupPage page, bool animate = true);
@@ -37,6 +55,10 @@ namespace Rg.Plugins.Popup.Services
         {
             private readonly List<PopupPage> stack = new List<PopupPage>();
 
+            public event EventHandler<PopupNavigationEventArgs> Pushed;
+
+            public event EventHandler<PopupNavigationEventArgs> Popped;
+
             public IReadOnlyList<PopupPage> PopupStack => stack.ToList();
 
             public Task PushAsync(PopupPage page, bool animate = true)
@@ -44,6 +66,7 @@ namespace Rg.Plugins.Popup.Services
                 page.Parent = Application.Current;
                 stack.Add(page);
                 page.SendAppearing();
+                Pushed?.Invoke(this, new PopupNavigationEventArgs(page));
                 return Task.CompletedTask;
             }
 
@@ -54,6 +77,7 @@ namespace Rg.Plugins.Popup.Services
                 {
                     stack.Remove(page);
                     page.SendDisappearing();
+                    Popped?.Invoke(this, new PopupNavigationEventArgs(page));
                     page.Parent = null;
                 }
                 return Task.CompletedTask;

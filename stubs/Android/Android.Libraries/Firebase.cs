@@ -1,7 +1,10 @@
 // Stand-in for Firebase (app, instance id, cloud messaging, analytics): topic subscriptions are
-// kept and reported, screens and events are reported; nothing is delivered by itself.
+// kept and reported, screens and events are reported; a message is delivered when one is sent
+// (FirebaseMessaging.Send, the cloud's side), to the app's messaging service.
 using System;
 using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
 using Android.App;
 using Android.Content;
 using Android.OS;
@@ -51,6 +54,31 @@ namespace Firebase.Messaging
             lock (topics)
                 topics.Remove(topic);
             Console.WriteLine($"[Firebase] unsubscribed from topic {topic}");
+        }
+
+        /// <summary>
+        /// The cloud's side: delivers a message sent to a topic, or to this device when the topic is
+        /// null, to the app's messaging service (the Service with the MESSAGING_EVENT intent filter),
+        /// and only when the app is subscribed to the topic.
+        /// </summary>
+        public static bool Send(string topic, RemoteMessage message)
+        {
+            lock (Instance.topics)
+            {
+                if (topic != null && !Instance.topics.Contains(topic))
+                    return false;
+            }
+            Type[] Types(Assembly assembly)
+            {
+                try { return assembly.GetTypes(); }
+                catch (ReflectionTypeLoadException exception) { return exception.Types.Where(t => t != null).ToArray(); }
+            }
+            var service = AppDomain.CurrentDomain.GetAssemblies().SelectMany(Types).FirstOrDefault(t => typeof(FirebaseMessagingService).IsAssignableFrom(t)
+                && t.GetCustomAttributes<IntentFilterAttribute>().Any(f => f.Actions.Contains("com.google.firebase.MESSAGING_EVENT")));
+            if (service == null)
+                return false;
+            ((FirebaseMessagingService)Activator.CreateInstance(service)).OnMessageReceived(message);
+            return true;
         }
     }
 

@@ -49,6 +49,19 @@ namespace SciChart.Charting.Visuals
 
         public int SuspendCount { get; private set; }
 
+        /// <summary>What the chart would draw: the candles (how many, the first and the last) and the price marker.</summary>
+        public override string ContentDescription
+        {
+            get
+            {
+                var candles = RenderableSeries.OfType<FastCandlestickRenderableSeries>().Select(r => r.DataSeries).OfType<ICandles>().FirstOrDefault();
+                var marker = Annotations.OfType<AxisMarkerAnnotation>().FirstOrDefault();
+                var price = marker == null ? "" : "; price " + (marker.FormattedValueProvider?.FormatValueFormatted(new AxisInfo(new Java.Lang.Double(marker.Y1Value)))?.ToString() ?? marker.Y1Value.ToString());
+                return candles == null || candles.Count == 0 ? "chart: no candles" + price
+                    : $"chart: {candles.Count} candles, first {candles.Candle(0)}, last {candles.Candle(candles.Count - 1)}{price}";
+            }
+        }
+
         public static void SetRuntimeLicenseKey(string key) =>
             throw new InvalidOperationException("No SciChart runtime licence is granted here.");
 
@@ -277,9 +290,20 @@ namespace SciChart.Charting.Model.DataSeries
         int Count { get; }
     }
 
-    /// <summary>Open, high, low and close values by x value, in the order appended.</summary>
-    public class OhlcDataSeries<TX, TY> : Java.Lang.Object, IDataSeries
+    /// <summary>A candle as the screen stand-in prints it.</summary>
+    internal interface ICandles
     {
+        int Count { get; }
+
+        string Candle(int index);
+    }
+
+    /// <summary>Open, high, low and close values by x value, in the order appended.</summary>
+    public class OhlcDataSeries<TX, TY> : Java.Lang.Object, IDataSeries, ICandles
+    {
+        string ICandles.Candle(int index) =>
+            string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0:yyyy-MM-dd HH:mm} o {1} h {2} l {3} c {4}", XValues[index], OpenValues[index], HighValues[index], LowValues[index], CloseValues[index]);
+
         public List<TX> XValues { get; } = new List<TX>();
         public List<TY> OpenValues { get; } = new List<TY>();
         public List<TY> HighValues { get; } = new List<TY>();

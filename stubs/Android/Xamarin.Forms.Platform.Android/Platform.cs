@@ -1,7 +1,8 @@
 // Stand-in for Xamarin.Forms.Platform.Android's Platform and FormsAppCompatActivity: the headless
 // screen. It keeps the modal stack, tells pages when they appear and disappear, creates the
 // [ExportRenderer] renderer of each element shown and hands it the element, prints the page shown
-// each time it changes, and answers alerts with their cancel button, as no one is at the screen.
+// each time it changes, and puts alerts to the person at the screen (Screen.cs), or answers them
+// with their cancel button when no one is there.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -26,6 +27,7 @@ namespace Xamarin.Forms.Platform.Android
         protected void LoadApplication(Application application)
         {
             this.application = application;
+            Platform.Activity = this;
             Platform.Attach(application);
         }
 
@@ -45,14 +47,18 @@ namespace Xamarin.Forms.Platform.Android
             application?.SendSleep();
         }
 
+        /// <summary>Back goes to the top modal page, which closes when it does not handle it, else to the main page.</summary>
         public override void OnBackPressed()
         {
-            if (application?.MainPage?.SendBackButtonPressed() != true)
+            var modal = application?.NavigationProxy.ModalStack.LastOrDefault();
+            if (modal != null && !modal.SendBackButtonPressed())
+                application.NavigationProxy.PopModalAsync();
+            else if (modal == null && application?.MainPage?.SendBackButtonPressed() != true)
                 base.OnBackPressed();
         }
     }
 
-    public class Platform : INavigation
+    public partial class Platform : INavigation
     {
         private static Platform current;
         private readonly Application application;
@@ -72,15 +78,11 @@ namespace Xamarin.Forms.Platform.Android
                     Refresh();
             };
             MessagingCenter.Subscribe<Page, AlertArguments>(this, Page.AlertSignalName, (page, alert) =>
-            {
-                Console.WriteLine($"[Alert] {alert.Title}: {alert.Message} [{alert.Accept}] [{alert.Cancel}] -> {alert.Cancel}");
-                alert.SetResult(false);
-            });
+                Ask($"[Alert] {alert.Title}: {alert.Message} [{alert.Accept}] [{alert.Cancel}]", new[] { alert.Accept, alert.Cancel }, alert.Cancel, answer => alert.SetResult(answer == alert.Accept)));
             MessagingCenter.Subscribe<Page, ActionSheetArguments>(this, Page.ActionSheetSignalName, (page, sheet) =>
-            {
-                Console.WriteLine($"[ActionSheet] {sheet.Title}: {string.Join(" | ", sheet.Buttons)} -> {sheet.Cancel}");
-                sheet.SetResult(sheet.Cancel);
-            });
+                Ask($"[ActionSheet] {sheet.Title}: {string.Join(" | ", sheet.Buttons)}", sheet.Buttons.Concat(new[] { sheet.Destruction, sheet.Cancel }).ToArray(), sheet.Cancel, sheet.SetResult));
+            PopupNavigation.Instance.Pushed += (s, e) => Refresh();
+            PopupNavigation.Instance.Popped += (s, e) => Refresh();
         }
 
         public static Context Context { get; internal set; }
@@ -162,7 +164,9 @@ namespace Xamarin.Forms.Platform.Android
                 renderers[element].Dispose();
                 renderers.Remove(element);
             }
-            foreach (var page in shown)
+            foreach (var list in rows.Keys.Where(e => !alive.Contains(OwnerPage(e))).ToList())
+                rows.Remove(list);
+            foreach (var page in shown.Concat(PopupNavigation.Instance.PopupStack))
                 Render(page);
             foreach (var page in shown)
                 page.SendAppearing();
@@ -189,7 +193,7 @@ namespace Xamarin.Forms.Platform.Android
                 multi.CurrentPageChanged += (s, e) => Refresh();
             page.DescendantAdded += (s, e) =>
             {
-                if (shown.Contains(page))
+                if (shown.Contains(page) || PopupNavigation.Instance.PopupStack.Contains(page))
                     Render(e.Element);
             };
         }
@@ -212,13 +216,14 @@ namespace Xamarin.Forms.Platform.Android
             }
             foreach (var child in ((IElementController)element).LogicalChildren.Where(c => !(c is Page)))
                 Render(child);
+            MakeRows(element);
         }
 
         private void Print()
         {
             string Describe(Page page) => $"{page.GetType().Name} \"{page.Title}\""
                 + (page is TabbedPage tabs ? " [" + string.Join(" | ", tabs.Children.Select(c => c.Title)) + "]" : "");
-            var text = string.Join(" > ", shown.Select(Describe));
+            var text = string.Join(" > ", shown.Select(Describe)) + string.Concat(PopupNavigation.Instance.PopupStack.Select(p => " + " + Describe(p)));
             if (text != lastPrinted && text.Length > 0)
                 Console.WriteLine($"[Screen] {text}");
             lastPrinted = text;

@@ -59,6 +59,9 @@ namespace Android.Views
 
         public bool HasFocus { get; private set; }
 
+        /// <summary>What the view shows, in words, for those who cannot see it.</summary>
+        public virtual string ContentDescription { get; set; }
+
         public void SetPadding(int left, int top, int right, int bottom)
         {
         }
