@@ -95,7 +95,7 @@ public static class StandInServer
         app.MapGet("/api/v1.0/posts/search", (HttpContext context, string? query, int? hitsPerPage, string? filters) =>
         {
             var facets = Facets(filters);
-            var hits = posts.Where(p => (query == null || ((string)p["title"]! + " " + (string)p["summary"]!).Contains(query, StringComparison.OrdinalIgnoreCase))
+            var hits = posts.Where(p => (query == null || Searchable(p).Contains(query, StringComparison.OrdinalIgnoreCase))
                     && facets.All(group => group.Any(f => Matches(p, f.Key, f.Value))))
                 .OrderBy(p => (double)p["hoursAgo"]!)
                 .Take(hitsPerPage ?? 20)
@@ -141,8 +141,10 @@ public static class StandInServer
         {
             post["id"] ??= Guid.NewGuid().ToString();
             post["hoursAgo"] = 0d;
+            Complete(post, data["posts"]![0]!.AsObject());
             posts.Enqueue(post);
-            await hub.Clients.Group(NewsHub.Language((string?)post["culture"])).SendAsync(config["PostPushEvent"]!, post["id"]!.ToString());
+            // Announced to the apps whose list shows the post: those of its culture's language.
+            await hub.Clients.Group((string)post["culture"]!).SendAsync(config["PostPushEvent"]!, post["id"]!.ToString());
             return Results.Json(post);
         });
 
@@ -150,6 +152,7 @@ public static class StandInServer
         {
             calendarEvent["id"] ??= Guid.NewGuid().ToString();
             calendarEvent["eventId"] ??= Guid.NewGuid().ToString();
+            Complete(calendarEvent, data["events"]![0]!.AsObject());
             events.Enqueue(calendarEvent);
             await hub.Clients.All.SendAsync(config["CalendarPushEvent"]!, calendarEvent["id"]!.ToString());
             return Results.Json(calendarEvent);
@@ -163,6 +166,18 @@ public static class StandInServer
 
     private static JsonObject Pick(JsonObject source, params string[] names) =>
         new(names.Select(n => KeyValuePair.Create(n, source[n]?.DeepClone())));
+
+    /// <summary>A post's searchable text: title, summary, content and tags.</summary>
+    private static string Searchable(JsonObject post) =>
+        string.Join(" ", new[] { post["title"], post["summary"], post["content"] }.Select(v => (string?)v).Concat(post["tags"]!.AsArray().Select(t => (string?)t)));
+
+    /// <summary>Gives a posted item each field of the data file's items that it leaves out, empty.</summary>
+    private static void Complete(JsonObject posted, JsonObject like)
+    {
+        foreach (var (name, value) in like)
+            if (!posted.ContainsKey(name))
+                posted[name] = value is JsonArray ? new JsonArray() : value?.GetValueKind() == System.Text.Json.JsonValueKind.String ? "" : null;
+    }
 
     internal static string Num(double value) => value.ToString("0.########", CultureInfo.InvariantCulture);
 
@@ -205,7 +220,7 @@ public static class StandInServer
             ["id"] = (string)e["eventId"]!, ["name"] = (string)e["name"]!, ["description"] = (string?)e["description"],
             ["htmlDescription"] = $"<p>{e["description"]}</p>", ["internationalCountryCode"] = (string)e["country"]!,
             ["countryName"] = (string?)e["countryName"], ["currencyId"] = (string?)e["currency"], ["symbol"] = (string?)e["currency"],
-            ["potencySymbol"] = "%", ["isSpeech"] = false, ["isReport"] = false
+            ["potencySymbol"] = (string?)e["potencySymbol"], ["isSpeech"] = false, ["isReport"] = false
         }
     };
 }

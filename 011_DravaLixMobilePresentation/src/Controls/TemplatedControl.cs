@@ -3,7 +3,8 @@ using Xamarin.Forms;
 namespace DravaLix.Mobile.Presentation.Controls
 {
     /// <summary>
-    /// Shows Item through ItemTemplate; a template whose root is a cell gives the cell's view.
+    /// Shows Item through ItemTemplate; a template whose root is a cell gives the cell's view, and
+    /// the cell keeps the item as its binding context, as a list gives it to its cells.
     /// </summary>
     public class TemplatedControl : ContentView
     {
@@ -17,6 +18,7 @@ namespace DravaLix.Mobile.Presentation.Controls
         public static View CreateView(DataTemplate template, object item)
         {
             var content = (template is DataTemplateSelector selector ? selector.SelectTemplate(item, null) : template).CreateContent();
+            ((BindableObject)content).BindingContext = item;
             var view = content as View ?? ((ViewCell)content).View;
             view.BindingContext = item;
             return view;

@@ -69,7 +69,8 @@ namespace DravaLix.Mobile.Presentation.DataTemplates
                 propertyName: nameof(DecimalPlaces),
                 returnType: typeof(int),
                 declaringType: typeof(RatesTableItemView),
-                defaultValue: 0);
+                defaultValue: 0,
+                propertyChanged: (bindable, oldValue, newValue) => { (bindable as RatesTableItemView)?.OnDecimalPlacesChanged(); });
 
         public int DecimalPlaces
         {
@@ -143,6 +144,17 @@ namespace DravaLix.Mobile.Presentation.DataTemplates
         }
 
         /// <summary>
+        /// A price that came before its decimal places is formatted again when they come.
+        /// </summary>
+        private void OnDecimalPlacesChanged()
+        {
+            if (LastTitle != null && LastTitle != "0")
+            {
+                LastLabel.Text = LastToString(LastTitle);
+            }
+        }
+
+        /// <summary>
         /// A "0" is skipped here too, so the last non-zero percentage stays on screen.
         /// </summary>
         private void OnChangePercentTitleChanged(object oldValue, object newValue)
@@ -195,12 +207,12 @@ namespace DravaLix.Mobile.Presentation.DataTemplates
         }
 
         /// <summary>
-        /// A null value reads as 0. The string is parsed with the invariant culture, so "1.5" is
-        /// always read with a dot separator.
+        /// A null value reads as 0. The string is parsed with the current culture, the one the
+        /// binding wrote the price in.
         /// </summary>
         private double ParseValue(object value)
         {
-            return value != null ? double.Parse(value as string, CultureInfo.InvariantCulture) : 0.00;
+            return value != null ? double.Parse(value as string, CultureInfo.CurrentCulture) : 0.00;
         }
 
         /// <summary>
@@ -217,12 +229,12 @@ namespace DravaLix.Mobile.Presentation.DataTemplates
         }
 
         /// <summary>
-        /// This parses with NumberStyles.Any and the invariant culture. Text that does not parse is
-        /// shown as "-".
+        /// This parses with NumberStyles.Any and the current culture, the one the binding wrote the
+        /// price in. Text that does not parse is shown as "-".
         /// </summary>
         private string LastToString(object obj)
         {
-            if(!double.TryParse(obj as string, NumberStyles.Any, CultureInfo.InvariantCulture, out double number))
+            if(!double.TryParse(obj as string, NumberStyles.Any, CultureInfo.CurrentCulture, out double number))
             {
                 return "-";
             }

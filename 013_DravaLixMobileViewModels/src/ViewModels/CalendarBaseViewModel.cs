@@ -164,11 +164,11 @@ namespace DravaLix.Mobile.ViewModels.ViewModels
 		}
 		/// <summary>
 		/// Always reports success; failures inside LoadEventDates are logged and reflected in
-		/// IsLoaded instead of the return value.
+		/// IsLoaded instead of the return value. With no filter given, the saved one is used.
 		/// </summary>
 		public override async Task<bool> InitializeDataAsync(object parameter = null)
 		{
-			await LoadEventDates(iCalendarFilterMapper.Convert(parameter as Domain.Entities.Calendar.CalendarFilter));
+			await LoadEventDates(iCalendarFilterMapper.Convert(parameter as Domain.Entities.Calendar.CalendarFilter ?? savedFilter));
 			return true;
 		}
 		public override async Task OnReturnFromView(object parameter = null)

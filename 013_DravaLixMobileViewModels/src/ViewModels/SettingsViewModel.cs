@@ -231,14 +231,20 @@ namespace DravaLix.Mobile.ViewModels.ViewModels
         }
 
         /// <summary>
-        /// Switching the bound toggle off is expected to fire the toggled command. That
-        /// unsubscribes every event and, because of the flag set here, then clears the local store.
+        /// Switching the bound toggle off fires the toggled command. That unsubscribes every event
+        /// and, because of the flag set here, then clears the local store. A toggle already off
+        /// fires nothing, so the events are unsubscribed and cleared here.
         /// </summary>
         private async Task RemoveAndDeactivateCalendarNotifications()
         {
+            var alreadyOff = !CalendarNotificationsIsActive;
             CalendarNotificationsIsActive = false;
             iUserConfigurationService.CalendarNotificationsIsActive = false;
             mustRemoveAtCancel = true;
+            if (alreadyOff)
+            {
+                await UnsubscribeAllCalendarNotifications();
+            }
         }
 
         #endregion

@@ -2,7 +2,9 @@
 // calls. Handshake sends the given fields and waits for the server's reply, throwing when it is
 // refused; a background loop then holds a /meta/connect open and hands each message that arrives
 // to the listeners of its channel: meta replies to those added with AddListener, data to those
-// subscribed. Subscriptions asked for before the handshake are sent after it.
+// subscribed. Subscriptions asked for before the handshake are sent after it. A refused connect
+// follows the server's advice: handshake again with the same fields when told to, and wait the
+// advised interval before the next try.
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -79,6 +81,7 @@ namespace CometD.NetCore.Client
         private readonly CancellationTokenSource stop = new CancellationTokenSource();
         private int messageId;
         private string clientId;
+        private IDictionary<string, object> handshakeFields;
 
         public BayeuxClient(string url, IList<ClientTransport> transports) => this.url = url;
 
@@ -87,13 +90,20 @@ namespace CometD.NetCore.Client
         /// <summary>Sends the handshake with the given fields and waits for the reply; a refused one throws.</summary>
         public void Handshake(IDictionary<string, object> fields)
         {
+            handshakeFields = fields;
+            Shake();
+            Task.Run(ConnectLoop);
+        }
+
+        private void Shake()
+        {
             var handshake = new JObject
             {
                 ["channel"] = "/meta/handshake",
                 ["version"] = "1.0",
                 ["supportedConnectionTypes"] = new JArray("long-polling")
             };
-            foreach (var field in fields ?? new Dictionary<string, object>())
+            foreach (var field in handshakeFields ?? new Dictionary<string, object>())
                 handshake[field.Key] = field.Value == null ? JValue.CreateNull() : JToken.FromObject(field.Value);
             var reply = Send(handshake).GetAwaiter().GetResult().FirstOrDefault(m => m.Channel == "/meta/handshake");
             if (reply == null || !true.Equals(reply["successful"]))
@@ -106,7 +116,6 @@ namespace CometD.NetCore.Client
             Dispatch(reply);
             foreach (var channel in channels.Values.Where(c => c.Subscribers.Count > 0))
                 _ = SendMeta("/meta/subscribe", channel.Id);
-            Task.Run(ConnectLoop);
         }
 
         public IClientSessionChannel GetChannel(string channelId) => channels.GetOrAdd(channelId, id => new SessionChannel(this, id));
@@ -126,8 +135,12 @@ namespace CometD.NetCore.Client
             {
                 try
                 {
-                    foreach (var message in await Send(new JObject { ["channel"] = "/meta/connect", ["clientId"] = clientId, ["connectionType"] = "long-polling" }, stop.Token))
+                    var replies = await Send(new JObject { ["channel"] = "/meta/connect", ["clientId"] = clientId, ["connectionType"] = "long-polling" }, stop.Token);
+                    foreach (var message in replies)
                         Dispatch(message);
+                    var reply = replies.FirstOrDefault(m => m.Channel == "/meta/connect");
+                    if (reply != null && !true.Equals(reply["successful"]))
+                        await FollowAdvice(reply.TryGetValue("advice", out var advice) ? advice as JObject : null);
                 }
                 catch (Exception) when (Connected)
                 {
@@ -137,6 +150,17 @@ namespace CometD.NetCore.Client
                 {
                 }
             }
+        }
+
+        /// <summary>Waits the advised interval (a second when none is given), then handshakes again or stops, as advised.</summary>
+        private async Task FollowAdvice(JObject advice)
+        {
+            await Task.Delay(advice?.Value<int?>("interval") ?? 1000, stop.Token);
+            var reconnect = advice?.Value<string>("reconnect");
+            if (reconnect == "none")
+                Connected = false;
+            else if (reconnect == "handshake")
+                Shake();
         }
 
         internal async Task SendMeta(string channel, string subscription)

@@ -61,7 +61,7 @@ namespace DravaLix.Mobile.Tests.ServiceLibrary
             var detail = await posts.GetByIdAsync(byTags[0].Id);
 
             Assert.Equal(new[] { "Gold consolidates near its record high", "Oil slips on higher stock levels" }, byTags.Select(p => p.Title));
-            Assert.All(byText, p => Assert.Contains("Bitcoin", p.Title));
+            Assert.Contains(byText, p => p.Title.Contains("Bitcoin"));
             Assert.Equal(2, limited.Count());
             Assert.Contains("<p>Gold consolidates", detail.Content);
         }
