@@ -19,7 +19,7 @@ using View = Android.Views.View;
 namespace DravaLix.Mobile.Base.Droid.Renderers
 {
     /// <summary>
-    /// Bottom tab bar that turns off shift mode and puts badges on the Home and Notifications tabs.
+    /// Bottom tab bar that turns off shift mode and puts badges on the News and Calendar tabs.
     /// </summary>
     public class BottomNavTabRenderer : TabbedPageRenderer
     {

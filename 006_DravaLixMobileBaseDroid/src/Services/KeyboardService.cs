@@ -8,8 +8,8 @@ namespace DravaLix.Mobile.Base.Droid.Services
     public class KeyboardService : IKeyboardService
     {
         /// <summary>
-        /// Hides the keyboard of the current activity; does nothing when there is none or the input
-        /// method manager is not available.
+        /// Hides the keyboard of the current activity, which must be set; does nothing when the
+        /// input method manager is not available.
         /// </summary>
         public void HideKeyboard()
         {

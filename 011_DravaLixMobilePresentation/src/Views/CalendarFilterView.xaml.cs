@@ -18,7 +18,7 @@ namespace DravaLix.Mobile.Presentation.Views
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class CalendarFilterView : BaseContentPage
     {
-        public CalendarFilterView(ILogger iLogger) : base(iLogger)
+        CalendarFilterView(ILogger iLogger) : base(iLogger)
         {
             try
             {

@@ -1,7 +1,8 @@
 namespace DravaLix.Mobile.Presentation.Resources.Enums
 {
     /// <summary>
-    /// Where an image is shown; spelled as the screens use it.
+    /// Where an image is shown; spelled as the screens use it (App.xaml writes Close, the
+    /// language popup close).
     /// </summary>
     public enum ImageType
     {
@@ -16,6 +17,7 @@ namespace DravaLix.Mobile.Presentation.Resources.Enums
         NavigationBar,
         BottonMenu,
         Close,
+        close,
         StaticBanner,
         Svg,
         Resource,

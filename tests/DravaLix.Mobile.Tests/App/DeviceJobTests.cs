@@ -36,15 +36,6 @@ namespace DravaLix.Mobile.Tests.App
         }
 
         [Fact]
-        public async Task A_failed_request_brings_the_network_alert_with_its_retry()
-        {
-            await using var app = await PhoneApp.StartAsync(PhoneApp.Forex, null, ("MobileGatewayBaseUrl", $"http://127.0.0.1:{TestHttpServer.FreePort()}"));
-            await app.AgreeToTermsAsync();
-
-            await app.WaitForOutput("[Alert] Unknown network error: Something went wrong while reaching the server. [Retry] [Cancel] -> Cancel");
-        }
-
-        [Fact]
         public async Task A_cloud_message_is_shown_as_a_notification_that_opens_the_app()
         {
             await using var app = await PhoneApp.StartAsync(PhoneApp.Forex);

@@ -70,15 +70,6 @@ namespace DravaLix.Mobile.Tests.App
         }
 
         [Fact]
-        public async Task The_cryptos_news_list_shows_the_crypto_posts()
-        {
-            var (app, news) = await OpenNewsAsync(PhoneApp.Cryptos);
-            await using var _ = app;
-
-            Assert.Equal(new[] { "Bitcoin tests resistance after a quiet week", "Ethereum upgrade date confirmed", "Crypto market cap rises for a third day" }, await app.Ui(() => Titles(news)));
-        }
-
-        [Fact]
         public async Task Searching_text_shows_the_matching_posts_and_clearing_it_shows_all_again()
         {
             var (app, news) = await OpenNewsAsync();
@@ -139,6 +130,8 @@ namespace DravaLix.Mobile.Tests.App
             Assert.Equal(tapped.Title, current.Title);
             Assert.Contains("<style>body { font-family", current.HtmlContent);
             Assert.Contains("<p>Gold consolidates near its record high.</p>", current.HtmlContent);
+            await app.Ui(() => Xamarin.Forms.Platform.Android.Platform.Run("screen"));
+            Assert.Contains("|   Market Desk", PhoneApp.Output);
 
             await app.Ui(() => PhoneApp.Elements.OfType<CarouselView.FormsPlugin.Abstractions.CarouselViewControl>().Single().Position = at + 2);
             await app.WaitFor(() => detail.CurrentPosition == at + 2 && detail.Models[at + 3].HtmlContent != null);

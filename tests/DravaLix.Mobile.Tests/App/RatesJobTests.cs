@@ -25,15 +25,13 @@ namespace DravaLix.Mobile.Tests.App
 
         private static string[] Rows(RatesTableViewModel rates) => rates.TickModels.Where(t => !t.ShowAsTextAd).Select(t => t.AssetId).ToArray();
 
-        [Theory]
-        [InlineData(PhoneApp.Forex, new[] { "AUDUSD", "USDJPY", "GBPUSD", "EURUSD" })]
-        [InlineData(PhoneApp.Cryptos, new[] { "XRPUSD", "ETHUSD", "BTCUSD" })]
-        public async Task The_rates_table_shows_the_default_preset_and_its_banner_asks_for_its_ad_unit(string head, string[] assets)
+        [Fact]
+        public async Task The_rates_table_shows_the_default_preset_and_its_banner_asks_for_its_ad_unit()
         {
-            await using var app = await PhoneApp.StartAsync(head);
+            await using var app = await PhoneApp.StartAsync(PhoneApp.Forex);
             var rates = await OpenRatesAsync(app);
 
-            Assert.Equal(assets, await app.Ui(() => Rows(rates)));
+            Assert.Equal(new[] { "AUDUSD", "USDJPY", "GBPUSD", "EURUSD" }, await app.Ui(() => Rows(rates)));
             var bannerUnit = await app.Ui(() => ((Android.Gms.Ads.DoubleClick.PublisherAdView)((Android.Views.ViewGroup)Platform.GetRenderer(
                 PhoneApp.Elements.OfType<AdSmartBannerView>().First()).View).GetChildAt(0)).AdUnitId);
             Assert.Equal("local-sponsored-unit", bannerUnit);

@@ -10,6 +10,7 @@ using DravaLix.Mobile.ServiceLibrary.Services.Contracts;
 using DravaLix.Mobile.Tests.Helpers;
 using DravaLix.Mobile.ViewModels.ViewModels;
 using Xamarin.Forms;
+using Xamarin.Forms.Platform.Android;
 using Xunit;
 
 namespace DravaLix.Mobile.Tests.App
@@ -80,13 +81,29 @@ namespace DravaLix.Mobile.Tests.App
         }
 
         [Fact]
-        public async Task Unsubscribing_all_asks_first_and_contact_support_opens_the_browser()
+        public async Task Unsubscribing_all_with_notifications_off_clears_the_saved_events_once_confirmed_and_contact_support_opens_the_browser()
         {
             var (app, settings) = await OpenSettingsAsync();
             await using var _ = app;
+            var saved = new Event { Id = Guid.NewGuid(), Name = "Retail Sales" };
+            var events = PhoneApp.Resolve<ISubscribedEventLocalDatabase>();
+            await events.SaveAsync(saved);
 
-            await app.Ui(() => PhoneApp.Elements.OfType<Button>().Single(b => b.Command == settings.UnsubscribeAllNotificationsCommand).SendClicked());
-            await app.WaitForOutput("[Alert] Settings: Do you want to cancel all calendar notifications? [Confirm] [Cancel] -> Cancel");
+            await app.Ui(() => Platform.ReadsCommands = true);
+            try
+            {
+                await app.Ui(() => PhoneApp.Elements.OfType<Button>().Single(b => b.Command == settings.UnsubscribeAllNotificationsCommand).SendClicked());
+                await app.WaitForOutput("[Alert] Settings: Do you want to cancel all calendar notifications? [Confirm] [Cancel] (answer <button>)");
+                await app.Ui(() => Platform.Run("answer Confirm"));
+                await app.WaitForOutput($"[Firebase] unsubscribed from topic {$"FX{saved.Id}".ToUpper()}");
+                for (var i = 0; i < 100 && (await events.GetAsync()).Any(e => e.Id == saved.Id); i++)
+                    await Task.Delay(50);
+                Assert.DoesNotContain(await events.GetAsync(), e => e.Id == saved.Id);
+            }
+            finally
+            {
+                await app.Ui(() => Platform.ReadsCommands = false);
+            }
 
             await app.Ui(() => PhoneApp.Elements.OfType<Button>().Single(b => b.Command == settings.ContactSupportCommand).SendClicked());
             await app.WaitForOutput($"[Browser] SystemPreferred {PhoneApp.ServerUrl.TrimEnd('/')}/support");

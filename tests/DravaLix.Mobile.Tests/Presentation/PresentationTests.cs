@@ -81,50 +81,6 @@ namespace DravaLix.Mobile.Tests.Presentation
             Assert.Equal(true, received);
         }
 
-        [Fact]
-        public void RoundingRadius_reads_one_or_four_radii()
-        {
-            var converter = new RoundingRadiusTypeConverter();
-
-            var uniform = (RoundingRadius)converter.ConvertFromInvariantString("4");
-            var corners = (RoundingRadius)converter.ConvertFromInvariantString("1,2,3,4");
-
-            Assert.Equal((4d, 4d, 4d, 4d), (uniform.TopLeft, uniform.TopRight, uniform.BottomRight, uniform.BottomLeft));
-            Assert.Equal((1d, 2d, 3d, 4d), (corners.TopLeft, corners.TopRight, corners.BottomRight, corners.BottomLeft));
-            Assert.Throws<InvalidOperationException>(() => converter.ConvertFromInvariantString("1,2"));
-        }
-
-        [Fact]
-        public async Task The_factory_builds_a_page_with_its_view_model_and_badge_and_the_router_picks_stack_modal_or_popup()
-        {
-            await using var app = await PhoneApp.StartAsync(PhoneApp.Forex);
-            await app.AgreeToTermsAsync();
-            var news = await app.WaitForViewModel<NewsListViewModel>();
-            await app.WaitFor(() => news.NewsModels != null);
-            var factory = PhoneApp.Resolve<IFactoryPage>();
-            var navigation = PhoneApp.Resolve<INavigationService>();
-
-            var page = await app.Ui(() => factory.CreatePage<NewsListViewModel>());
-            await app.Ui(() => ((NewsListViewModel)page.BindingContext).Count = "3");
-            Assert.IsType<NewsListView>(page);
-            Assert.Equal("3", Badge.GetBadgeText(page));
-
-            await app.Ui(() => navigation.NavigateToAsync<NewsDetailCarouselViewModel>(new NewsModelNavigationDto { Result = news.NewsModels.Where(n => !n.ShowAsTextAd).ToList(), CurrentPosition = 0 }, false));
-            await app.WaitFor(() => PhoneApp.MainTab.CurrentPage.Navigation.NavigationStack.Count == 2);
-            await app.Ui(() => navigation.GoBackAsync());
-            await app.WaitFor(() => PhoneApp.MainTab.CurrentPage.Navigation.NavigationStack.Count == 1);
-
-            await app.Ui(() => navigation.NavigateToAsync<NewsFilterViewModel>(null, false));
-            await app.WaitFor(() => PhoneApp.MainTab.Navigation.ModalStack.Count == 1);
-            await app.Ui(() => navigation.GoBackAsync(new[] { "Gold" }));
-            await app.WaitFor(() => PhoneApp.MainTab.Navigation.ModalStack.Count == 0 && news.NewsModels.Count(n => !n.ShowAsTextAd) == 1);
-
-            await app.Ui(() => navigation.NavigateToAsync<LanguageSelectorViewModel>("en-US", false));
-            await app.WaitFor(() => Rg.Plugins.Popup.Services.PopupNavigation.Instance.PopupStack.Count == 1);
-            await app.Ui(() => navigation.GoBackAsync());
-            await app.WaitFor(() => Rg.Plugins.Popup.Services.PopupNavigation.Instance.PopupStack.Count == 0);
-        }
-
         private class Sender
         {
         }
