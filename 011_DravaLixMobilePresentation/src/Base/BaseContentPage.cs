@@ -6,11 +6,13 @@ namespace DravaLix.Mobile.Presentation.Base
 {
     /// <summary>
     /// A page whose title and icon come from its view model, and which tells the view model when
-    /// it appears and disappears.
+    /// it appears and disappears. A tab's page brought forward by its tab is told by its tabbed
+    /// page; one that comes back from under another page is told here.
     /// </summary>
     public class BaseContentPage : ContentPage
     {
         protected readonly ILogger iLogger;
+        private bool covered;
 
         public BaseContentPage()
         {
@@ -25,12 +27,24 @@ namespace DravaLix.Mobile.Presentation.Base
         protected override void OnAppearing()
         {
             base.OnAppearing();
-            _ = (BindingContext as BaseViewModel)?.OnAppearing();
+            if (covered || !(Parent is TabbedPage || Parent is NavigationPage navigation && navigation.RootPage == this && navigation.Parent is TabbedPage))
+            {
+                _ = (BindingContext as BaseViewModel)?.OnAppearing();
+            }
         }
 
         protected override void OnDisappearing()
         {
             base.OnDisappearing();
+            // Still on its tab, the page is covered rather than left.
+            covered = true;
+            for (Element child = this; child.Parent != null; child = child.Parent)
+            {
+                if (child.Parent is TabbedPage tabs && tabs.CurrentPage != child)
+                {
+                    covered = false;
+                }
+            }
             (BindingContext as BaseViewModel)?.OnDisappearing();
         }
     }
