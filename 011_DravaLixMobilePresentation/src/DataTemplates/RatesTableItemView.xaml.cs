@@ -207,12 +207,12 @@ namespace DravaLix.Mobile.Presentation.DataTemplates
         }
 
         /// <summary>
-        /// A null value reads as 0. The string is parsed with the current culture, the one the
+        /// A null value reads as 0. The string is parsed with the UI culture, the one the
         /// binding wrote the price in.
         /// </summary>
         private double ParseValue(object value)
         {
-            return value != null ? double.Parse(value as string, CultureInfo.CurrentCulture) : 0.00;
+            return value != null ? double.Parse(value as string, CultureInfo.CurrentUICulture) : 0.00;
         }
 
         /// <summary>
@@ -229,12 +229,12 @@ namespace DravaLix.Mobile.Presentation.DataTemplates
         }
 
         /// <summary>
-        /// This parses with NumberStyles.Any and the current culture, the one the binding wrote the
+        /// This parses with NumberStyles.Any and the UI culture, the one the binding wrote the
         /// price in. Text that does not parse is shown as "-".
         /// </summary>
         private string LastToString(object obj)
         {
-            if(!double.TryParse(obj as string, NumberStyles.Any, CultureInfo.CurrentCulture, out double number))
+            if(!double.TryParse(obj as string, NumberStyles.Any, CultureInfo.CurrentUICulture, out double number))
             {
                 return "-";
             }

@@ -1,5 +1,7 @@
+using System.Globalization;
 using System.Linq;
 using System.Threading.Tasks;
+using DravaLix.Mobile.Presentation.DataTemplates;
 using DravaLix.Mobile.Presentation.Views;
 using DravaLix.Mobile.ServiceLibrary.Services.Contracts;
 using DravaLix.Mobile.Tests.Helpers;
@@ -35,6 +37,33 @@ namespace DravaLix.Mobile.Tests.App
             var bannerUnit = await app.Ui(() => ((Android.Gms.Ads.DoubleClick.PublisherAdView)((Android.Views.ViewGroup)Platform.GetRenderer(
                 PhoneApp.Elements.OfType<AdSmartBannerView>().First()).View).GetChildAt(0)).AdUnitId);
             Assert.Equal("local-sponsored-unit", bannerUnit);
+        }
+
+        [Fact]
+        public async Task A_rates_row_reads_its_price_in_the_culture_it_was_written_in_and_shows_the_decimals_that_come_after_it()
+        {
+            await using var app = await PhoneApp.StartAsync(PhoneApp.Forex);
+            await OpenRatesAsync(app);
+
+            var shown = await app.Ui(() =>
+            {
+                // The app in Spanish: its binding writes the price as "0,63549".
+                var culture = CultureInfo.CurrentUICulture;
+                CultureInfo.CurrentUICulture = new CultureInfo("es-ES");
+                try
+                {
+                    // Bound in the rates table's order: the price first, then the asset's decimals.
+                    var row = new RatesTableItemView { BindingContext = new { Last = 0.63549, DecimalPlaces = 5 } };
+                    row.SetBinding(RatesTableItemView.LastTitleProperty, new Xamarin.Forms.Binding("Last"));
+                    row.SetBinding(RatesTableItemView.DecimalPlacesProperty, new Xamarin.Forms.Binding("DecimalPlaces"));
+                    return ((Xamarin.Forms.Label)row.FindByName("LastLabel")).Text;
+                }
+                finally
+                {
+                    CultureInfo.CurrentUICulture = culture;
+                }
+            });
+            Assert.Equal("0.635490", shown);
         }
 
         [Fact]
