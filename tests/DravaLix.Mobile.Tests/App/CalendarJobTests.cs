@@ -5,6 +5,7 @@ using System.Net.Http.Json;
 using System.Threading.Tasks;
 using DravaLix.Mobile.Domain.RepositoryContracts;
 using DravaLix.Mobile.Presentation.Controls;
+using DravaLix.Mobile.ServiceLibrary.Services.Contracts;
 using DravaLix.Mobile.Tests.Helpers;
 using DravaLix.Mobile.ViewModels.Models;
 using DravaLix.Mobile.ViewModels.ViewModels;
@@ -87,6 +88,14 @@ namespace DravaLix.Mobile.Tests.App
             await app.WaitFor(() => thisWeek.CalendarDayModels?.SelectMany(d => d).All(e => e.Volatility >= 3) == true);
             var events = await EventsOf(app, thisWeek);
             Assert.Contains(events, e => e.CountryCode == "JP" || e.CountryCode == "DE");
+
+            // A setting that forces a reload keeps the saved filter.
+            var before = await app.Ui(() => thisWeek.CalendarDayModels);
+            PhoneApp.Resolve<IUserConfigurationService>().LocaltimezoneIsActive = true;
+            await app.Ui(() => tabs.CurrentPage = tabs.Children[1]);
+            await app.Ui(() => tabs.CurrentPage = tabs.Children[2]);
+            await app.WaitFor(() => thisWeek.CalendarDayModels != before && !thisWeek.IsRefreshing);
+            Assert.All(await EventsOf(app, thisWeek), e => Assert.True(e.Volatility >= 3));
             await PhoneApp.Resolve<ICalendarFilterLocalDatabase>().DeleteAsync();
         }
 
