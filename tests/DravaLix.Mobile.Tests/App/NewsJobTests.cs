@@ -140,8 +140,9 @@ namespace DravaLix.Mobile.Tests.App
             await app.WaitForOutput($"[Share] Share forex news");
             Assert.Contains(PhoneApp.Output, l => l.StartsWith("[Share]") && l.EndsWith($"/news/{detail.Models[at + 2].Id}"));
 
-            await app.Ui(() => detail.TagTappedCommand.Execute("Gold"));
-            await app.WaitFor(() => PhoneApp.Shown.BindingContext == news && news.TextToSearch == "Gold" && Titles(news).Length == 1);
+            // A tag found in no title: the search finds the posts that carry it.
+            await app.Ui(() => detail.TagTappedCommand.Execute("Central banks"));
+            await app.WaitFor(() => PhoneApp.Shown.BindingContext == news && news.TextToSearch == "Central banks" && Titles(news).Length == 2);
             Assert.Contains("[Keyboard] hidden", PhoneApp.Output);
         }
     }
