@@ -53,7 +53,9 @@ namespace DravaLix.Mobile.Presentation.Behaviors
         {
             var parameter = CommandParameter ?? (Converter != null ? Converter.Convert(eventArgs, typeof(object), null, null) : eventArgs);
             if (Command?.CanExecute(parameter) == true)
+            {
                 Command.Execute(parameter);
+            }
         }
     }
 }

@@ -50,7 +50,9 @@ namespace DravaLix.Mobile.Presentation.Controls
         public void Select(int index)
         {
             if (index == SelectedIndex && !CanUnselect)
+            {
                 return;
+            }
             SelectedIndex = index == SelectedIndex ? -1 : index;
             OptionChangedCommand?.Execute(null);
         }
@@ -60,7 +62,9 @@ namespace DravaLix.Mobile.Presentation.Controls
             var selector = (OptionSelector)bindable;
             selector.row.Children.Clear();
             foreach (var (option, index) in (selector.Options?.Cast<object>() ?? Enumerable.Empty<object>()).Select((o, i) => (o, i)))
+            {
                 selector.row.Children.Add(new Button { Text = option?.ToString(), Command = new Command(() => selector.Select(index)) });
+            }
             OnChanged(bindable, oldValue, newValue);
         }
 

@@ -26,9 +26,13 @@ namespace DravaLix.Mobile.Presentation.Controls
             var tagView = (TagView)bindable;
             tagView.Children.Clear();
             if (tagView.TagItemTemplate == null)
+            {
                 return;
+            }
             foreach (var item in tagView.TagItems?.Cast<object>() ?? Enumerable.Empty<object>())
+            {
                 tagView.Children.Add(TemplatedControl.CreateView(tagView.TagItemTemplate, item));
+            }
         }
     }
 }

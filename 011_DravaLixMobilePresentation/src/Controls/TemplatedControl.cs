@@ -28,7 +28,9 @@ namespace DravaLix.Mobile.Presentation.Controls
         {
             var control = (TemplatedControl)bindable;
             if (control.ItemTemplate != null && control.Item != null)
+            {
                 control.Content = CreateView(control.ItemTemplate, control.Item);
+            }
         }
     }
 }

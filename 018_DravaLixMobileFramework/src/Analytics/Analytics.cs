@@ -24,10 +24,14 @@ namespace DravaLix.Mobile.Framework.Analytics
         public void TrackScreen(string screenName, bool mapScreenName = false)
         {
             if (mapScreenName)
+            {
                 screenName = ServiceLocator.Resolve<IAnalyticsScreenMapper>().Convert(screenName);
+            }
 
             if (screenName != null)
+            {
                 ServiceLocator.Resolve<IAnalyticsService>().TrackScreen(screenName);
+            }
         }
     }
 }

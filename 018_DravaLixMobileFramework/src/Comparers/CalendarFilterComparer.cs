@@ -13,7 +13,9 @@ namespace DravaLix.Mobile.Framework.Comparers
         public bool Equals(CalendarFilter x, CalendarFilter y)
         {
             if (x == null || y == null)
+            {
                 return x == y;
+            }
 
             return x.Volatility == y.Volatility
                 && new HashSet<string>(x.Countries ?? Enumerable.Empty<string>()).SetEquals(y.Countries ?? Enumerable.Empty<string>());

@@ -14,7 +14,9 @@ namespace DravaLix.Mobile.Framework.Extensions
         public static void ForEach<T>(this IEnumerable<T> source, Action<T> action)
         {
             foreach (var item in source)
+            {
                 action(item);
+            }
         }
     }
 }

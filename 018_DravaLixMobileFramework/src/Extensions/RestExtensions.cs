@@ -17,7 +17,9 @@ namespace DravaLix.Mobile.Framework.Extensions
         public static void AddETag(this RestRequest request, string eTag)
         {
             if (!string.IsNullOrWhiteSpace(eTag))
+            {
                 request.Headers["If-None-Match"] = eTag;
+            }
         }
 
         /// <summary>

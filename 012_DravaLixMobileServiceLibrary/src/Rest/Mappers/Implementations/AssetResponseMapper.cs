@@ -9,7 +9,9 @@ namespace DravaLix.Mobile.ServiceLibrary.Rest.Mappers.Implementations
         public Asset Convert(AssetResponse source)
         {
             if (source == null)
+            {
                 return null;
+            }
 
             return new Asset
             {

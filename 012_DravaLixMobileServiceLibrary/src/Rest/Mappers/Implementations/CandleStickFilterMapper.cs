@@ -12,7 +12,9 @@ namespace DravaLix.Mobile.ServiceLibrary.Rest.Mappers.Implementations
         public string Convert(CandleStickFilterDto source)
         {
             if (source == null)
+            {
                 return null;
+            }
 
             return $"symbol={source.AssetId};period={source.PeriodType};take={source.Take};start={source.StartDate};end={source.EndDate}";
         }

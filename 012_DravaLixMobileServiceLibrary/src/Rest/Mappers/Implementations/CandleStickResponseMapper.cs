@@ -16,7 +16,9 @@ namespace DravaLix.Mobile.ServiceLibrary.Rest.Mappers.Implementations
         public IEnumerable<Candle> Convert(string source)
         {
             if (source == null)
+            {
                 return null;
+            }
 
             return source.Split(new[] { '\n', '\r' }, StringSplitOptions.RemoveEmptyEntries)
                 .Select(line => line.Split(';'))

@@ -17,7 +17,9 @@ namespace DravaLix.Mobile.ServiceLibrary.Rest.Mappers.Implementations
         public EventDate Convert(EventDateResponse source)
         {
             if (source == null)
+            {
                 return null;
+            }
 
             return new EventDate
             {

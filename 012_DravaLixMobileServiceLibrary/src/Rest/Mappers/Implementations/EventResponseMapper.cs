@@ -9,7 +9,9 @@ namespace DravaLix.Mobile.ServiceLibrary.Rest.Mappers.Implementations
         public Event Convert(EventResponse source)
         {
             if (source == null)
+            {
                 return null;
+            }
 
             return new Event
             {

@@ -9,7 +9,9 @@ namespace DravaLix.Mobile.ServiceLibrary.Rest.Mappers.Implementations
         public PostExtended Convert(PostResponse source)
         {
             if (source == null)
+            {
                 return null;
+            }
 
             return new PostExtended
             {
@@ -28,7 +30,9 @@ namespace DravaLix.Mobile.ServiceLibrary.Rest.Mappers.Implementations
         public PostSimple Convert(AlgoliaPostResponse source)
         {
             if (source == null)
+            {
                 return null;
+            }
 
             return new PostSimple
             {

@@ -9,7 +9,9 @@ namespace DravaLix.Mobile.ServiceLibrary.Rest.Mappers.Implementations
         public PushToken Convert(PushTokenResponse source)
         {
             if (source == null)
+            {
                 return null;
+            }
 
             return new PushToken
             {

@@ -8,7 +8,9 @@ namespace DravaLix.Mobile.ServiceLibrary.Rest.Mappers.Implementations
         public Event Convert(SubscribedEvent source)
         {
             if (source == null)
+            {
                 return null;
+            }
 
             return new Event
             {

@@ -9,7 +9,9 @@ namespace DravaLix.Mobile.ServiceLibrary.Rest.Mappers.Implementations
         public Tag Convert(TagResponse source)
         {
             if (source == null)
+            {
                 return null;
+            }
 
             return new Tag
             {

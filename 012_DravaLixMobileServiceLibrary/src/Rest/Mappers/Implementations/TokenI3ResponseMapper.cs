@@ -9,7 +9,9 @@ namespace DravaLix.Mobile.ServiceLibrary.Rest.Mappers.Implementations
         public TokenI3 Convert(TokenI3Response source)
         {
             if (source == null)
+            {
                 return null;
+            }
 
             return new TokenI3
             {
