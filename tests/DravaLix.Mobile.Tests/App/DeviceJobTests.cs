@@ -1,6 +1,5 @@
 using System.Linq;
 using System.Threading.Tasks;
-using DravaLix.Mobile.Base.Droid.Services;
 using DravaLix.Mobile.Tests.Helpers;
 using DravaLix.Mobile.ViewModels.ViewModels;
 using Firebase.Messaging;
@@ -53,8 +52,8 @@ namespace DravaLix.Mobile.Tests.App
             await using var app = await PhoneApp.StartAsync(PhoneApp.Forex);
             await app.WaitForOutput("[Screen]");
 
-            await app.Ui(() => new DravaLixMessagingService().OnMessageReceived(
-                new RemoteMessage(new RemoteMessage.Notification { Title = "Rate decision", Body = "Rates are held" }, null)));
+            Assert.True(await app.Ui(() => FirebaseMessaging.Send(null,
+                new RemoteMessage(new RemoteMessage.Notification { Title = "Rate decision", Body = "Rates are held" }, null))));
 
             Assert.Contains("[Notification] #101 on my_notification_channel_forex: Rate decision - Rates are held (opens MainActivity)", PhoneApp.Output);
         }
