@@ -3,7 +3,6 @@
 // the same Xamarin.Forms calls that Android's renderers make. Lists get a cell for each row, made
 // from their item template as Android's list adapters make them.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Collections.Specialized;
 using System.Linq;
@@ -20,7 +19,7 @@ namespace Xamarin.Forms.Platform.Android
     {
         private readonly Dictionary<Element, List<Element>> rows = new Dictionary<Element, List<Element>>();
         private readonly HashSet<Element> headers = new HashSet<Element>();
-        private static readonly List<(string Text, string[] Buttons, string Cancel, Action<string> Answer)> questions = new List<(string, string[], string, Action<string>)>();
+        private static readonly List<Question> questions = new List<Question>();
         private static bool readsCommands;
 
         /// <summary>
@@ -33,11 +32,23 @@ namespace Xamarin.Forms.Platform.Android
             set
             {
                 readsCommands = value;
-                foreach (var question in value ? new List<(string, string[], string Cancel, Action<string> Answer)>() : questions.ToList())
-                {
-                    questions.Remove(question);
-                    question.Answer(question.Cancel);
-                }
+                while (!value && questions.Count > 0)
+                    questions[0].Reply(questions[0].Cancel);
+            }
+        }
+
+        /// <summary>An alert or action sheet waiting for the person's answer.</summary>
+        private sealed class Question
+        {
+            public string Text;
+            public string[] Buttons;
+            public string Cancel;
+            public Action<string> Answer;
+
+            public void Reply(string button)
+            {
+                questions.Remove(this);
+                Answer(button);
             }
         }
 
@@ -58,11 +69,7 @@ namespace Xamarin.Forms.Platform.Android
             switch (words[0])
             {
                 case "": return;
-                case "back" when questions.Count > 0:
-                    var question = questions.Last();
-                    questions.Remove(question);
-                    question.Answer(question.Cancel);
-                    return;
+                case "back" when questions.Count > 0: questions.Last().Reply(questions.Last().Cancel); return;
                 case "screen" when screen != null: screen.PrintScreen(); return;
                 case "tap" when screen != null && argument.Length > 0: screen.Tap(argument); return;
                 case "type" when screen != null && argument.Length > 0: screen.Type(argument); return;
@@ -93,19 +100,16 @@ namespace Xamarin.Forms.Platform.Android
                 return;
             }
             Console.WriteLine($"{text} (answer <button>)");
-            questions.Add((text, buttons.Where(b => b != null).ToArray(), cancel, answer));
+            questions.Add(new Question { Text = text, Buttons = buttons.Where(b => b != null).ToArray(), Cancel = cancel, Answer = answer });
         }
 
         private void Answer(string button)
         {
             var question = questions.LastOrDefault(q => q.Buttons.Any(b => Same(b, button)));
-            if (question.Answer == null)
-            {
+            if (question == null)
                 Console.WriteLine($"[Screen] no question to answer with {button}");
-                return;
-            }
-            questions.Remove(question);
-            question.Answer(question.Buttons.First(b => Same(b, button)));
+            else
+                question.Reply(question.Buttons.First(b => Same(b, button)));
         }
 
         private static bool Same(string shown, string target) => string.Equals(shown?.Trim(), target, StringComparison.OrdinalIgnoreCase);
@@ -370,7 +374,7 @@ namespace Xamarin.Forms.Platform.Android
 
         // ---- touches ----
 
-        /// <summary>Every element a finger can reach on the top page, with the list or cell each belongs to.</summary>
+        /// <summary>The element and every visible element under it, list rows included.</summary>
         private IEnumerable<Element> Reachable(Element element)
         {
             if (!Visible(element))
@@ -408,6 +412,8 @@ namespace Xamarin.Forms.Platform.Android
         /// <summary>What a finger on the element sets off: the element itself, the one tappable inside it, or the nearest one around it, up to its list row.</summary>
         private bool Press(Element element)
         {
+            if (element is Cell row)
+                return TapRow(row);
             if (Act(element))
                 return true;
             var inside = Reachable(element).Skip(1).Where(Tappable).ToList();
@@ -415,24 +421,27 @@ namespace Xamarin.Forms.Platform.Android
                 return Act(inside[0]);
             for (var around = element.Parent; around != null && !(around is Page); around = around.Parent)
             {
-                if (around is Cell cell && cell.Parent is ListView list)
-                {
-                    var items = ((ITemplatedItemsView<Cell>)list).TemplatedItems;
-                    if (list.IsGroupingEnabled)
-                    {
-                        var (group, index) = items.GetGroupAndIndexOfItem(cell.BindingContext);
-                        if (index < 0)
-                            return false;
-                        list.NotifyRowTapped(group, index, cell);
-                    }
-                    else
-                        list.NotifyRowTapped(rows[list].IndexOf(cell), cell);
-                    return true;
-                }
+                if (around is Cell cell)
+                    return TapRow(cell);
                 if (Act(around))
                     return true;
             }
             return false;
+        }
+
+        /// <summary>A tap on a list's row, as the list's adapter reports it.</summary>
+        private bool TapRow(Cell cell)
+        {
+            if (!(cell.Parent is ListView list) || headers.Contains(cell))
+                return false;
+            if (list.IsGroupingEnabled)
+            {
+                var (group, index) = ((ITemplatedItemsView<Cell>)list).TemplatedItems.GetGroupAndIndexOfItem(cell.BindingContext);
+                list.NotifyRowTapped(group, index, cell);
+            }
+            else
+                list.NotifyRowTapped(rows[list].IndexOf(cell), cell);
+            return true;
         }
 
         private static bool Tappable(Element element) =>
