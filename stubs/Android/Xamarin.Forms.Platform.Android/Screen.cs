@@ -21,6 +21,7 @@ namespace Xamarin.Forms.Platform.Android
         private readonly HashSet<Element> headers = new HashSet<Element>();
         private static readonly List<Question> questions = new List<Question>();
         private static bool readsCommands;
+        private static bool inBackground;
 
         /// <summary>
         /// Set by the host while a person types commands: alerts and action sheets then wait for
@@ -61,7 +62,13 @@ namespace Xamarin.Forms.Platform.Android
             var words = (line ?? string.Empty).Trim().Split(new[] { ' ' }, 2);
             var argument = words.Length > 1 ? words[1].Trim() : string.Empty;
             var screen = current;
-            if (questions.Count > 0 && (words[0] == "tap" || words[0] == "type" || words[0] == "swipe" || words[0] == "pull"))
+            var touch = words[0] == "tap" || words[0] == "type" || words[0] == "swipe" || words[0] == "pull";
+            if (inBackground && (touch || words[0] == "screen" || words[0] == "back"))
+            {
+                Console.WriteLine("[Screen] the app is in the background: open brings it back");
+                return;
+            }
+            if (questions.Count > 0 && touch)
             {
                 Console.WriteLine($"[Screen] a question is open: {questions.Last().Text}");
                 return;
@@ -77,17 +84,21 @@ namespace Xamarin.Forms.Platform.Android
                 case "pull" when screen != null: screen.Pull(); return;
                 case "answer" when screen != null && argument.Length > 0: screen.Answer(argument); return;
                 case "back" when Activity != null: Activity.OnBackPressed(); return;
-                case "home" when Activity != null:
+                case "home" when Activity != null && !inBackground:
+                    inBackground = true;
                     new Instrumentation().CallActivityOnPause(Activity);
                     new Instrumentation().CallActivityOnStop(Activity);
                     Console.WriteLine("[Screen] home: the app is in the background");
                     return;
-                case "open" when Activity != null:
+                case "open" when Activity != null && inBackground:
+                    inBackground = false;
                     new Instrumentation().CallActivityOnStart(Activity);
                     new Instrumentation().CallActivityOnResume(Activity);
+                    Console.WriteLine("[Screen] open: the app is in the foreground");
                     return;
             }
-            Console.WriteLine(screen == null ? "[Screen] the app shows nothing yet" : $"[Screen] unknown command: {line.Trim()}");
+            var known = new[] { "screen", "tap", "type", "swipe", "pull", "answer", "back", "home", "open" }.Contains(words[0]);
+            Console.WriteLine(screen == null ? "[Screen] the app shows nothing yet" : known ? $"[Screen] not possible now: {line.Trim()}" : $"[Screen] unknown command: {line.Trim()}");
         }
 
         /// <summary>Asks the person at the screen, or answers with cancel when no one reads commands.</summary>
