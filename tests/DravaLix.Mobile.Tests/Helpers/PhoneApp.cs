@@ -86,17 +86,8 @@ namespace DravaLix.Mobile.Tests.Helpers
         /// <summary>The elements of the page on top, its toolbar items first.</summary>
         public static IEnumerable<Element> Elements => Shown.ToolbarItems.Cast<Element>().Concat(Shown.Descendants());
 
-        /// <summary>Taps the element with the automation id, as a finger would.</summary>
-        public static void Tap(string automationId)
-        {
-            var element = Elements.First(e => e.AutomationId == automationId);
-            switch (element)
-            {
-                case MenuItem item: ((IMenuItemController)item).Activate(); break;
-                case Button button: ((IButtonController)button).SendClicked(); break;
-                case View view: view.GestureRecognizers.OfType<TapGestureRecognizer>().First().SendTapped(view); break;
-            }
-        }
+        /// <summary>Taps the element with the automation id, as a finger would, through the stand-in screen.</summary>
+        public static void Tap(string automationId) => Xamarin.Forms.Platform.Android.Platform.Run($"tap {automationId}");
 
         /// <summary>Taps the row of the item in the list with the automation id.</summary>
         public static void TapRow(string listAutomationId, object item)
