@@ -36,16 +36,23 @@ namespace DravaLix.Mobile.Presentation.Base
         protected override void OnDisappearing()
         {
             base.OnDisappearing();
-            // Still on its tab, the page is covered rather than left.
-            covered = true;
-            for (Element child = this; child.Parent != null; child = child.Parent)
+            covered = IsCovered(this);
+            (BindingContext as BaseViewModel)?.OnDisappearing();
+        }
+
+        /// <summary>
+        /// Whether a page that disappears is still on its tab, so covered rather than left.
+        /// </summary>
+        internal static bool IsCovered(Element page)
+        {
+            for (Element child = page; child.Parent != null; child = child.Parent)
             {
                 if (child.Parent is TabbedPage tabs && tabs.CurrentPage != child)
                 {
-                    covered = false;
+                    return false;
                 }
             }
-            (BindingContext as BaseViewModel)?.OnDisappearing();
+            return true;
         }
     }
 

@@ -96,6 +96,13 @@ namespace DravaLix.Mobile.Tests.App
             await app.Ui(() => tabs.CurrentPage = tabs.Children[2]);
             await app.WaitFor(() => thisWeek.CalendarDayModels != before && !thisWeek.IsRefreshing);
             Assert.All(await EventsOf(app, thisWeek), e => Assert.True(e.Volatility >= 3));
+
+            // So does the Calendar tab chosen again with THIS WEEK on show.
+            before = await app.Ui(() => thisWeek.CalendarDayModels);
+            PhoneApp.Resolve<IUserConfigurationService>().LocaltimezoneIsActive = false;
+            await app.Ui(() => PhoneApp.MainTab.CurrentPage = PhoneApp.MainTab.Children[0]);
+            await app.Ui(() => PhoneApp.MainTab.CurrentPage = PhoneApp.MainTab.Children[2]);
+            await app.WaitFor(() => thisWeek.CalendarDayModels != before && !thisWeek.IsRefreshing);
             await PhoneApp.Resolve<ICalendarFilterLocalDatabase>().DeleteAsync();
         }
 
