@@ -45,7 +45,7 @@ public class BayeuxSessions
                 {
                     case "/meta/handshake":
                         var token = (string?)message["authToken"];
-                        if (token != null && tokens.Issued.TryGetValue(token, out var expiry) && expiry > DateTime.UtcNow)
+                        if (tokens.IsValid(token))
                         {
                             var id = Guid.NewGuid().ToString("N");
                             bayeux.sessions[id] = new Session { PushType = (string?)message["pushType"] ?? "" };

@@ -47,7 +47,7 @@ public static class StandInServer
         var data = JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "data.json")))!.AsObject();
         var posts = new ConcurrentQueue<JsonObject>(data["posts"]!.AsArray().Select(p => p!.AsObject()));
         var events = new ConcurrentQueue<JsonObject>(data["events"]!.AsArray().Select(e => e!.AsObject()));
-        var tokens = app.Services.GetRequiredService<PushTokens>().Issued;
+        var tokens = app.Services.GetRequiredService<PushTokens>();
         var authorization = "FXSMOB " + config["AuthTokenKey"];
 
         app.Use(async (context, next) =>
@@ -87,8 +87,7 @@ public static class StandInServer
         app.MapGet("/api/v1.0/markettools/pushtoken", () =>
         {
             var seconds = config.GetValue("PushTokenSeconds", 3600);
-            var token = Guid.NewGuid().ToString("N");
-            tokens[token] = DateTime.UtcNow.AddSeconds(seconds);
+            var token = tokens.Issue(DateTime.UtcNow.AddSeconds(seconds));
             return Results.Json(new { token, expiresIn = seconds });
         });
 
@@ -97,7 +96,7 @@ public static class StandInServer
             var facets = Facets(filters);
             var hits = posts.Where(p => (query == null || Searchable(p).Contains(query, StringComparison.OrdinalIgnoreCase))
                     && facets.All(group => group.Any(f => Matches(p, f.Key, f.Value))))
-                .OrderBy(p => (double)p["hoursAgo"]!)
+                .OrderByDescending(Published)
                 .Take(hitsPerPage ?? 20)
                 .Select(p => new JsonObject
                 {
@@ -140,7 +139,7 @@ public static class StandInServer
         app.MapPost("/admin/posts", async (JsonObject post, IHubContext<NewsHub> hub) =>
         {
             post["id"] ??= Guid.NewGuid().ToString();
-            post["hoursAgo"] = 0d;
+            post["publishedUtc"] = DateTime.UtcNow;
             Complete(post, data["posts"]![0]!.AsObject());
             posts.Enqueue(post);
             // Announced to the apps whose list shows the post: those of its culture's language.
@@ -183,7 +182,9 @@ public static class StandInServer
 
     private static string Origin(HttpContext context) => $"{context.Request.Scheme}://{context.Request.Host}";
 
-    private static DateTime Published(JsonObject post) => DateTime.UtcNow.Date.AddHours(DateTime.UtcNow.Hour).AddHours(-(double)post["hoursAgo"]!);
+    /// <summary>A posted post's time; a data file's post is dated the given hours before this hour.</summary>
+    private static DateTime Published(JsonObject post) => post["publishedUtc"] is JsonNode posted ? posted.GetValue<DateTime>()
+        : DateTime.UtcNow.Date.AddHours(DateTime.UtcNow.Hour).AddHours(-(double)post["hoursAgo"]!);
 
     private static DateTime Day(string yyyyMMdd) => DateTime.ParseExact(yyyyMMdd, "yyyyMMdd", CultureInfo.InvariantCulture, DateTimeStyles.AdjustToUniversal | DateTimeStyles.AssumeUniversal);
 
@@ -225,8 +226,22 @@ public static class StandInServer
     };
 }
 
-/// <summary>The push tokens the gateway issued, with their expiry, for the live-price endpoint to check.</summary>
-public class PushTokens
+/// <summary>
+/// The push tokens the gateway issues, for the live-price endpoint to check: each carries its expiry
+/// signed with the server's AuthTokenKey, so it stays valid across a restart until it expires.
+/// </summary>
+public class PushTokens(IConfiguration config)
 {
-    public ConcurrentDictionary<string, DateTime> Issued { get; } = new();
+    public string Issue(DateTime expiry)
+    {
+        var stamp = new DateTimeOffset(expiry).ToUnixTimeSeconds().ToString(CultureInfo.InvariantCulture);
+        return $"{stamp}.{Sign(stamp)}";
+    }
+
+    public bool IsValid(string? token) =>
+        token?.Split('.') is [var stamp, var signature] && signature == Sign(stamp)
+        && DateTimeOffset.FromUnixTimeSeconds(long.Parse(stamp, CultureInfo.InvariantCulture)) > DateTimeOffset.UtcNow;
+
+    private string Sign(string stamp) =>
+        Convert.ToHexString(HMACSHA256.HashData(Encoding.UTF8.GetBytes(config["AuthTokenKey"] ?? ""), Encoding.UTF8.GetBytes(stamp)));
 }

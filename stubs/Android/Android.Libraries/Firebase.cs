@@ -1,8 +1,9 @@
 // Stand-in for Firebase (app, instance id, cloud messaging, analytics): topic subscriptions are
-// kept and reported, screens and events are reported; a message is delivered when one is sent
+// kept in the app's data folder, as the service keeps a device's topics, and reported; screens and events are reported; a message is delivered when one is sent
 // (FirebaseMessaging.Send, the cloud's side), to the app's messaging service.
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using Android.App;
@@ -38,21 +39,26 @@ namespace Firebase.Messaging
 {
     public class FirebaseMessaging : Java.Lang.Object
     {
-        private readonly HashSet<string> topics = new HashSet<string>();
+        private static readonly object gate = new object();
 
         public static FirebaseMessaging Instance { get; } = new FirebaseMessaging();
 
+        /// <summary>The file of the app's topics, one a line, beside its settings.</summary>
+        private static string TopicsFile => Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create), "FirebaseTopics.txt");
+
+        private static HashSet<string> Topics() => File.Exists(TopicsFile) ? new HashSet<string>(File.ReadAllLines(TopicsFile)) : new HashSet<string>();
+
         public void SubscribeToTopic(string topic)
         {
-            lock (topics)
-                topics.Add(topic);
+            lock (gate)
+                File.WriteAllLines(TopicsFile, Topics().Append(topic).Distinct());
             Console.WriteLine($"[Firebase] subscribed to topic {topic}");
         }
 
         public void UnsubscribeFromTopic(string topic)
         {
-            lock (topics)
-                topics.Remove(topic);
+            lock (gate)
+                File.WriteAllLines(TopicsFile, Topics().Where(t => t != topic));
             Console.WriteLine($"[Firebase] unsubscribed from topic {topic}");
         }
 
@@ -63,9 +69,9 @@ namespace Firebase.Messaging
         /// </summary>
         public static bool Send(string topic, RemoteMessage message)
         {
-            lock (Instance.topics)
+            lock (gate)
             {
-                if (topic != null && !Instance.topics.Contains(topic))
+                if (topic != null && !Topics().Contains(topic))
                     return false;
             }
             Type[] Types(Assembly assembly)

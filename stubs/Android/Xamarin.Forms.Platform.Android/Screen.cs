@@ -413,7 +413,7 @@ namespace Xamarin.Forms.Platform.Android
                     return;
                 }
             }
-            var touched = Reachable(Top).Where(e => e is Cell ? Same(RowId(e), target) : Same(e.AutomationId, target) || Same(Shows(e), target)).ToList();
+            var touched = Reachable(Top).Where(e => Same(e.AutomationId, target) || Same(Shows(e), target)).ToList();
             foreach (var element in touched)
                 if (Press(element))
                     return;
@@ -480,10 +480,12 @@ namespace Xamarin.Forms.Platform.Android
         {
             foreach (var bar in Reachable(Top).OfType<SearchBar>())
             {
-                var name = new[] { bar.AutomationId, bar.Placeholder }.FirstOrDefault(n => !string.IsNullOrEmpty(n) && argument.StartsWith(n + " ", StringComparison.OrdinalIgnoreCase));
+                var name = new[] { bar.AutomationId, bar.Placeholder }.FirstOrDefault(n => !string.IsNullOrEmpty(n)
+                    && (Same(argument, n) || argument.StartsWith(n + " ", StringComparison.OrdinalIgnoreCase)));
                 if (name == null)
                     continue;
-                bar.Text = argument.Substring(name.Length + 1);
+                // With no text, the box is emptied, as when a person deletes what it holds.
+                bar.Text = argument.Substring(Math.Min(argument.Length, name.Length + 1));
                 bar.OnSearchButtonPressed();
                 return;
             }

@@ -74,7 +74,8 @@ namespace DravaLix.Mobile.Tests.App
         [Fact]
         public async Task A_handshake_refused_by_the_push_server_brings_the_network_alert_with_its_retry()
         {
-            await using var other = await TestApp.StartServerAsync();
+            // Another push server, with its own key, refuses the tokens the gateway signed.
+            await using var other = await TestApp.StartServerAsync("--AuthTokenKey", "another-key");
             var (app, _) = await OpenRatesAsync(("TeletraderPushBaseUrl", other.Urls.First().TrimEnd('/') + "/cometd"));
             await using var __ = app;
 
