@@ -44,8 +44,7 @@ public class BayeuxSessions
                 switch (channel)
                 {
                     case "/meta/handshake":
-                        var token = (string?)message["authToken"];
-                        if (tokens.IsValid(token))
+                        if (tokens.IsValid((string?)message["authToken"]))
                         {
                             var id = Guid.NewGuid().ToString("N");
                             bayeux.sessions[id] = new Session { PushType = (string?)message["pushType"] ?? "" };

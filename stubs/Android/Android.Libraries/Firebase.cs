@@ -1,6 +1,7 @@
 // Stand-in for Firebase (app, instance id, cloud messaging, analytics): topic subscriptions are
-// kept in the app's data folder, as the service keeps a device's topics, and reported; screens and events are reported; a message is delivered when one is sent
-// (FirebaseMessaging.Send, the cloud's side), to the app's messaging service.
+// kept in the app's data folder, as the service keeps a device's topics, and reported; screens
+// and events are reported; a message is delivered when one is sent (FirebaseMessaging.Send, the
+// cloud's side), to the app's messaging service.
 using System;
 using System.Collections.Generic;
 using System.IO;
