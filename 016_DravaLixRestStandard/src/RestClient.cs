@@ -6,6 +6,7 @@ using DravaLix.Rest.Standard.Mappers.Contracts;
 using DravaLix.Rest.Standard.Policies.Contracts;
 using RestSharp.Authenticators;
 using System;
+using System.Threading;
 using System.Threading.Tasks;
 using IRestSharpClient = RestSharp.IRestClient;
 
@@ -18,10 +19,11 @@ namespace DravaLix.Rest.Standard
     public class RestClient : IRestClient
     {
         /// <summary>
-        /// The injected client is mutated on every call: its base URL and authenticator stay set
-        /// for any later request on this instance.
+        /// The injected client is mutated on every call, so a call holds the gate from setting its
+        /// base URL and authenticator until its response is back.
         /// </summary>
         private readonly IRestSharpClient iRestClient;
+        private readonly SemaphoreSlim gate = new SemaphoreSlim(1, 1);
         private readonly IRestRequestMapper iRestRequestMapper;
         private readonly IRestResponseMapper iRestResponseMapper;
         private readonly IWithoutPolicyService iWithoutPolicyService;
@@ -54,14 +56,23 @@ namespace DravaLix.Rest.Standard
         {
             Guard.ArgumentNotNull(request, nameof(request));
 
-            // Base URL and authenticator must be set before sending, because the converted request
-            // only carries the resource path relative to the client's base URL.
-            SetBaseUrl(request.Uri);
-            SetAuthenticator(request.Token);
+            RestSharp.IRestResponse restResponse;
+            await gate.WaitAsync();
+            try
+            {
+                // Base URL and authenticator must be set before sending, because the converted
+                // request only carries the resource path relative to the client's base URL.
+                SetBaseUrl(request.Uri);
+                SetAuthenticator(request.Token);
 
-            RestSharp.RestRequest restSharpRequest = iRestRequestMapper.Convert(request);
+                RestSharp.RestRequest restSharpRequest = iRestRequestMapper.Convert(request);
 
-            RestSharp.IRestResponse restResponse = await iWithoutPolicyService.ExecuteAsync(iRestClient, restSharpRequest);
+                restResponse = await iWithoutPolicyService.ExecuteAsync(iRestClient, restSharpRequest);
+            }
+            finally
+            {
+                gate.Release();
+            }
 
             RestResponse result = iRestResponseMapper.Convert(restResponse);
 
@@ -75,13 +86,22 @@ namespace DravaLix.Rest.Standard
         {
             Guard.ArgumentNotNull(request, nameof(request));
 
-            SetBaseUrl(request.Uri);
-            SetAuthenticator(request.Token);
+            RestSharp.IRestResponse restResponse;
+            await gate.WaitAsync();
+            try
+            {
+                SetBaseUrl(request.Uri);
+                SetAuthenticator(request.Token);
 
-            RestSharp.RestRequest restSharpRequest = iRestRequestMapper.Convert(request);
+                RestSharp.RestRequest restSharpRequest = iRestRequestMapper.Convert(request);
 
-            // Each attempt the retry policy makes resends the same converted request.
-            RestSharp.IRestResponse restResponse = await iRetryService.ExecuteAsync(iRestClient, restSharpRequest, policy);
+                // Each attempt the retry policy makes resends the same converted request.
+                restResponse = await iRetryService.ExecuteAsync(iRestClient, restSharpRequest, policy);
+            }
+            finally
+            {
+                gate.Release();
+            }
 
             RestResponse result = iRestResponseMapper.Convert(restResponse);
 
@@ -96,12 +116,21 @@ namespace DravaLix.Rest.Standard
         {
             Guard.ArgumentNotNull(request, nameof(request));
 
-            SetBaseUrl(request.Uri);
-            SetAuthenticator(request.Token);
+            RestSharp.IRestResponse restResponse;
+            await gate.WaitAsync();
+            try
+            {
+                SetBaseUrl(request.Uri);
+                SetAuthenticator(request.Token);
 
-            RestSharp.RestRequest restSharpRequest = iRestRequestMapper.Convert(request);
+                RestSharp.RestRequest restSharpRequest = iRestRequestMapper.Convert(request);
 
-            RestSharp.IRestResponse restResponse = await iCircuitBreakerService.ExecuteAsync(iRestClient, restSharpRequest, policy);
+                restResponse = await iCircuitBreakerService.ExecuteAsync(iRestClient, restSharpRequest, policy);
+            }
+            finally
+            {
+                gate.Release();
+            }
 
             RestResponse result = iRestResponseMapper.Convert(restResponse);
 
@@ -110,13 +139,17 @@ namespace DravaLix.Rest.Standard
 
         private void SetAuthenticator(OAuthToken token)
         {
-            // A null token or a blank access token leaves any authenticator set by an earlier call
-            // in place.
+            // A null token or a blank access token removes any authenticator set by an earlier
+            // call, so its token is not sent with this request.
             if (token != null && !string.IsNullOrWhiteSpace(token.AccessToken))
             {
                 // The token type's name becomes the scheme of the Authorization header, followed
                 // by the access token.
                 iRestClient.Authenticator = new OAuth2AuthorizationRequestHeaderAuthenticator(token.AccessToken, token.TokenType.ToString());
+            }
+            else
+            {
+                iRestClient.Authenticator = null;
             }
         }
 

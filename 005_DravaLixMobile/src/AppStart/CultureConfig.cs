@@ -33,6 +33,7 @@ namespace DravaLix.Mobile.AppStart
 			// Sets the default for new threads and for the current thread, covering both
 			// formatting and resource lookup.
 			CultureInfo.DefaultThreadCurrentCulture = currentCulture;
+			CultureInfo.DefaultThreadCurrentUICulture = currentCulture;
 			Thread.CurrentThread.CurrentCulture = currentCulture;
 			Thread.CurrentThread.CurrentUICulture = currentCulture;
 		}

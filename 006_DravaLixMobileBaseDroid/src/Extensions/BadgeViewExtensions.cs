@@ -43,13 +43,15 @@ namespace DravaLix.Mobile.Base.Droid.Extensions
             else if (e.PropertyName == Badge.BadgeColorProperty.PropertyName)
             {
                 var badgeColor = Badge.GetBadgeColor(element);
-                badgeView.BadgeColor = badgeColor.ToAndroid();
+                if (badgeColor != XForms.Color.Default)
+                    badgeView.BadgeColor = badgeColor.ToAndroid();
 
             }
             else if (e.PropertyName == Badge.BadgeTextColorProperty.PropertyName)
             {
                 var badgeTextColor = Badge.GetBadgeTextColor(element);
-                badgeView.TextColor = badgeTextColor.ToAndroid();
+                if (badgeTextColor != XForms.Color.Default)
+                    badgeView.TextColor = badgeTextColor.ToAndroid();
             }
             else if (e.PropertyName == Badge.BadgeMarginProperty.PropertyName)
             {

@@ -78,7 +78,9 @@ namespace DravaLix.Mobile.Base.Droid.Renderers
             // If disposing equals true, dispose all managed and unmanaged resources.
             if (disposing)
             {
-                // Dispose managed resources.
+                // Dispose managed resources; the native ad view is destroyed first, so it stops
+                // its loading work.
+                adView?.Destroy();
                 adView?.Dispose();
                 adView = null;
                 iConfiguration = null;

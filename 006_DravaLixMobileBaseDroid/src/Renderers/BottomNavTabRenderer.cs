@@ -73,6 +73,13 @@ namespace DravaLix.Mobile.Base.Droid.Renderers
         protected override void OnElementChanged(ElementChangedEventArgs<TabbedPage> e)
         {
             base.OnElementChanged(e);
+            // The pages of an earlier tabbed page let go of this renderer and their badges.
+            foreach (var page in BadgeViews.Keys)
+                page.PropertyChanged -= OnTabbedPagePropertyChanged;
+            BadgeViews.Clear();
+            // A renderer detached from its page has no tabs to badge.
+            if (e.NewElement == null)
+                return;
             // Must run before AddBadgeToTab, which reads bottomTabStrip set here.
             InitLayout();
             //Si se añaden mas tab con numeros, es añadir el indice de la pageTab a esta llamada.

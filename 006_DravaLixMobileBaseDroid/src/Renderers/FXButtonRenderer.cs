@@ -79,6 +79,7 @@ namespace DravaLix.Mobile.Base.Droid.Renderers
                 // When the theme attribute gives no colour, pressed and disabled fall back to gray
                 // rather than staying transparent.
                 var defaultBackground = typedValue.GetColor(0, (int)global::Android.Graphics.Color.Gray);
+                typedValue.Recycle();
 
                 normal = new GradientDrawable();
                 normal.SetColor(button.NormalBackgroundColor.ToAndroid());
@@ -120,23 +121,22 @@ namespace DravaLix.Mobile.Base.Droid.Renderers
                     Control.SetBackground(states);
                 }
 
-                // A ColorStateList also matches in order, so the enabled entry catches every
-                // enabled button, and the unchecked and pressed entries after it are never
-                // reached.
+                // A ColorStateList also matches in order, so pressed comes before the enabled
+                // entry, which would otherwise catch every enabled button.
                 var textStates = new global::Android.Content.Res.ColorStateList(
                     new[]
                     {
                         new[] { -global::Android.Resource.Attribute.StateEnabled },
+                        new[] { global::Android.Resource.Attribute.StatePressed },
                         new[] { global::Android.Resource.Attribute.StateEnabled },
-                        new[] { -global::Android.Resource.Attribute.StateChecked },
-                        new[] { global::Android.Resource.Attribute.StatePressed }
+                        new[] { -global::Android.Resource.Attribute.StateChecked }
                     },
                     new int[]
                     {
                         button.DisabledTextColor.ToAndroid(),
+                        button.PressedTextColor.ToAndroid(),
                         button.NormalTextColor.ToAndroid(),
-                        button.NormalTextColor.ToAndroid(),
-                        button.PressedTextColor.ToAndroid()
+                        button.NormalTextColor.ToAndroid()
                     });
 
                 Control.SetTextColor(textStates);
@@ -195,12 +195,12 @@ namespace DravaLix.Mobile.Base.Droid.Renderers
                     }
                 }
 
-                // The disabled drawable keeps the stroke it got in OnElementChanged, and the
-                // per-state border colours are replaced by BorderColor.
+                // Each state drawable keeps its own border colour with the new width.
                 if (e.PropertyName == "BorderWidth" || e.PropertyName == "BorderColor")
                 {
-                    this.normal.SetStroke((int)button.BorderWidth, button.BorderColor.ToAndroid());
-                    this.pressed.SetStroke((int)button.BorderWidth, button.BorderColor.ToAndroid());
+                    this.normal.SetStroke((int)button.BorderWidth, button.NormalBorderColor.ToAndroid());
+                    this.pressed.SetStroke((int)button.BorderWidth, button.PressedBorderColor.ToAndroid());
+                    this.disabled.SetStroke((int)button.BorderWidth, button.DisabledBorderColor.ToAndroid());
                 }
             }
             catch (Exception ex)

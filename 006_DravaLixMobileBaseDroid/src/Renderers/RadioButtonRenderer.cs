@@ -59,8 +59,13 @@ namespace DravaLix.Mobile.Base.Droid.Renderers
                 this.SetNativeControl(button);
             }
 
-	        // This runs for every new element, including a reused Control. e.NewElement is assumed
-	        // not to be null here.
+	        // This runs for every new element, including a reused Control; with no new element the
+	        // renderer is being detached and there is nothing to show.
+            if (e.NewElement == null)
+            {
+                return;
+            }
+
 	        this.Control.Text = e.NewElement.Text;
 	        this.Control.Checked = e.NewElement.Checked;
             UpdateTextColor();

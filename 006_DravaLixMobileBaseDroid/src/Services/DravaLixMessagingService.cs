@@ -102,6 +102,19 @@ namespace DravaLix.Mobile.Base.Droid.Services
                     // ClearTop brings an existing main activity to the front instead of stacking a
                     // new copy on top of it.
                     intent.AddFlags(ActivityFlags.ClearTop);
+                    // The collected parameters go with the intent, so the activity it opens can
+                    // read the message's data.
+                    foreach (var parameter in parameters)
+                    {
+                        if (parameter.Value is string[] values)
+                        {
+                            intent.PutExtra(parameter.Key, values);
+                        }
+                        else
+                        {
+                            intent.PutExtra(parameter.Key, parameter.Value.ToString());
+                        }
+                    }
                     // The same request code and notification id are reused for every message, so
                     // each new notification replaces the previous one.
                     var pendingIntent = PendingIntent.GetActivity(this, iAppManager.NotificationId, intent, PendingIntentFlags.OneShot);

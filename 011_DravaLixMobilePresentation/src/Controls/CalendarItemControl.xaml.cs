@@ -223,33 +223,33 @@ namespace DravaLix.Mobile.Presentation.Controls
         /// <summary>
         /// The bindable type is decimal?, and its default is null.
         /// </summary>
-        public decimal Actual
+        public decimal? Actual
         {
             get
             {
-                return (decimal)GetValue(ActualProperty);
+                return (decimal?)GetValue(ActualProperty);
             }
             set
             {
                 SetValue(ActualProperty, value);
             }
         }
-        public decimal Consensus
+        public decimal? Consensus
         {
             get
             {
-                return (decimal)GetValue(ConsensusProperty);
+                return (decimal?)GetValue(ConsensusProperty);
             }
             set
             {
                 SetValue(ConsensusProperty, value);
             }
         }
-        public decimal Previous
+        public decimal? Previous
         {
             get
             {
-                return(decimal)GetValue(PreviousProperty);
+                return(decimal?)GetValue(PreviousProperty);
             }
             set
             {
@@ -267,11 +267,11 @@ namespace DravaLix.Mobile.Presentation.Controls
                 SetValue(VolatilityProperty, value);
             }
         }
-        public bool IsBetterThanExpected
+        public bool? IsBetterThanExpected
         {
             get
             {
-                return (bool)GetValue(IsBetterThanExpectedProperty);
+                return (bool?)GetValue(IsBetterThanExpectedProperty);
             }
             set
             {
@@ -420,12 +420,12 @@ namespace DravaLix.Mobile.Presentation.Controls
         }
 
         /// <summary>
-        /// Empty or whitespace text is ignored, so the label keeps its previous text instead of
-        /// being blanked.
+        /// Null, empty or whitespace text is ignored, so the label keeps its previous text instead
+        /// of being blanked.
         /// </summary>
         void OnTextChanged(object oldValue, object newValue, Label target)
         {
-            if ((newValue is string stringValue && string.IsNullOrWhiteSpace(stringValue)) || Equals(oldValue, newValue))
+            if (newValue == null || (newValue is string stringValue && string.IsNullOrWhiteSpace(stringValue)) || Equals(oldValue, newValue))
                 return;
             if (target != null)
             {
@@ -477,12 +477,12 @@ namespace DravaLix.Mobile.Presentation.Controls
         }
 
         /// <summary>
-        /// A blank or unchanged code leaves both the flag and the code label as they were. A new
-        /// code updates the flag through the converter and the label through OnTextChanged.
+        /// A null, blank or unchanged code leaves both the flag and the code label as they were. A
+        /// new code updates the flag through the converter and the label through OnTextChanged.
         /// </summary>
         void OnCountryCodeChanged(object oldValue, object newValue)
         {
-            if ((newValue is string stringValue && string.IsNullOrWhiteSpace(stringValue)) || Equals(oldValue, newValue))
+            if (newValue == null || (newValue is string stringValue && string.IsNullOrWhiteSpace(stringValue)) || Equals(oldValue, newValue))
                 return;
             FlagIcon.ResourceId = CountryCodeConverter.Convert(newValue, typeof(string), null, System.Globalization.CultureInfo.CurrentCulture) as string;
             OnTextChanged(oldValue, newValue, CountryCodeLabel);
@@ -537,20 +537,20 @@ namespace DravaLix.Mobile.Presentation.Controls
                 return;
             if (CalendarInfoView.GestureRecognizers.Any())
                 CalendarInfoView.GestureRecognizers.RemoveAt(0);
-            // The new recognizer has no CommandParameter. A parameter bound before the command is
-            // therefore not carried over; it reaches the gesture only if it changes after the
-            // command is set.
+            // The new recognizer takes the parameter already bound, and later changes reach it
+            // through OnTappedCommandParameterChanged.
             tapGesture = new TapGestureRecognizer
             {
                 Command = newValue as ICommand,
+                CommandParameter = TappedCommandParameter,
                 NumberOfTapsRequired = 1
             };
             CalendarInfoView.GestureRecognizers.Add(tapGesture);
         }
 
         /// <summary>
-        /// Until a command has been set there is no gesture, and a parameter that arrives during
-        /// that time is dropped.
+        /// Until a command has been set there is no gesture; the gesture made then takes the
+        /// parameter.
         /// </summary>
         void OnTappedCommandParameterChanged(object oldValue, object newValue)
         {
@@ -574,12 +574,13 @@ namespace DravaLix.Mobile.Presentation.Controls
             notificationGesture = new TapGestureRecognizer
             {
                 Command = newValue as ICommand,
+                CommandParameter = NotificationCommandParameter,
                 NumberOfTapsRequired = 1
             };
             NotificationView.GestureRecognizers.Add(notificationGesture);
         }
         /// <summary>
-        /// A parameter set before NotificationCommand has no gesture to attach to and is not kept.
+        /// A parameter set before NotificationCommand is taken by the gesture made then.
         /// </summary>
         void OnNotificationCommandParameterChanged(object oldValue, object newValue)
         {

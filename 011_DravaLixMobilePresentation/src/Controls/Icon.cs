@@ -74,9 +74,15 @@ namespace DravaLix.Mobile.Presentation.Controls
                 return;
             }
 
-            // Only resources in the assembly that holds ImageResources are found here.
+            // Only resources in the assembly that holds ImageResources are found here; a name
+            // that is not embedded there leaves the surface blank.
             using (Stream stream = typeof(ImageResources).Assembly.GetManifestResourceStream(ResourceId))
             {
+                if (stream == null)
+                {
+                    return;
+                }
+
                 var svg = new SKSvg();
 
                 svg.Load(stream);

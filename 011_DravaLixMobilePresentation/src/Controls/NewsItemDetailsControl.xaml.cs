@@ -39,7 +39,11 @@ namespace DravaLix.Mobile.Presentation.Controls
                 "AuthorPreposition",
                 typeof(string),
                 typeof(NewsItemDetailsControl),
-                AppResources.AuthorPreposition);
+                AppResources.AuthorPreposition,
+                propertyChanged: (bindable, value, newValue) =>
+                {
+                    ((NewsItemDetailsControl)bindable).OnAuthorPrepositionChanged(value, newValue);
+                });
 
         /// <summary>
         /// The id goes to RootContainer rather than to the cell, so UI tests can locate the visible

@@ -16,7 +16,7 @@ namespace DravaLix.Mobile.Presentation.Converters
             if(value is string countryCode)
             {
                 // "US" becomes "flag_us.svg".
-                var flagFile = string.Format(PrefixFlag, countryCode.ToLower());
+                var flagFile = string.Format(PrefixFlag, countryCode.ToLowerInvariant());
 
                 if (parameter is string customFormat)
                 {

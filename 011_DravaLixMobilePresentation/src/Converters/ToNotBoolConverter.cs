@@ -10,12 +10,13 @@ namespace DravaLix.Mobile.Presentation.Converters
         {
             var convertValue = value as bool?;
 
-            return convertValue.HasValue && convertValue.HasValue ? !convertValue.Value : convertValue.Value;
+            // A value that is not a bool, null among them, is passed back unchanged.
+            return convertValue.HasValue ? !convertValue.Value : value;
         }
 
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            return value;
+            return Convert(value, targetType, parameter, culture);
         }
     }
 }

@@ -207,12 +207,12 @@ namespace DravaLix.Mobile.Presentation.DataTemplates
         }
 
         /// <summary>
-        /// A null value reads as 0. The string is parsed with the UI culture, the one the
-        /// binding wrote the price in.
+        /// A null value, or one that does not parse, reads as 0. The string is parsed as in
+        /// LastToString, with the UI culture, the one the binding wrote the price in.
         /// </summary>
         private double ParseValue(object value)
         {
-            return value != null ? double.Parse(value as string, CultureInfo.CurrentUICulture) : 0.00;
+            return double.TryParse(value as string, NumberStyles.Any, CultureInfo.CurrentUICulture, out double number) ? number : 0.00;
         }
 
         /// <summary>
@@ -243,13 +243,13 @@ namespace DravaLix.Mobile.Presentation.DataTemplates
         }
 
         /// <summary>
-        /// The loop runs DecimalPlaces + 1 times. With DecimalPlaces = 2 the format is "0.000", so
-        /// 3.14159 becomes "3.142". With the default of 0 it is "0.0".
+        /// One zero for each decimal place. With DecimalPlaces = 2 the format is "0.00", so
+        /// 3.14159 becomes "3.14". With the default of 0 it is "0.", a whole number.
         /// </summary>
         private string GetDecimalsFormat()
         {
             var format = "0.";
-            for (var i = 0; i <= DecimalPlaces; i++)
+            for (var i = 0; i < DecimalPlaces; i++)
             {
                 format = $"{format}0";
             }

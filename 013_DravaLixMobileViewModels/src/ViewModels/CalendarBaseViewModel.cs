@@ -163,13 +163,13 @@ namespace DravaLix.Mobile.ViewModels.ViewModels
 			}
 		}
 		/// <summary>
-		/// Always reports success; failures inside LoadEventDates are logged and reflected in
-		/// IsLoaded instead of the return value. With no filter given, the saved one is used.
+		/// Reports what LoadEventDates left in IsLoaded, so a failed load is tried again on the
+		/// next appearance. With no filter given, the saved one is used.
 		/// </summary>
 		public override async Task<bool> InitializeDataAsync(object parameter = null)
 		{
 			await LoadEventDates(iCalendarFilterMapper.Convert(parameter as Domain.Entities.Calendar.CalendarFilter ?? savedFilter));
-			return true;
+			return IsLoaded;
 		}
 		public override async Task OnReturnFromView(object parameter = null)
 		{
@@ -247,6 +247,7 @@ namespace DravaLix.Mobile.ViewModels.ViewModels
 				// service for a retry; an empty response is a valid "no events" result.
 				if (response == null)
 				{
+					IsLoaded = false;
 					iNetworkIssueUIService.CheckNetworkStatus(LoadDefaultCountries);
 					return;
 				}
@@ -255,6 +256,7 @@ namespace DravaLix.Mobile.ViewModels.ViewModels
 				// matches nothing.
 				if (response.Any() == false)
 				{
+					IsLoaded = true;
 					CalendarDayModels = new ObservableCollection<CalendarDayModel>();
 					iLogger.LogDebug("There are no events.");
 					return;

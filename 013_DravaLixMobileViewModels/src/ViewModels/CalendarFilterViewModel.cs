@@ -169,10 +169,9 @@ namespace DravaLix.Mobile.ViewModels.ViewModels
                 .Select(x => iCountryFilterMapper.Convert(x))
                 .ToList();
 
-            // Countries is still unset or holds the previous list at this point, so this does not
-            // mark the list just built; a first load relies on whatever IsSelected the mapper
-            // sets.
-            SelectDefaultCountries();
+            // The list just built is marked, not Countries, which is still unset or holds the
+            // previous list at this point.
+            countries.ForEach(country => country.IsSelected = defaultCountries.Contains(country.Code));
 
             return countries;
         }

@@ -45,8 +45,8 @@ namespace DravaLix.Mobile.ViewModels.ViewModels
         { }
 
         /// <summary>
-        /// Start and end are both tomorrow at midnight, a zero-length range; the service's handling
-        /// of equal bounds determines which events appear.
+        /// Start and end are both tomorrow at midnight; the request carries only their dates, so
+        /// both name tomorrow's whole day, as today's bounds name today.
         /// </summary>
         protected override EventDateFilterDto GetFilter(IEnumerable<string> countries, int? volatility)
         {
@@ -67,7 +67,7 @@ namespace DravaLix.Mobile.ViewModels.ViewModels
 
         protected override void InitializeProperties()
         {
-            Title = AppResources.Tomorrow;
+            Title = AppResources.Tomorrow.ToUpper();
         }
     }
 }

@@ -114,9 +114,9 @@ namespace DravaLix.Mobile.ViewModels.ViewModels
 
         public async override Task OnAppearing()
         {
-            // Each time the page appears it reloads Hour1 candles, whatever period was selected
-            // before.
-            await OnLoadCandles(CandlePeriodType.INTRADAY_60);
+            // Each time the page appears it reloads the candles of the selected period; the
+            // picker list follows enum order, as in OnReturnFromView.
+            await OnLoadCandles((CandlePeriodType)CandlePeriodTypes.ToList().IndexOf(SelectedCandlePeriodType));
             ReSubscribePush();
             TrackScreen();
         }

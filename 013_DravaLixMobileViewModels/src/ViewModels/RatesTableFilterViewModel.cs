@@ -86,8 +86,8 @@ namespace DravaLix.Mobile.ViewModels.ViewModels
 
             IEnumerable<Asset> assets = await this.iAssetService.GetCachedAsync();
             // The selection is copied into each model by the mapper, and the list is shown highest
-            // Order first. A null cache leaves Assets null, which later loops over Assets do not
-            // guard against.
+            // Order first. A null cache leaves Assets null, which later loops over Assets take as
+            // empty.
             this.Assets = assets?.Select(x => iAssetFilterMapper.Convert(x, selectedAssetIds)).OrderByDescending(x => x.Order).ToObservableCollection();
             if (this.Presets != null)
             {
@@ -120,7 +120,7 @@ namespace DravaLix.Mobile.ViewModels.ViewModels
             // they are.
             if (!keyValuePair.Assets.IsNullOrEmpty())
             {
-                foreach (AssetFilteredModel item in this.Assets)
+                foreach (AssetFilteredModel item in this.Assets ?? Enumerable.Empty<AssetFilteredModel>())
                 {
                     // Every asset is set explicitly, so ticks left over from an earlier choice are
                     // cleared, not merged.
@@ -145,7 +145,7 @@ namespace DravaLix.Mobile.ViewModels.ViewModels
             // empty choice.
             this.SelectedPreset = null;
             this.SelectedPresetId = null;
-            foreach (var objAsset in this.Assets)
+            foreach (var objAsset in this.Assets ?? Enumerable.Empty<AssetFilteredModel>())
             {
                 objAsset.IsSelected = false;
             }

@@ -131,8 +131,8 @@ namespace System
             Guard.ArgumentNotNull(input, "input");
 
             // Non-greedy match so each script block is removed on its own and the text between two
-            // blocks is kept.
-            var regex = new Regex("<script[^>]*>[\\s\\S]*?</script>|<script[^>]*/>");
+            // blocks is kept; tags match in any letter case.
+            var regex = new Regex("<script[^>]*>[\\s\\S]*?</script>|<script[^>]*/>", RegexOptions.IgnoreCase);
 
             var result = regex.Replace(input, "");
 

@@ -123,5 +123,7 @@ namespace Android.Gms.Ads.DoubleClick
             Console.WriteLine($"[Ads] banner {AdUnitId} loaded, height {AdSizes[0].Height}");
             AdListener?.OnAdLoaded();
         }
+
+        public void Destroy() => Console.WriteLine($"[Ads] banner {AdUnitId} destroyed");
     }
 }

@@ -9,6 +9,7 @@ using DravaLix.Mobile.ServiceLibrary.Services.Contracts;
 using DravaLix.Mobile.Tests.Helpers;
 using DravaLix.Mobile.ViewModels.Models;
 using DravaLix.Mobile.ViewModels.ViewModels;
+using DravaLix.StandIn.Server;
 using Xamarin.Forms;
 using Xunit;
 
@@ -134,6 +135,41 @@ namespace DravaLix.Mobile.Tests.App
             await app.WaitForOutput($"[Firebase] unsubscribed from topic {topic}");
             await app.WaitFor(() => !chosen.IsSubscribedToNotification);
             Assert.Null(await PhoneApp.Resolve<ISubscribedEventLocalDatabase>().GetByIdAsync(chosen.EventId));
+        }
+
+        [Fact]
+        public async Task A_load_that_failed_after_the_filter_changed_is_tried_again_when_the_tab_appears_again()
+        {
+            var port = TestHttpServer.FreePort();
+            var gateway = StandInServer.Build("--Port", port.ToString());
+            await gateway.StartAsync();
+            await using var app = await PhoneApp.StartAsync(PhoneApp.Forex, null, ("MobileGatewayBaseUrl", $"http://127.0.0.1:{port}"));
+            await app.AgreeToTermsAsync();
+            await app.Ui(() => PhoneApp.MainTab.CurrentPage = PhoneApp.MainTab.Children[2]);
+            var tabs = await app.WaitFor(() => ((NavigationPage)PhoneApp.MainTab.CurrentPage).RootPage as TabbedPage, t => t != null);
+            await app.Ui(() => tabs.CurrentPage = tabs.Children[2]);
+            var week = (CalendarBaseViewModel)await app.Ui(() => tabs.Children[2].BindingContext);
+            await EventsOf(app, week);
+
+            // The server goes down and a filter is chosen: the load it brings fails.
+            await gateway.DisposeAsync();
+            await PhoneApp.Resolve<ICalendarFilterLocalDatabase>().SaveAsync(new Domain.Entities.Calendar.CalendarFilter { Volatility = 3, Countries = new[] { "US", "CA" } });
+            await app.Ui(() => tabs.CurrentPage = tabs.Children[1]);
+            await app.Ui(() => tabs.CurrentPage = tabs.Children[2]);
+            await app.WaitFor(() => !week.IsLoaded && !week.IsRefreshing);
+
+            // Back up, with an event of a country that has no flag: the tab loads again when it appears.
+            gateway = StandInServer.Build("--Port", port.ToString());
+            await gateway.StartAsync();
+            using var http = new HttpClient { BaseAddress = new Uri($"http://127.0.0.1:{port}") };
+            await http.PostAsJsonAsync("/admin/events", new { name = "Housing Starts", country = "CA", countryName = "Canada", currency = "CAD", volatility = 3, dateUtc = DateTime.UtcNow });
+            await app.Ui(() => tabs.CurrentPage = tabs.Children[1]);
+            await app.Ui(() => tabs.CurrentPage = tabs.Children[2]);
+            var events = await EventsOf(app, week);
+            Assert.Contains(events, e => e.CountryCode == "CA");
+            Assert.All(events, e => Assert.True(e.Volatility >= 3));
+            await PhoneApp.Resolve<ICalendarFilterLocalDatabase>().DeleteAsync();
+            await gateway.DisposeAsync();
         }
     }
 }

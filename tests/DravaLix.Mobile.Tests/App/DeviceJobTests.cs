@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using DravaLix.Mobile.Tests.Helpers;
@@ -53,9 +54,9 @@ namespace DravaLix.Mobile.Tests.App
             await app.WaitForOutput("[Screen]");
 
             Assert.True(await app.Ui(() => FirebaseMessaging.Send(null,
-                new RemoteMessage(new RemoteMessage.Notification { Title = "Rate decision", Body = "Rates are held" }, null))));
+                new RemoteMessage(new RemoteMessage.Notification { Title = "Rate decision", Body = "Rates are held", ClickAction = "OPEN_EVENT" }, new Dictionary<string, string> { ["eventId"] = "42" }))));
 
-            Assert.Contains("[Notification] #101 on my_notification_channel_forex: Rate decision - Rates are held (opens MainActivity)", PhoneApp.Output);
+            Assert.Contains("[Notification] #101 on my_notification_channel_forex: Rate decision - Rates are held (opens MainActivity with body=Rates are held, click_action=OPEN_EVENT, eventId=42, title=Rate decision)", PhoneApp.Output);
         }
     }
 }

@@ -65,6 +65,12 @@ namespace DravaLix.Mobile.Tests.App
             var daily = await app.WaitFor(ChartCandles, series => series != candles && series?.Count > 0);
             Assert.Equal(TimeSpan.FromDays(1), daily.XValues[1] - daily.XValues[0]);
 
+            // Another tab and back: the chart shows the chosen period again.
+            await app.Ui(() => PhoneApp.MainTab.CurrentPage = PhoneApp.MainTab.Children[0]);
+            await app.Ui(() => PhoneApp.MainTab.CurrentPage = PhoneApp.MainTab.Children[1]);
+            var again = await app.WaitFor(ChartCandles, series => series != daily && series?.Count > 0);
+            Assert.Equal(TimeSpan.FromDays(1), again.XValues[1] - again.XValues[0]);
+
             await app.Ui(() => CrossCurrentActivity.Current.Activity.OnBackPressed());
             await app.WaitFor(() => PhoneApp.Shown.BindingContext == rates);
             await app.WaitFor(() => !sessions.All.Any(s => s.PushType == "Everything"));

@@ -56,14 +56,17 @@ namespace DravaLix.Mobile.Tests.App
                     var row = new RatesTableItemView { BindingContext = new { Last = 0.63549, DecimalPlaces = 5 } };
                     row.SetBinding(RatesTableItemView.LastTitleProperty, new Xamarin.Forms.Binding("Last"));
                     row.SetBinding(RatesTableItemView.DecimalPlacesProperty, new Xamarin.Forms.Binding("DecimalPlaces"));
-                    return ((Xamarin.Forms.Label)row.FindByName("LastLabel")).Text;
+                    var price = ((Xamarin.Forms.Label)row.FindByName("LastLabel")).Text;
+                    // A price that is not a number shows as unknown.
+                    row.LastTitle = "";
+                    return (price, ((Xamarin.Forms.Label)row.FindByName("LastLabel")).Text);
                 }
                 finally
                 {
                     CultureInfo.CurrentUICulture = culture;
                 }
             });
-            Assert.Equal("0.635490", shown);
+            Assert.Equal(("0.63549", "-"), shown);
         }
 
         [Fact]

@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Linq;
 using System.Threading.Tasks;
 using DravaLix.Mobile.Framework.Enums;
@@ -22,6 +23,8 @@ namespace DravaLix.Mobile.Tests.App
 
             await app.WaitFor(() => PhoneApp.Output.Skip(before).Any(l => l.StartsWith($"[Screen] MainTabView \"\" {tabs} > NavigationView \"News\" > NewsListView")));
             Assert.Equal(GDPRStatusType.Accepted, PhoneApp.Resolve<IGDPRLicenseService>().Get());
+            // Work on a new thread looks up its texts in the app's language too.
+            Assert.Equal(CultureInfo.DefaultThreadCurrentCulture.Name, CultureInfo.DefaultThreadCurrentUICulture?.Name);
         }
 
         [Fact]

@@ -49,5 +49,11 @@ namespace DravaLix.Mobile.Tests.Foundation
             Assert.Equal(DateTimeKind.Utc, back.Date.Kind);
             Assert.Equal(new DateTime(2026, 1, 2, 3, 4, 5), back.Date);
         }
+
+        [Fact]
+        public void CleanScriptTags_removes_script_blocks_whatever_the_case_of_their_tags()
+        {
+            Assert.Equal("a b c", "a <SCRIPT>alert(1)</Script>b <script src=\"x\"/>c".CleanScriptTags());
+        }
     }
 }

@@ -1,8 +1,11 @@
+using System;
 using System.Net;
+using System.Threading;
 using System.Threading.Tasks;
 using DravaLix.Mobile.Tests.Helpers;
 using DravaLix.Rest.Abstractions.Standard;
 using DravaLix.Rest.Abstractions.Standard.Dtos;
+using DravaLix.Rest.Abstractions.Standard.Dtos.Policies;
 using DravaLix.Rest.Abstractions.Standard.Exceptions;
 using Microsoft.Extensions.DependencyInjection;
 using Xunit;
@@ -66,6 +69,52 @@ namespace DravaLix.Mobile.Tests.Foundation
             Assert.True(missing.IsResponseOk);
             Assert.False(missing.HasContent);
             Assert.Null(missing.ToException());
+        }
+
+        [Fact]
+        public async Task A_token_goes_only_with_its_own_request()
+        {
+            string seenByFirst = null, seenBySecond = "none yet";
+            using var first = new TestHttpServer((request, response) => { seenByFirst = request.Headers["Authorization"]; return "{}"; });
+            using var second = new TestHttpServer((request, response) => { seenBySecond = request.Headers["Authorization"]; return "{}"; });
+            var client = CreateClient();
+
+            await client.ExecuteAsync(new RestRequest { Uri = first.BaseUri, Resource = "me", Token = new OAuthToken { AccessToken = "secret", TokenType = TokenType.Bearer } });
+            await client.ExecuteAsync(new RestRequest { Uri = second.BaseUri, Resource = "public" });
+
+            Assert.Equal("Bearer secret", seenByFirst);
+            Assert.Null(seenBySecond);
+        }
+
+        [Fact]
+        public async Task A_retry_stays_on_its_host_while_another_request_runs_and_a_breaker_opens_after_repeated_failures()
+        {
+            using var otherArrived = new ManualResetEventSlim();
+            var attempts = 0;
+            using var retried = new TestHttpServer((request, response) =>
+            {
+                // The first attempt fails, once the other request has arrived or a second has gone by.
+                if (Interlocked.Increment(ref attempts) > 1)
+                    return "retried";
+                otherArrived.Wait(1000);
+                response.StatusCode = 500;
+                return "busy";
+            });
+            using var other = new TestHttpServer((request, response) => { otherArrived.Set(); return "other"; });
+            var failures = 0;
+            using var failing = new TestHttpServer((request, response) => { Interlocked.Increment(ref failures); response.StatusCode = 503; return "down"; });
+            var client = CreateClient();
+
+            var first = client.ExecuteAsync(new RestRequest { Uri = retried.BaseUri, Resource = "a" }, new RetryConfig { Retries = 1 });
+            var second = client.ExecuteAsync(new RestRequest { Uri = other.BaseUri, Resource = "b" });
+            Assert.Equal("retried", (await first).Content);
+            Assert.Equal("other", (await second).Content);
+
+            var breaker = new CircuitBreakerConfig { HandledEventsAllowedBeforeBreaking = 2, DurationOfBreak = TimeSpan.FromMinutes(1) };
+            for (var i = 0; i < 2; i++)
+                Assert.Equal(HttpStatusCode.ServiceUnavailable, (await client.ExecuteAsync(new RestRequest { Uri = failing.BaseUri, Resource = "c" }, breaker)).StatusCode);
+            await Assert.ThrowsAnyAsync<Polly.CircuitBreaker.BrokenCircuitException>(() => client.ExecuteAsync(new RestRequest { Uri = failing.BaseUri, Resource = "c" }, breaker));
+            Assert.Equal(2, failures);
         }
     }
 }

@@ -2,7 +2,10 @@ using System;
 using System.Globalization;
 using System.Linq;
 using System.Threading.Tasks;
+using DravaLix.Mobile.Domain.DTOs;
 using DravaLix.Mobile.Framework.Events;
+using DravaLix.Mobile.Presentation.Background.Contracts.NetworkIssues.Strategies;
+using DravaLix.Mobile.Presentation.Background.Implementations.NetworkIssues.Services;
 using DravaLix.Mobile.Presentation.Behaviors;
 using DravaLix.Mobile.Presentation.Controls;
 using DravaLix.Mobile.Presentation.Converters;
@@ -46,6 +49,8 @@ namespace DravaLix.Mobile.Tests.Presentation
             Assert.Equal(2, Convert(option, CountryOption.None));
             Assert.Equal(CountryOption.Default, option.ConvertBack(-1, typeof(CountryOption), null, CultureInfo.InvariantCulture));
             Assert.Equal(CountryOption.Custom, option.ConvertBack(3, typeof(CountryOption), null, CultureInfo.InvariantCulture));
+            Assert.Equal(false, Convert(new ToNotBoolConverter(), true));
+            Assert.Null(Convert(new ToNotBoolConverter(), null));
         }
 
         [Fact]
@@ -102,6 +107,30 @@ namespace DravaLix.Mobile.Tests.Presentation
             messaging.Send(from, "Count", 2);
 
             Assert.Equal(new[] { "any 1", "from" }, received);
+        }
+
+        private class AlertFailingOnce : INetworkIssueStrategy
+        {
+            public int Alerts;
+
+            public bool IsMatch(NetworkStatusDto networkStatusDto) => true;
+
+            public Task<bool> ExecuteAsync(NetworkStatusDto networkStatusDto) =>
+                ++Alerts == 1 ? throw new InvalidOperationException("The alert could not be shown.") : Task.FromResult(true);
+        }
+
+        [Fact]
+        public async Task A_network_alert_that_fails_leaves_later_statuses_handled_and_retried()
+        {
+            var strategy = new AlertFailingOnce();
+            var service = new NetworkIssueService(new[] { strategy });
+            var retried = false;
+
+            await Assert.ThrowsAsync<InvalidOperationException>(() => service.CheckNetworkStatus(new NetworkStatusDto()));
+            await service.CheckNetworkStatus(new NetworkStatusDto { RetryCallback = () => retried = true });
+
+            Assert.Equal(2, strategy.Alerts);
+            Assert.True(retried);
         }
     }
 }

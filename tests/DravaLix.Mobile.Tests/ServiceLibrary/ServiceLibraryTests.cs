@@ -120,18 +120,28 @@ namespace DravaLix.Mobile.Tests.ServiceLibrary
         }
 
         [Fact]
-        public async Task A_new_post_on_the_server_reaches_the_news_service_as_its_message()
+        public async Task A_new_post_on_the_server_reaches_the_news_service_as_its_message_also_after_the_server_restarts()
         {
             ServiceLocator.Resolve<INewsSignalrNotificationService>().InitializeConnection();
             using var http = new HttpClient { BaseAddress = new Uri(url) };
-
-            for (var i = 0; i < 50 && !TestModule.RecordingMessaging.Sent.Contains("NewNewsPush"); i++)
+            static int Announced() { lock (TestModule.RecordingMessaging.Sent) return TestModule.RecordingMessaging.Sent.Count(m => m == "NewNewsPush"); }
+            async Task<int> PostUntilAnnounced(int before)
             {
-                await http.PostAsJsonAsync("/admin/posts", new { culture = "en", category = "News", tags = new[] { "EURUSD" }, title = "Breaking", summary = "Breaking.", content = "<p>Breaking</p>", authorName = "Desk", companyName = "DravaLix" });
-                await Task.Delay(200);
+                int count = 0;
+                for (var i = 0; i < 100 && (count = Announced()) == before; i++)
+                {
+                    await http.PostAsJsonAsync("/admin/posts", new { culture = "en", category = "News", tags = new[] { "EURUSD" }, title = "Breaking", summary = "Breaking.", content = "<p>Breaking</p>", authorName = "Desk", companyName = "DravaLix" });
+                    await Task.Delay(200);
+                }
+                return count;
             }
 
-            Assert.Contains("NewNewsPush", TestModule.RecordingMessaging.Sent);
+            var announced = await PostUntilAnnounced(Announced());
+            await server.DisposeAsync();
+            server = StandIn.Server.StandInServer.Build("--Port", new Uri(url).Port.ToString());
+            await server.StartAsync();
+
+            Assert.True(await PostUntilAnnounced(announced) > announced);
         }
     }
 }

@@ -112,8 +112,8 @@ namespace DravaLix.Mobile.ServiceLibrary.Rest.Implementations
         }
 
         /// <summary>
-        /// Builds "?k=v&amp;k=v" in dictionary enumeration order. Values are not URL-encoded, so a
-        /// time zone id or country code holding "&amp;", "=" or spaces would break the query.
+        /// Builds "?k=v&amp;k=v" in dictionary enumeration order, each value URL-encoded, so a time
+        /// zone id such as "Etc/GMT+3" reaches the server as it is.
         /// </summary>
         private string GetQueryStringByFilter(EventDateFilterDto filter)
         {
@@ -123,7 +123,7 @@ namespace DravaLix.Mobile.ServiceLibrary.Rest.Implementations
             foreach (var item in GetPredicates(filter))
             {
                 var delimiter = string.IsNullOrEmpty(queryStrings) ? "?" : "&";
-                queryStrings = $"{queryStrings}{delimiter}{item.Key}={item.Value}";
+                queryStrings = $"{queryStrings}{delimiter}{item.Key}={Uri.EscapeDataString(item.Value)}";
             }
             return queryStrings;
         }

@@ -67,10 +67,14 @@ namespace DravaLix.Mobile.ServiceLibrary.Services.Implementations
 		{
 			hubConnection.Closed += async (error) =>
 			{
-				// Waits a random whole 0 to 4 seconds before restarting, so clients do not all
-				// reconnect at the same moment.
-				await Task.Delay(new Random().Next(0, 5) * 1000);
-				await hubConnection.StartAsync();
+				// Waits a random whole 0 to 4 seconds before each restart, so clients do not all
+				// reconnect at the same moment, and tries again until the connection starts.
+				do
+				{
+					await Task.Delay(new Random().Next(0, 5) * 1000);
+					await ConnectAsync();
+				}
+				while (hubConnection.State == HubConnectionState.Disconnected);
 			};
 		}
 

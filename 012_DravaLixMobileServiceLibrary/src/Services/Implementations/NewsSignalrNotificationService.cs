@@ -70,10 +70,20 @@ namespace DravaLix.Mobile.ServiceLibrary.Services.Implementations
 		{
 			hubConnection.Closed += async (error) =>
 			{
-				// Waits a random whole 0 to 4 seconds before restarting, so clients do not all
-				// reconnect at the same moment.
-				await Task.Delay(new Random().Next(0, 5) * 1000);
-				await hubConnection.StartAsync();
+				// Waits a random whole 0 to 4 seconds before each restart, so clients do not all
+				// reconnect at the same moment, and tries again until the connection starts.
+				do
+				{
+					await Task.Delay(new Random().Next(0, 5) * 1000);
+					await ConnectAsync();
+				}
+				while (hubConnection.State == HubConnectionState.Disconnected);
+			};
+
+			// An automatic reconnect is a new connection for the server, so it is subscribed again.
+			hubConnection.Reconnected += async (connectionId) =>
+			{
+				await hubConnection.InvokeAsync("subscribe", iUserConfigurationService.CurrentCulture, iSignalsNotificationConfiguration.PushNotificationSubscription);
 			};
 		}
 
@@ -85,10 +95,11 @@ namespace DravaLix.Mobile.ServiceLibrary.Services.Implementations
 			{
                 if (!task.IsFaulted)
                 {
-                    // After a successful start, subscribes on the server with the current culture
-                    // and the configured subscription. This runs only after the first start, not
-                    // after the restart in the Closed handler.
-                    hubConnection.InvokeAsync("subscribe", iUserConfigurationService.CurrentCulture, iSignalsNotificationConfiguration.PushNotificationSubscription);
+                    // After a successful start, the first one or a restart in the Closed handler,
+                    // subscribes on the server with the current culture and the configured
+                    // subscription; a failed subscribe is logged.
+                    hubConnection.InvokeAsync("subscribe", iUserConfigurationService.CurrentCulture, iSignalsNotificationConfiguration.PushNotificationSubscription)
+                        .ContinueWith((subscribe) => iLogger.LogError(subscribe.Exception.GetBaseException(), $"NewsSignalrNotificationService:: subscribe fail"), TaskContinuationOptions.OnlyOnFaulted);
                 }
                 else
                 {

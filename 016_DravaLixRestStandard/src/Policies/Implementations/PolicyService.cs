@@ -1,6 +1,7 @@
 using DravaLix.Rest.Standard.Policies.Contracts;
 using Polly;
 using RestSharp;
+using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
 
 namespace DravaLix.Rest.Standard.Policies.Implementations
@@ -9,8 +10,13 @@ namespace DravaLix.Rest.Standard.Policies.Implementations
     /// Policy service abstraction
     /// </summary>
     /// <typeparam name="T"></typeparam>
-    public abstract class PolicyService<T> : IPolicyService<T>
+    public abstract class PolicyService<T> : IPolicyService<T> where T : class
     {
+        /// <summary>
+        /// The policy built for each settings object, so a circuit breaker keeps counting
+        /// failures across the calls made with the same settings.
+        /// </summary>
+        private readonly ConditionalWeakTable<T, Policy<IRestResponse>> policies = new ConditionalWeakTable<T, Policy<IRestResponse>>();
 
         /// <summary>
         /// Obtiene la politica de reintentos
@@ -29,8 +35,8 @@ namespace DravaLix.Rest.Standard.Policies.Implementations
         public IRestResponse Execute(IRestClient client, IRestRequest request, T config)
         {
 
-            // The policy is built from the given settings on every call.
-            Policy<IRestResponse> policy = GetPolicy(config);
+            // The policy is built once for the given settings and reused by later calls.
+            Policy<IRestResponse> policy = policies.GetValue(config, GetPolicy);
 
             IRestResponse result = policy.Execute(() =>
              {
@@ -54,17 +60,19 @@ namespace DravaLix.Rest.Standard.Policies.Implementations
         /// <returns></returns>
         public async Task<IRestResponse> ExecuteAsync(IRestClient client, IRestRequest request, T config)
         {
-            // The policy is built from the given settings on every call.
-            Policy<IRestResponse> policy = GetPolicy(config);
+            // The policy is built once for the given settings and reused by later calls.
+            Policy<IRestResponse> policy = policies.GetValue(config, GetPolicy);
 
-            Task<IRestResponse> result = policy.ExecuteAsync(() =>
+            // The policies are built with the synchronous builders, which the policy library
+            // refuses to run asynchronously, so the synchronous execution runs on a pool thread;
+            // both overloads share one policy, and so one breaker.
+            Task<IRestResponse> result = Task.Run(() => policy.Execute(() =>
             {
 
-                // The request task is created inside the delegate so each attempt starts a new
-                // call instead of awaiting one finished task.
-                return client.ExecuteTaskAsync(request);
+                // The delegate runs once per attempt, so each attempt sends the request again.
+                return client.Execute(request);
 
-            });
+            }));
 
             return await result;
         }

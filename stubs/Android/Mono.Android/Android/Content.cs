@@ -30,6 +30,21 @@ namespace Android.Content
             Flags |= flags;
             return this;
         }
+
+        /// <summary>The extras put on the intent, by name.</summary>
+        public IDictionary<string, object> Extras { get; } = new SortedDictionary<string, object>();
+
+        public Intent PutExtra(string name, string value)
+        {
+            Extras[name] = value;
+            return this;
+        }
+
+        public Intent PutExtra(string name, string[] value)
+        {
+            Extras[name] = value;
+            return this;
+        }
     }
 
     public class Context : Java.Lang.Object
@@ -91,6 +106,10 @@ namespace Android.Content.Res
     public class TypedArray : Java.Lang.Object
     {
         public int GetColor(int index, int defValue) => defValue;
+
+        public void Recycle()
+        {
+        }
     }
 
     public class ColorStateList : Java.Lang.Object

@@ -1,6 +1,7 @@
 // Stand-in for the Android support libraries: AppCompatActivity, the bottom navigation bar and
 // notifications, which are reported on standard output as they are posted.
 using System;
+using System.Linq;
 using Android.App;
 using Android.Content;
 
@@ -49,7 +50,12 @@ namespace Android.Support.V4.App
     {
         public static NotificationManagerCompat From(Context context) => new NotificationManagerCompat();
 
-        public void Notify(int id, Notification notification) =>
-            Console.WriteLine($"[Notification] #{id} on {notification.ChannelId}: {notification.Title} - {notification.Text} (opens {notification.ContentIntent?.Intent?.Component?.Name})");
+        /// <summary>Prints the notification, with the activity its tap opens and the extras that activity gets.</summary>
+        public void Notify(int id, Notification notification)
+        {
+            var intent = notification.ContentIntent?.Intent;
+            var extras = intent == null || intent.Extras.Count == 0 ? "" : " with " + string.Join(", ", intent.Extras.Select(e => $"{e.Key}={(e.Value is string[] values ? string.Join("|", values) : e.Value)}"));
+            Console.WriteLine($"[Notification] #{id} on {notification.ChannelId}: {notification.Title} - {notification.Text} (opens {intent?.Component?.Name}{extras})");
+        }
     }
 }

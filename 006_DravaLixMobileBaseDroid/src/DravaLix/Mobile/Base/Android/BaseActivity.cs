@@ -91,6 +91,16 @@ namespace DravaLix.Mobile.Base.Android
         }
 
         /// <summary>
+        /// The handler on the app-wide event goes with the activity, so a recreated activity does
+        /// not add a second one and this one can be collected.
+        /// </summary>
+        protected override void OnDestroy()
+        {
+            AppDomain.CurrentDomain.UnhandledException -= UnhandledExceptionHandler;
+            base.OnDestroy();
+        }
+
+        /// <summary>
         /// Builds the Forms application. It runs after the shared packages are initialized.
         /// </summary>
         protected abstract void CreateApplication(Bundle savedInstanceState);
@@ -146,7 +156,12 @@ namespace DravaLix.Mobile.Base.Android
             // ExceptionObject is not always an Exception. In that case the inner exception is
             // null.
             var exception = new System.Exception("UnhandledExceptionHandler", eventArgs?.ExceptionObject as System.Exception);
-            iLogger.LogError(exception, "An Unhandled Exception ocurred.");
+            // Before the services are resolved there is no logger yet, so the error goes to the
+            // console.
+            if (iLogger == null)
+                Console.WriteLine(exception);
+            else
+                iLogger.LogError(exception, "An Unhandled Exception ocurred.");
         }
 
         private void InitializeSciChart()

@@ -32,27 +32,30 @@ namespace DravaLix.Mobile.Presentation.Background.Implementations.NetworkIssues.
 
             alertIsActive = true;
 
-            // Registration order decides which strategy wins when several match.
-            var strategy = strategies.FirstOrDefault(x => x.IsMatch(networkStatusDto));
-
-            if (strategy != null)
+            try
             {
-                if (await strategy.ExecuteAsync(networkStatusDto))
+                // Registration order decides which strategy wins when several match.
+                var strategy = strategies.FirstOrDefault(x => x.IsMatch(networkStatusDto));
+
+                if (strategy != null)
                 {
-                    await InvokeCallback(networkStatusDto);
+                    if (await strategy.ExecuteAsync(networkStatusDto))
+                    {
+                        await InvokeCallback(networkStatusDto);
+                    }
                 }
             }
-
-            // If a strategy or callback throws, this reset is skipped and every later status is
-            // ignored.
-            alertIsActive = false;
+            finally
+            {
+                // Reset even when a strategy or callback throws, so later statuses are handled.
+                alertIsActive = false;
+            }
         }
 
         private async Task InvokeCallback(NetworkStatusDto networkStatusDto)
         {
-            // The callback is skipped when its delegate has no target, which is also the case for
-            // a static method.
-            if (networkStatusDto != null && networkStatusDto.RetryCallback != null && networkStatusDto.RetryCallback.Target != null)
+            // The callback runs whatever its target, so a static method is retried too.
+            if (networkStatusDto != null && networkStatusDto.RetryCallback != null)
                 networkStatusDto.RetryCallback.Invoke();
         }
     }

@@ -61,8 +61,8 @@ namespace DravaLix.Mobile.Presentation.Background.Implementations.TeletraderPush
 
 		public async Task ConnectAsync(IList<Asset> assets, TTPushType pushType)
 		{
-			// Disconnect only acts when the client is connected. A client that exists but is not
-			// connected is simply replaced below.
+			// Disconnect also stops a client that is still handshaking or failed before it
+			// connected, so it is not left running beside the new one.
 			Disconnect();
 
 			if (client == null || !client.Connected)
@@ -79,7 +79,7 @@ namespace DravaLix.Mobile.Presentation.Background.Implementations.TeletraderPush
 
 		public void Disconnect()
 		{
-			if (client != null && client.Connected)
+			if (client != null)
 			{
 				UnsubscribeFromPush();
 				client.Disconnect();

@@ -1,9 +1,11 @@
+using System.Linq;
 using System.Threading.Tasks;
 using DravaLix.Mobile.Presentation.Base;
 using DravaLix.Mobile.Presentation.Navigation.Strategies.Contracts;
 using DravaLix.Mobile.Presentation.Views;
 using DravaLix.Mobile.ViewModels.Base;
 using Rg.Plugins.Popup.Extensions;
+using Rg.Plugins.Popup.Services;
 using Xamarin.Forms;
 
 namespace DravaLix.Mobile.Presentation.Navigation.Strategies.Implementations.Base
@@ -46,9 +48,12 @@ namespace DravaLix.Mobile.Presentation.Navigation.Strategies.Implementations.Bas
         {
             if (Application.Current.MainPage is MainTabView mainTabView)
             {
-                // Going back pops the top popup, not a navigation page, before notifying the view
-                // model.
-                await mainTabView.Navigation.PopPopupAsync();
+                // Going back closes the popup open over the page, or else pops the page pushed on
+                // the tab, before notifying the view model.
+                if (PopupNavigation.Instance.PopupStack.Any())
+                    await mainTabView.Navigation.PopPopupAsync();
+                else
+                    await mainTabView.CurrentPage.Navigation.PopAsync();
                 // Throws when the page's binding context is not a BaseViewModel.
                 await (page.BindingContext as BaseViewModel).OnReturnFromView(parameter);
             }
