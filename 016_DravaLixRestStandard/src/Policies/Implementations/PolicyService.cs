@@ -60,19 +60,10 @@ namespace DravaLix.Rest.Standard.Policies.Implementations
         /// <returns></returns>
         public async Task<IRestResponse> ExecuteAsync(IRestClient client, IRestRequest request, T config)
         {
-            // The policy is built once for the given settings and reused by later calls.
-            Policy<IRestResponse> policy = policies.GetValue(config, GetPolicy);
-
             // The policies are built with the synchronous builders, which the policy library
             // refuses to run asynchronously, so the synchronous execution runs on a pool thread;
             // both overloads share one policy, and so one breaker.
-            Task<IRestResponse> result = Task.Run(() => policy.Execute(() =>
-            {
-
-                // The delegate runs once per attempt, so each attempt sends the request again.
-                return client.Execute(request);
-
-            }));
+            Task<IRestResponse> result = Task.Run(() => Execute(client, request, config));
 
             return await result;
         }
