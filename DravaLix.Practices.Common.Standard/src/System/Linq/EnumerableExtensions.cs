@@ -6,9 +6,7 @@ namespace System.Linq
     {
         public static bool IsNullOrEmpty<TSource>(this IEnumerable<TSource> source)
         {
-            var result = source == null || !source.Any();
-            
-            return result;
+            return source == null || !source.Any();
         }
 
         /// <summary>

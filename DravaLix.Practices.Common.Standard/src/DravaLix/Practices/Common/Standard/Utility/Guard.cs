@@ -54,19 +54,19 @@ namespace DravaLix.Practices.Common.Standard.Utility
         /// null nothing is checked. Breaches throw InvalidOperationException, not
         /// ArgumentOutOfRangeException.
         /// </summary>
-        public static void ArgumentInRange(double argumentValue, string argumentName, double? min, double? max = default(double?))
+        public static void ArgumentInRange(double argumentValue, string argumentName, double? min, double? max = null)
         {
             if (max != null && min != null && (argumentValue < min.Value || argumentValue > max))
             {
-                throw new System.InvalidOperationException(string.Format("the {0} must be greater than {1} and less than {2}", argumentValue, min.Value, max.Value));
+                throw new InvalidOperationException(string.Format("the {0} must be greater than {1} and less than {2}", argumentValue, min.Value, max.Value));
             }
             if (max == null && min != null && argumentValue < min.Value)
             {
-                throw new System.InvalidOperationException(string.Format("the {0} must be greater than {1}", argumentValue, min.Value));
+                throw new InvalidOperationException(string.Format("the {0} must be greater than {1}", argumentValue, min.Value));
             }
             if (max != null && min == null && argumentValue > max.Value)
             {
-                throw new System.InvalidOperationException(string.Format("the {0} must be less than {1}", argumentValue, max.Value));
+                throw new InvalidOperationException(string.Format("the {0} must be less than {1}", argumentValue, max.Value));
             }
         }
 

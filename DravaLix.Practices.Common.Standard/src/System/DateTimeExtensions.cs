@@ -6,8 +6,7 @@ namespace System
         {
             // The "o" round-trip format keeps the Kind, e.g. a UTC value ends in "Z" and an
             // unspecified one has no offset.
-            var result = source.ToString("o");
-            return result;
+            return source.ToString("o");
         }
 
         /// <summary>
@@ -16,9 +15,7 @@ namespace System
         /// </summary>
         public static DateTime UnixTimeStampToDateTime(this double unixTimeStamp)
         {
-            DateTime dtDateTime = new DateTime(1970, 1, 1);
-            dtDateTime = dtDateTime.AddMilliseconds(unixTimeStamp);
-            return dtDateTime;
+            return new DateTime(1970, 1, 1).AddMilliseconds(unixTimeStamp);
         }
 
         /// <summary>

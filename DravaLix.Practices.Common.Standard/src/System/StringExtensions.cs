@@ -119,11 +119,7 @@ namespace System
             if (source.Length <= length)
                 return source;
             else
-            {
-                string result = source.Substring(0, length);
-                result += truncateSuffix;
-                return result;
-            }
+                return source.Substring(0, length) + truncateSuffix;
         }
 
         public static string CleanScriptTags(this string input)
@@ -134,31 +130,27 @@ namespace System
             // blocks is kept; tags match in any letter case.
             var regex = new Regex("<script[^>]*>[\\s\\S]*?</script>|<script[^>]*/>", RegexOptions.IgnoreCase);
 
-            var result = regex.Replace(input, "");
-
-            return result;
+            return regex.Replace(input, "");
         }
 
         public static string RemoveDiacritics(this string input)
         {
             // FormD splits accented letters into base plus combining mark; dropping the marks and
             // going back to FormC gives "é" to "e".
-            var inputFormD = input.Normalize(System.Text.NormalizationForm.FormD);
+            var inputFormD = input.Normalize(NormalizationForm.FormD);
 
             var sb = new StringBuilder();
 
             foreach (var ch in inputFormD)
             {
-                var uc = System.Globalization.CharUnicodeInfo.GetUnicodeCategory(ch);
-                if (uc != System.Globalization.UnicodeCategory.NonSpacingMark)
+                var uc = CharUnicodeInfo.GetUnicodeCategory(ch);
+                if (uc != UnicodeCategory.NonSpacingMark)
                 {
                     sb.Append(ch);
                 }
             }
 
-            var result = sb.ToString().Normalize(System.Text.NormalizationForm.FormC);
-
-            return result;
+            return sb.ToString().Normalize(NormalizationForm.FormC);
         }
 
         public static byte[] Compress(this string source)
@@ -227,28 +219,24 @@ namespace System
 
         public static string ToBase64String(this string str)
         {
-            var toEncodeAsBytes = System.Text.Encoding.UTF8.GetBytes(str);
-            string toReturn = Convert.ToBase64String(toEncodeAsBytes);
-
-            return toReturn;
+            var toEncodeAsBytes = Encoding.UTF8.GetBytes(str);
+            return Convert.ToBase64String(toEncodeAsBytes);
         }
 
         public static string FromBase64String(this string str)
         {
             var encodedDataAsBytes = Convert.FromBase64String(str);
-            string toReturn = System.Text.Encoding.UTF8.GetString(encodedDataAsBytes);
-
-            return toReturn;
+            return Encoding.UTF8.GetString(encodedDataAsBytes);
         }
 
         public static string CreateMD5(this string input)
         {
             // Use input string to calculate MD5 hash
-            using (MD5 md5 = System.Security.Cryptography.MD5.Create())
+            using (MD5 md5 = MD5.Create())
             {
                 // ASCII turns each non-ASCII char into "?", so different non-ASCII inputs can give
                 // the same hash. The output is 32 uppercase hex chars.
-                byte[] inputBytes = System.Text.Encoding.ASCII.GetBytes(input);
+                byte[] inputBytes = Encoding.ASCII.GetBytes(input);
                 byte[] hashBytes = md5.ComputeHash(inputBytes);
 
                 // Convert the byte array to hexadecimal string
@@ -265,11 +253,9 @@ namespace System
         {
             // Only null or empty gives the default; any other text not "true"/"false"
             // (case-insensitive) throws FormatException.
-            var returnValue = string.IsNullOrEmpty(strValue)
+            return string.IsNullOrEmpty(strValue)
                 ? defaultValue
                 : bool.Parse(strValue);
-
-            return returnValue;
         }
 
         public static bool AreNullOrEquals(this string source, string value)
