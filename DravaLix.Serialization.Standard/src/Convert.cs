@@ -1,4 +1,5 @@
 using System;
+using DravaLix.Serialization.Abstractions.Standard;
 using Newtonsoft.Json;
 
 namespace DravaLix.Serialization.Standard
@@ -6,7 +7,7 @@ namespace DravaLix.Serialization.Standard
     /// <summary>
     /// Convert
     /// </summary>
-    public class Convert : DravaLix.Serialization.Abstractions.Standard.IConvert
+    public class Convert : IConvert
     {
         /// <summary>
         /// Shared by every instance and built once in the static constructor, so a transient
