@@ -14,9 +14,7 @@ namespace DravaLix.Rest.Standard.Policies.Implementations
         /// </summary>
         public IRestResponse Execute(IRestClient client, IRestRequest request)
         {
-            IRestResponse response = client.Execute(request);
-
-            return response;
+            return client.Execute(request);
         }
 
         /// <summary>
@@ -24,9 +22,7 @@ namespace DravaLix.Rest.Standard.Policies.Implementations
         /// </summary>
         public async Task<IRestResponse> ExecuteAsync(IRestClient client, IRestRequest request)
         {
-            Task<IRestResponse> response = client.ExecuteTaskAsync(request);
-
-            return await response;
+            return await client.ExecuteTaskAsync(request);
         }
     }
 }

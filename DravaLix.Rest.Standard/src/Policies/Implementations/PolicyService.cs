@@ -23,7 +23,7 @@ namespace DravaLix.Rest.Standard.Policies.Implementations
         /// </summary>
         /// <param name="config"></param>
         /// <returns></returns>
-        public abstract Polly.Policy<IRestResponse> GetPolicy(T config);
+        public abstract Policy<IRestResponse> GetPolicy(T config);
 
         /// <summary>
         /// Ejecuta la petición de forma síncrona
@@ -38,17 +38,13 @@ namespace DravaLix.Rest.Standard.Policies.Implementations
             // The policy is built once for the given settings and reused by later calls.
             Policy<IRestResponse> policy = policies.GetValue(config, GetPolicy);
 
-            IRestResponse result = policy.Execute(() =>
+            return policy.Execute(() =>
              {
 
                  // This delegate runs once per attempt, so the same request object is sent again
                  // on each retry.
-                 IRestResponse response = client.Execute(request);
-
-                 return response;
+                 return client.Execute(request);
              });
-
-            return result;
         }
 
         /// <summary>
@@ -63,9 +59,7 @@ namespace DravaLix.Rest.Standard.Policies.Implementations
             // The policies are built with the synchronous builders, which the policy library
             // refuses to run asynchronously, so the synchronous execution runs on a pool thread;
             // both overloads share one policy, and so one breaker.
-            Task<IRestResponse> result = Task.Run(() => Execute(client, request, config));
-
-            return await result;
+            return await Task.Run(() => Execute(client, request, config));
         }
     }
 }

@@ -1,8 +1,8 @@
 using DravaLix.Rest.Abstractions.Standard.Dtos.Policies;
 using DravaLix.Rest.Standard.Policies.Contracts;
 using Polly;
-using Polly.CircuitBreaker;
 using RestSharp;
+using System;
 using System.Collections.Generic;
 using System.Net;
 
@@ -38,14 +38,10 @@ namespace DravaLix.Rest.Standard.Policies.Implementations
         /// </summary>
         public override Policy<IRestResponse> GetPolicy(CircuitBreakerConfig config)
         {
-
-            CircuitBreakerPolicy<IRestResponse> circuitBreakerPolicy = Policy
-                .Handle<System.Exception>()       // On network errors, 5XX DOES NOT cause an exception by default.
-                .OrResult<RestSharp.IRestResponse>(r => httpStatusCodesWorthRetrying.Contains(r.StatusCode))
+            return Policy
+                .Handle<Exception>()       // On network errors, 5XX DOES NOT cause an exception by default.
+                .OrResult<IRestResponse>(r => httpStatusCodesWorthRetrying.Contains(r.StatusCode))
                 .CircuitBreaker(config.HandledEventsAllowedBeforeBreaking, config.DurationOfBreak);
-
-            return circuitBreakerPolicy;
-
         }
     }
 }

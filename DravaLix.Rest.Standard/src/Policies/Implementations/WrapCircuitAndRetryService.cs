@@ -2,7 +2,6 @@ using DravaLix.Practices.Common.Standard.Utility;
 using DravaLix.Rest.Abstractions.Standard.Dtos.Policies;
 using DravaLix.Rest.Standard.Policies.Contracts;
 using Polly;
-using Polly.Wrap;
 using RestSharp;
 
 namespace DravaLix.Rest.Standard.Policies.Implementations
@@ -24,15 +23,13 @@ namespace DravaLix.Rest.Standard.Policies.Implementations
         /// </summary>
         public override Policy<IRestResponse> GetPolicy(WrapCircuitAndRetryConfig config)
         {
-            Policy<IRestResponse> circuitBreakerPolicy = iRetryService.GetPolicy(config.RetryConfig);
+            Policy<IRestResponse> retryPolicy = iRetryService.GetPolicy(config.RetryConfig);
 
-            Policy<IRestResponse> retryPolicy = iCircuitBreaker.GetPolicy(config.CircuitBreakerConfig);
+            Policy<IRestResponse> circuitBreakerPolicy = iCircuitBreaker.GetPolicy(config.CircuitBreakerConfig);
 
-            // Policy.Wrap makes its first argument the outer policy: the policy from iRetryService
-            // wraps the one from iCircuitBreaker, so every attempt passes through the breaker.
-            PolicyWrap<IRestResponse> policyWrap = Policy.Wrap(circuitBreakerPolicy, retryPolicy);
-
-            return policyWrap;
+            // Policy.Wrap makes its first argument the outer policy: the retry policy wraps the
+            // circuit breaker, so every attempt passes through the breaker.
+            return Policy.Wrap(retryPolicy, circuitBreakerPolicy);
         }
     }
 }

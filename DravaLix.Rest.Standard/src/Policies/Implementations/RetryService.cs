@@ -2,6 +2,7 @@ using DravaLix.Rest.Abstractions.Standard.Dtos.Policies;
 using DravaLix.Rest.Standard.Policies.Contracts;
 using Polly;
 using RestSharp;
+using System;
 using System.Collections.Generic;
 using System.Net;
 
@@ -37,13 +38,10 @@ namespace DravaLix.Rest.Standard.Policies.Implementations
         /// </summary>
         public override Policy<IRestResponse> GetPolicy(RetryConfig config)
         {
-
-            Policy<IRestResponse> retryPolicy = Policy
-                .Handle<System.Exception>()       // On network errors, 5XX DOES NOT cause an exception by default.
-                .OrResult<RestSharp.IRestResponse>(r => httpStatusCodesWorthRetrying.Contains(r.StatusCode))
+            return Policy
+                .Handle<Exception>()       // On network errors, 5XX DOES NOT cause an exception by default.
+                .OrResult<IRestResponse>(r => httpStatusCodesWorthRetrying.Contains(r.StatusCode))
                 .Retry(config.Retries);
-
-            return retryPolicy;
         }
 
 

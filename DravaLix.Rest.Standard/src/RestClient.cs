@@ -74,9 +74,7 @@ namespace DravaLix.Rest.Standard
                 gate.Release();
             }
 
-            RestResponse result = iRestResponseMapper.Convert(restResponse);
-
-            return result;
+            return iRestResponseMapper.Convert(restResponse);
         }
 
         /// <summary>
@@ -103,9 +101,7 @@ namespace DravaLix.Rest.Standard
                 gate.Release();
             }
 
-            RestResponse result = iRestResponseMapper.Convert(restResponse);
-
-            return result;
+            return iRestResponseMapper.Convert(restResponse);
         }
 
         /// <summary>
@@ -132,9 +128,7 @@ namespace DravaLix.Rest.Standard
                 gate.Release();
             }
 
-            RestResponse result = iRestResponseMapper.Convert(restResponse);
-
-            return result;
+            return iRestResponseMapper.Convert(restResponse);
         }
 
         private void SetAuthenticator(OAuthToken token)
