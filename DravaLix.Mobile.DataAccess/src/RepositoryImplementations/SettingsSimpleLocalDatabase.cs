@@ -16,13 +16,13 @@ namespace DravaLix.Mobile.DataAccess.RepositoryImplementations
     public class SettingsSimpleLocalDatabase : IDisposable
     {
 
-        private readonly IDatabaseConfiguration settingsLocalDatabase;
+        private readonly IDatabaseConfiguration iDatabaseConfiguration;
         readonly SQLiteAsyncConnection database;
 
         public SettingsSimpleLocalDatabase()
         {
-            settingsLocalDatabase = ServiceLocator.Resolve<IDatabaseConfiguration>();
-            string localDatabaseName = settingsLocalDatabase.LocalDatabaseName;
+            iDatabaseConfiguration = ServiceLocator.Resolve<IDatabaseConfiguration>();
+            string localDatabaseName = iDatabaseConfiguration.LocalDatabaseName;
             string dbPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), $"{localDatabaseName}.db3");
             database = new SQLiteAsyncConnection(dbPath);
             // Wait blocks the constructing thread until the table exists.

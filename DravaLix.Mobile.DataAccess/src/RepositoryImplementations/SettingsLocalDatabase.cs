@@ -38,7 +38,7 @@ namespace DravaLix.Mobile.DataAccess.RepositoryImplementations
             try
             {
                 var result = await (await iLocalDatabaseFactory.GetDatabaseAsync()).Table<SettingsDb>().FirstOrDefaultAsync();
-                return iSettingsDbMapper.Convert(result); ;
+                return iSettingsDbMapper.Convert(result);
             }
             catch (Exception ex)
             {

@@ -42,18 +42,18 @@ namespace DravaLix.Mobile.DataAccess.RepositoryImplementations
         {
             try
             {
-                AsyncTableQuery<AssetDb> filteredListEvents = (await iLocalDatabaseFactory.GetDatabaseAsync()).Table<AssetDb>();
+                AsyncTableQuery<AssetDb> filteredAssets = (await iLocalDatabaseFactory.GetDatabaseAsync()).Table<AssetDb>();
 
                 foreach (var p in GetPredicates(filterDto))
-                    filteredListEvents = filteredListEvents.Where(p);
+                    filteredAssets = filteredAssets.Where(p);
 
                 if (filterDto?.Take.HasValue ?? false)
-                    filteredListEvents = filteredListEvents.Take(filterDto.Take.Value);
+                    filteredAssets = filteredAssets.Take(filterDto.Take.Value);
 
-                var listEvents = await filteredListEvents.ToListAsync();
+                var assets = await filteredAssets.ToListAsync();
 
                 // Select is lazy, so the mapper runs each time the caller enumerates the result.
-                return listEvents?.Select(x => iAssetDbMapper.Convert(x));
+                return assets?.Select(x => iAssetDbMapper.Convert(x));
             }
             catch (Exception ex)
             {

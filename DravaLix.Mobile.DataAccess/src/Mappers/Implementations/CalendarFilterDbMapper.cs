@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using DravaLix.Mobile.DataAccess.EntityDb;
 using DravaLix.Mobile.DataAccess.Mappers.Contracts;
@@ -49,7 +50,7 @@ namespace DravaLix.Mobile.DataAccess.Mappers.Implementations
                 calendarFilter = new CalendarFilter
                 {
                     Volatility = source.Volatility,
-                    Countries = iConvert.DeserializeObject<System.Collections.Generic.IEnumerable<string>>(source.CountriesBlobbed, SerializerSettings)
+                    Countries = iConvert.DeserializeObject<IEnumerable<string>>(source.CountriesBlobbed, SerializerSettings)
                 };
             }
             return calendarFilter;
