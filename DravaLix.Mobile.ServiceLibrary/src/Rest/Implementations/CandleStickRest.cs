@@ -24,11 +24,10 @@ namespace DravaLix.Mobile.ServiceLibrary.Rest.Implementations
         #region Constants
 
         /// <summary>
-        /// Fixed query values sent with every candle request. Despite the HEADER suffix, both go in
-        /// the query string, not in HTTP headers.
+        /// Fixed query values sent with every candle request.
         /// </summary>
-        private const string DATALOADER_HEADER = "ttws";
-        private const string TIMEZONE_HEADER = "Etc/GMT";
+        private const string DATALOADER_PARAMETER = "ttws";
+        private const string TIMEZONE_PARAMETER = "Etc/GMT";
 
         #endregion
 
@@ -65,8 +64,8 @@ namespace DravaLix.Mobile.ServiceLibrary.Rest.Implementations
             var queryStringParameters = new Dictionary<string, string>
             {
                 { "request", iCandleStickFilterMapper.Convert(filterDto) },
-                { "dataLoader", DATALOADER_HEADER },
-                { "timeZone", TIMEZONE_HEADER }
+                { "dataLoader", DATALOADER_PARAMETER },
+                { "timeZone", TIMEZONE_PARAMETER }
             };
             var request = new RestRequest
             {

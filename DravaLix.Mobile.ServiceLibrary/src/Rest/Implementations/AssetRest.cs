@@ -48,18 +48,18 @@ namespace DravaLix.Mobile.ServiceLibrary.Rest.Implementations
         {
             var urlResource = GetResourceUrlAssets();
 
-            var uri = new RestRequest
+            var request = new RestRequest
             {
                 Uri = new Uri(iRestConfiguration.MobileGatewayBaseUrl),
                 Resource = urlResource,
                 Method = Method.GET
             };
 
-            uri.AddETag(eTag);
+            request.AddETag(eTag);
 
             // The ETag header goes out with every retry, so a retried request can still come back
             // as 304.
-            var response = await ExecuteRequestWithRetryAsync(uri, iRestConfiguration.MaxRestRetry);
+            var response = await ExecuteRequestWithRetryAsync(request, iRestConfiguration.MaxRestRetry);
 
             if (response.IsResponseOk)
             {

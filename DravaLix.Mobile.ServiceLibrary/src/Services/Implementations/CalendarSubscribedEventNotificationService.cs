@@ -29,9 +29,7 @@ namespace DravaLix.Mobile.ServiceLibrary.Services.Implementations
 
 			// Topic name is "FX" plus the event Guid, all upper-cased; Unsubscribe must build the
 			// same name.
-			var result = await iNotificationManager.SubscribeTopicFirebase($"FX{eventId.ToString()}".ToUpper());
-
-			return result;
+			return await iNotificationManager.SubscribeTopicFirebase($"FX{eventId.ToString()}".ToUpper());
 		}
 
 		public async Task<bool> Unsubscribe(Guid eventId)
@@ -41,9 +39,7 @@ namespace DravaLix.Mobile.ServiceLibrary.Services.Implementations
 				return false;
 			}
 
-			var result = await iNotificationManager.UnsubscribeTopicFirebase($"FX{eventId.ToString()}".ToUpper());
-
-			return result;
+			return await iNotificationManager.UnsubscribeTopicFirebase($"FX{eventId.ToString()}".ToUpper());
 		}
 	}
 }

@@ -6,7 +6,6 @@ using DravaLix.Mobile.ServiceLibrary.Rest.Contracts;
 using DravaLix.Mobile.ServiceLibrary.Rest.Models.Contract;
 using DravaLix.Mobile.ServiceLibrary.Services.Contracts;
 using DravaLix.Mobile.Domain.Entities;
-using DravaLix.Mobile.Domain.Entities.Calendar;
 using DravaLix.Mobile.Framework.Events;
 using DravaLix.Practices.Common.Standard.Utility;
 using Microsoft.AspNetCore.SignalR.Client;
@@ -14,22 +13,26 @@ using HubConnectionBuilder = Microsoft.AspNetCore.SignalR.Client.HubConnectionBu
 
 namespace DravaLix.Mobile.ServiceLibrary.Services.Implementations
 {
-	public class CalendarSignalrNotificationService : ICalendarSignalrNotificationService, ICalendarPushSender
+	public class NewsSignalrNotificationService : INewsSignalrNotificationService, INewsPushSender
 	{
         private readonly IRestConfiguration iRestConfiguration;
         private readonly IMessaging iMessaging;
 		private readonly ITokenI3Rest iTokenI3Rest;
 		private readonly ILogger iLogger;
-
+		private readonly IUserConfigurationService iUserConfigurationService;
+		private readonly ISignalsNotificationConfiguration iSignalsNotificationConfiguration;
+        
 		private HubConnection hubConnection;
         private TokenI3 token;
 
-		public CalendarSignalrNotificationService(IRestConfiguration iRestConfiguration, IMessaging iMessaging, ITokenI3Rest iTokenI3Rest, ILogger iLogger)
+		public NewsSignalrNotificationService(IRestConfiguration iRestConfiguration, IMessaging iMessaging, ITokenI3Rest iTokenI3Rest, ILogger iLogger, IUserConfigurationService iUserConfigurationService, ISignalsNotificationConfiguration iSignalsNotificationConfiguration)
 		{
             this.iRestConfiguration = Guard.ArgumentNotNullAndReturn(iRestConfiguration, nameof(iRestConfiguration));
             this.iMessaging = Guard.ArgumentNotNullAndReturn(iMessaging, nameof(iMessaging));
 			this.iTokenI3Rest = Guard.ArgumentNotNullAndReturn(iTokenI3Rest, nameof(iTokenI3Rest));
 			this.iLogger = Guard.ArgumentNotNullAndReturn(iLogger, nameof(iLogger));
+			this.iUserConfigurationService = Guard.ArgumentNotNullAndReturn(iUserConfigurationService, nameof(iUserConfigurationService));
+			this.iSignalsNotificationConfiguration = Guard.ArgumentNotNullAndReturn(iSignalsNotificationConfiguration, nameof(iSignalsNotificationConfiguration));
 		}
 
 		/// <summary>
@@ -40,20 +43,20 @@ namespace DravaLix.Mobile.ServiceLibrary.Services.Implementations
 			try
 			{
                 hubConnection = new HubConnectionBuilder()
-                    .WithUrl($"{iRestConfiguration.PushServerUrl + iRestConfiguration.CalendarProxy}", x => x.Headers.Add("Origin", "https://www.dravalix.example"))
+                    .WithUrl($"{iRestConfiguration.PushServerUrl + iRestConfiguration.PostProxy}", x => x.Headers.Add("Origin", "https://www.dravalix.example"))
                     .WithAutomaticReconnect()
                     .Build();
 
-                // The payload is ignored; subscribers get only a "CalendarPush" signal and must
-                // fetch the data themselves.
-                hubConnection.On<object>(iRestConfiguration.CalendarPushEvent, (data) =>
+				// The payload is ignored; subscribers get only a "NewNewsPush" signal and must
+				// fetch the posts themselves.
+				hubConnection.On<object>(iRestConfiguration.PostPushEvent, (data) =>
                 {
-	                iMessaging.Send<ICalendarPushSender>(this, "CalendarPush");
+                    iMessaging.Send<INewsPushSender>(this, "NewNewsPush");
 				});
 
 				// The Closed handler is attached before the first start so that a drop right after
 				// connecting is still handled.
-				ConnectionClosedAsync();
+				HandleConnectionClosed();
 
 				await ConnectAsync();
 			}
@@ -63,7 +66,7 @@ namespace DravaLix.Mobile.ServiceLibrary.Services.Implementations
 			}
 		}
 		
-        private void ConnectionClosedAsync()
+        private void HandleConnectionClosed()
 		{
 			hubConnection.Closed += async (error) =>
 			{
@@ -76,6 +79,12 @@ namespace DravaLix.Mobile.ServiceLibrary.Services.Implementations
 				}
 				while (hubConnection.State == HubConnectionState.Disconnected);
 			};
+
+			// An automatic reconnect is a new connection for the server, so it is subscribed again.
+			hubConnection.Reconnected += async (connectionId) =>
+			{
+				await hubConnection.InvokeAsync("subscribe", iUserConfigurationService.CurrentCulture, iSignalsNotificationConfiguration.PushNotificationSubscription);
+			};
 		}
 
 		private async Task ConnectAsync()
@@ -83,12 +92,20 @@ namespace DravaLix.Mobile.ServiceLibrary.Services.Implementations
             // ContinueWith observes a failed start and logs it, so ConnectAsync itself does not
             // throw on a start failure.
             await hubConnection.StartAsync().ContinueWith((task) =>
-            {
-                if (task.IsFaulted)
+			{
+                if (!task.IsFaulted)
                 {
-                    iLogger.LogError(task.Exception.GetBaseException(), $"CalendarSignalrNotificationService: start connection fail");
+                    // After a successful start, the first one or a restart in the Closed handler,
+                    // subscribes on the server with the current culture and the configured
+                    // subscription; a failed subscribe is logged.
+                    hubConnection.InvokeAsync("subscribe", iUserConfigurationService.CurrentCulture, iSignalsNotificationConfiguration.PushNotificationSubscription)
+                        .ContinueWith((subscribe) => iLogger.LogError(subscribe.Exception.GetBaseException(), $"NewsSignalrNotificationService:: subscribe fail"), TaskContinuationOptions.OnlyOnFaulted);
                 }
-            });
+                else
+                {
+                    iLogger.LogError(task.Exception.GetBaseException(), $"NewsSignalrNotificationService:: start connection fail");
+                }
+			});
 		}
 	}
 }

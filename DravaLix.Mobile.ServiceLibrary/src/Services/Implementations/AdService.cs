@@ -7,7 +7,7 @@ namespace DravaLix.Mobile.ServiceLibrary.Services.Implementations
 {
 	public class AdService : IAdService
 	{
-        private const string keyPrefix = "numInteractions";
+        private const string numInteractionsKey = "numInteractions";
         
 		private readonly IInterstitialAdManager iInterstitialAdManager;
 		private readonly IAppConfiguration iAppConfiguration;
@@ -57,19 +57,19 @@ namespace DravaLix.Mobile.ServiceLibrary.Services.Implementations
 		{
 			int numInteractions = GetNumberOfInteractions() + 1;
 
-			Plugin.Settings.CrossSettings.Current.AddOrUpdateValue(keyPrefix, numInteractions);
+			Plugin.Settings.CrossSettings.Current.AddOrUpdateValue(numInteractionsKey, numInteractions);
 
 			return numInteractions;
 		}
 
 		private void ResetNumberOfInteractions()
 		{
-			Plugin.Settings.CrossSettings.Current.AddOrUpdateValue(keyPrefix, 0);
+			Plugin.Settings.CrossSettings.Current.AddOrUpdateValue(numInteractionsKey, 0);
 		}
 
 		private int GetNumberOfInteractions()
 		{
-			return Plugin.Settings.CrossSettings.Current.GetValueOrDefault(keyPrefix, 0);
+			return Plugin.Settings.CrossSettings.Current.GetValueOrDefault(numInteractionsKey, 0);
 		}
 	}
 }
