@@ -111,7 +111,7 @@ namespace DravaLix.Mobile.ViewModels.ViewModels
                 }
             }
 
-            return await Task.FromResult(true);
+            return true;
         }
 
         #endregion
@@ -129,9 +129,9 @@ namespace DravaLix.Mobile.ViewModels.ViewModels
         /// </summary>
         async Task<IEnumerable<TagFilteredModel>> GetTagsFilter()
         {
-            var tagsCultures = iViewModelsConfiguration.DefaultNewsTagList.Select(x => x.Id).ToList();
+            var tagIds = iViewModelsConfiguration.DefaultNewsTagList.Select(x => x.Id).ToList();
 
-            var tags = await iTagService.GetAllAsync(tagsCultures);
+            var tags = await iTagService.GetAllAsync(tagIds);
 
             return tags
                 .Where(x => !string.IsNullOrWhiteSpace(x.Name))

@@ -157,13 +157,7 @@ namespace DravaLix.Mobile.ViewModels.Commands
         /// <param name="command"></param>
         /// <param name="canExecute"></param>
         public DelegateCommand(Action command, Func<bool> canExecute) : 
-            this(ServiceLocator.Resolve<ILogger>(), command, canExecute)
-        {
-            // These assignments repeat what the chained constructor already set. The Guard there
-            // still rejects a null command first.
-            this.command = command;
-            this.canExecute = canExecute;
-        }
+            this(ServiceLocator.Resolve<ILogger>(), command, canExecute) { }
 
         /// <summary>
         /// Occurs when any properties are changed that effect conditions

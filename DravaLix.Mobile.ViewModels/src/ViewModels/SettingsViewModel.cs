@@ -43,7 +43,7 @@ namespace DravaLix.Mobile.ViewModels.ViewModels
         private readonly IAppInfoService iAppInfoService;
         private readonly INavigationService iNavigationService;
         private readonly ISettingsLocalDatabase iSettingsLocalDatabase;
-        private readonly IAppResourceManager iAppResoruceManager;
+        private readonly IAppResourceManager iAppResourceManager;
         private readonly IBrowser iBrowser;
         private readonly IAppConfiguration iAppConfiguration;
 
@@ -72,7 +72,7 @@ namespace DravaLix.Mobile.ViewModels.ViewModels
         private bool hasActiveNotifications;
         private bool mustRemoveAtCancel;
         private string selectedLanguageName;
-        private AppLanguageItem currenteLanguage;
+        private AppLanguageItem currentLanguage;
 
         public bool LocaltimezoneIsActive
         {
@@ -110,7 +110,7 @@ namespace DravaLix.Mobile.ViewModels.ViewModels
             IAppInfoService iAppInfoService,
             INavigationService iNavigationService,
             ISettingsLocalDatabase iSettingsLocalDatabase,
-            IAppResourceManager iAppResoruceManager,
+            IAppResourceManager iAppResourceManager,
             IBrowser iBrowser,
             IAppConfiguration iAppConfiguration)
         {
@@ -126,7 +126,7 @@ namespace DravaLix.Mobile.ViewModels.ViewModels
             this.iAppInfoService = Guard.ArgumentNotNullAndReturn(iAppInfoService, nameof(iAppInfoService));
             this.iNavigationService = Guard.ArgumentNotNullAndReturn(iNavigationService, nameof(iNavigationService));
             this.iSettingsLocalDatabase = Guard.ArgumentNotNullAndReturn(iSettingsLocalDatabase, nameof(iSettingsLocalDatabase));
-            this.iAppResoruceManager = Guard.ArgumentNotNullAndReturn(iAppResoruceManager, nameof(iAppResoruceManager));
+            this.iAppResourceManager = Guard.ArgumentNotNullAndReturn(iAppResourceManager, nameof(iAppResourceManager));
             this.iBrowser = Guard.ArgumentNotNullAndReturn(iBrowser, nameof(iBrowser));
             this.iAppConfiguration = Guard.ArgumentNotNullAndReturn(iAppConfiguration, nameof(iAppConfiguration));
 
@@ -178,7 +178,7 @@ namespace DravaLix.Mobile.ViewModels.ViewModels
                     await iSettingsLocalDatabase.SaveAsync(new SettingsApp { LanguageId = newlyCurrentLanguage.Id, LanguageCode = newlyCurrentLanguage.Code });
                     // The display name comes from a resource key made from the code as returned,
                     // e.g. "OriginalName_es-ES".
-                    SelectedLanguageName = iAppResoruceManager.GetTransalation("OriginalName_" + selectedCulture);
+                    SelectedLanguageName = iAppResourceManager.GetTransalation("OriginalName_" + selectedCulture);
                 }
             }
         }
@@ -295,10 +295,10 @@ namespace DravaLix.Mobile.ViewModels.ViewModels
             Icon = iImageResourceMapper.Convert(ImageResources.Settings, ImageType.Tab_Icon);
 
             // The default thread culture's IETF tag must match a configured language code exactly,
-            // with case included. If nothing matches, currenteLanguage is null and the next line
+            // with case included. If nothing matches, currentLanguage is null and the next line
             // throws while the view model is being built.
-            currenteLanguage = iViewModelsConfiguration.AppLanguages.FirstOrDefault(x => x.Code == CultureInfo.DefaultThreadCurrentCulture.IetfLanguageTag);
-            SelectedLanguageName = iAppResoruceManager.GetTransalation("OriginalName_" + currenteLanguage.Code);
+            currentLanguage = iViewModelsConfiguration.AppLanguages.FirstOrDefault(x => x.Code == CultureInfo.DefaultThreadCurrentCulture.IetfLanguageTag);
+            SelectedLanguageName = iAppResourceManager.GetTransalation("OriginalName_" + currentLanguage.Code);
         }
 
         private async Task OnItemTapped()

@@ -229,7 +229,7 @@ namespace DravaLix.Mobile.ViewModels.ViewModels
 		{
 			// Retry callback for the network check; it reuses the same filter and reruns the whole
 			// load, including the refreshing flag.
-			async void LoadDefaultCountries()
+			async void ReloadEventDates()
 			{
 				await LoadEventDates(calendarFilterDto);
 			}
@@ -248,7 +248,7 @@ namespace DravaLix.Mobile.ViewModels.ViewModels
 				if (response == null)
 				{
 					IsLoaded = false;
-					iNetworkIssueUIService.CheckNetworkStatus(LoadDefaultCountries);
+					iNetworkIssueUIService.CheckNetworkStatus(ReloadEventDates);
 					return;
 				}
 

@@ -137,7 +137,7 @@ namespace DravaLix.Mobile.ViewModels.ViewModels
             // the request carries the asset list.
             if (!this.assets.IsNullOrEmpty())
             {
-                this.iMessaging.Send<ITTPushReceiver,PushSubscribeDto>(this, "SubscribeToPush", this.GetPushSubscribeDto());
+                this.iMessaging.Send<ITTPushReceiver,PushSubscribeDto>(this, Constants.Messages.SubscribeToPush, this.GetPushSubscribeDto());
             }
 
             await base.OnAppearing();
@@ -145,8 +145,8 @@ namespace DravaLix.Mobile.ViewModels.ViewModels
 
         public override void OnDisappearing()
         {
-            this.iMessaging.Send<ITTPushReceiver>(this, "UnsubscribeFromPush");
-            this.iMessaging.Unsubscribe<ITTPushSender, Tick>(this, "TTPushData");
+            this.iMessaging.Send<ITTPushReceiver>(this, Constants.Messages.UnsubscribeFromPush);
+            this.iMessaging.Unsubscribe<ITTPushSender, Tick>(this, Constants.Messages.TTPushData);
         }
 
         public async override Task OnReturnFromView(object parameter = null)
@@ -177,7 +177,7 @@ namespace DravaLix.Mobile.ViewModels.ViewModels
 
         private void SubscribeToPush()
         {
-            this.iMessaging.Subscribe<ITTPushSender, Tick>(this, "TTPushData", (sender, tick) =>
+            this.iMessaging.Subscribe<ITTPushSender, Tick>(this, Constants.Messages.TTPushData, (sender, tick) =>
             {
                 try
                 {
@@ -254,7 +254,7 @@ namespace DravaLix.Mobile.ViewModels.ViewModels
                 this.TickModels = new ObservableCollection<TickModel>(tickModels);
                 // Subscribing only after TickModels is replaced lets the snapshot and later pushes
                 // find their rows.
-                this.iMessaging.Send<ITTPushReceiver,PushSubscribeDto>(this, "SubscribeToPush", this.GetPushSubscribeDto());
+                this.iMessaging.Send<ITTPushReceiver,PushSubscribeDto>(this, Constants.Messages.SubscribeToPush, this.GetPushSubscribeDto());
                 this.IsLoaded = true;
             }
             catch (Exception ex)
@@ -268,15 +268,15 @@ namespace DravaLix.Mobile.ViewModels.ViewModels
             }
         }
 
-        public static IEnumerable<TickModel> GetSponsoredTicks(IEnumerable<TickModel> news)
+        public static IEnumerable<TickModel> GetSponsoredTicks(IEnumerable<TickModel> ticks)
         {
             var resultSponsor = new List<TickModel>();
 
             // Count() and ElementAt() run per item, so a lazy source is re-enumerated each step;
             // callers should pass a materialized list.
-            for (int i = 0; i < news.Count(); i++)
+            for (int i = 0; i < ticks.Count(); i++)
             {
-                var model = news.ElementAt(i);
+                var model = ticks.ElementAt(i);
                 // The ad row goes in before the sixth item, i.e. after the fifth: 8 ticks give 9
                 // rows with the ad at index 5. With five or fewer ticks no ad is added.
                 if (i == 5)

@@ -395,7 +395,7 @@ namespace DravaLix.Mobile.ViewModels.ViewModels
         /// </summary>
         public static IEnumerable<SimpleNewsModel> GetSponsoredNews(IEnumerable<SimpleNewsModel> news)
         {
-            int result = new Random().Next(0, 5);
+            int adIndex = new Random().Next(0, 5);
 
             List<SimpleNewsModel> response = new List<SimpleNewsModel>();
             // Count and ElementAt run on every pass, so a lazy sequence like the mapped posts is
@@ -404,7 +404,7 @@ namespace DravaLix.Mobile.ViewModels.ViewModels
             {
                 var newsItem = news.ElementAt(i);
 
-                if (i == result)
+                if (i == adIndex)
                     response.Add(new SimpleNewsModel { ShowAsTextAd = true });
 
                 response.Add(newsItem);

@@ -65,7 +65,7 @@ namespace DravaLix.Mobile.ViewModels.ViewModels
 
 		private string GetTitle(DateTime dateTime)
 		{
-			string format = string.Empty;
+			string elapsedText = string.Empty;
 			// Positive means the event is in the future, giving the "in" wording; zero or negative
 			// uses "ago". The value is compared with UtcNow, so DateUtc is assumed to be UTC.
 			TimeSpan elapsed = dateTime.Subtract(DateTime.UtcNow);
@@ -77,18 +77,18 @@ namespace DravaLix.Mobile.ViewModels.ViewModels
 			TimeSpan elapsedDuration = elapsed.Duration();
 			if (elapsedDuration.Days > 0)
 			{
-				format += $" {elapsedDuration.Days}{AppResources.Days}";
+				elapsedText += $" {elapsedDuration.Days}{AppResources.Days}";
 			}
 			if (elapsedDuration.Hours > 0)
 			{
-				format += $" {elapsedDuration.Hours}{AppResources.Hour}";
+				elapsedText += $" {elapsedDuration.Hours}{AppResources.Hour}";
 			}
 			if (elapsedDuration.Minutes > 0)
 			{
-				format += $" {elapsedDuration.Minutes}{AppResources.Minute}";
+				elapsedText += $" {elapsedDuration.Minutes}{AppResources.Minute}";
 			}
 
-			return string.Format(timeFormat, format.TrimStart(' '));
+			return string.Format(timeFormat, elapsedText.TrimStart(' '));
 		}
 
 		protected override async Task OnShareItem()

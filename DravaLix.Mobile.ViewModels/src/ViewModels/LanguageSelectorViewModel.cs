@@ -23,7 +23,7 @@ namespace DravaLix.Mobile.ViewModels.ViewModels
     {
         private readonly INavigationService iNavigationService;
         private readonly IViewModelsConfiguration iViewModelsConfiguration;
-        private readonly IAppResourceManager iAppResoruceManager;
+        private readonly IAppResourceManager iAppResourceManager;
 
         private string selectedCulture;
 
@@ -32,11 +32,11 @@ namespace DravaLix.Mobile.ViewModels.ViewModels
         private DelegateCommand cancelCommand;
 
 
-        private ObservableCollection<LanguageSelectorModel> appLangauges;
+        private ObservableCollection<LanguageSelectorModel> appLanguages;
         public ObservableCollection<LanguageSelectorModel> AppLanguages
         {
-            get => appLangauges;
-            set => ChangePropertyValue(ref appLangauges, value);
+            get => appLanguages;
+            set => ChangePropertyValue(ref appLanguages, value);
         }
 
         public ICommand LanguageTappedCommand => languageTappedCommand;
@@ -51,11 +51,11 @@ namespace DravaLix.Mobile.ViewModels.ViewModels
         }
 
 
-        public LanguageSelectorViewModel(INavigationService iNavigationService, IViewModelsConfiguration iViewModelsConfiguration, IAppResourceManager iAppResoruceManager)
+        public LanguageSelectorViewModel(INavigationService iNavigationService, IViewModelsConfiguration iViewModelsConfiguration, IAppResourceManager iAppResourceManager)
         {
             this.iNavigationService = Guard.ArgumentNotNullAndReturn(iNavigationService, nameof(iNavigationService));
             this.iViewModelsConfiguration = Guard.ArgumentNotNullAndReturn(iViewModelsConfiguration, nameof(iViewModelsConfiguration));
-            this.iAppResoruceManager = Guard.ArgumentNotNullAndReturn(iAppResoruceManager, nameof(iAppResoruceManager));
+            this.iAppResourceManager = Guard.ArgumentNotNullAndReturn(iAppResourceManager, nameof(iAppResourceManager));
 
             InitializeCommands();
         }
@@ -79,7 +79,7 @@ namespace DravaLix.Mobile.ViewModels.ViewModels
                 {
                     SelectedCulture = System.Globalization.CultureInfo.CurrentCulture.IetfLanguageTag;
                 }
-                NewMethod();
+                LoadAppLanguages();
             }
             return Task.FromResult(false);
         }
@@ -88,7 +88,7 @@ namespace DravaLix.Mobile.ViewModels.ViewModels
         /// Ids are list positions as strings. Names come from translation keys "Name_" and
         /// "OriginalName_" followed by the culture code.
         /// </summary>
-        private void NewMethod()
+        private void LoadAppLanguages()
         {
             AppLanguages = new ObservableCollection<LanguageSelectorModel>();
             var index = 0;
@@ -98,8 +98,8 @@ namespace DravaLix.Mobile.ViewModels.ViewModels
                 {
                     Id = index.ToString(),
                     CultureCode = appLanguage.Code,
-                    Name = iAppResoruceManager.GetTransalation("Name_" + appLanguage.Code),
-                    OriginalName = iAppResoruceManager.GetTransalation("OriginalName_" + appLanguage.Code),
+                    Name = iAppResourceManager.GetTransalation("Name_" + appLanguage.Code),
+                    OriginalName = iAppResourceManager.GetTransalation("OriginalName_" + appLanguage.Code),
                     IsSelected = appLanguage.Code.ToLower() == SelectedCulture.ToLower()
                 });
                 index++;
@@ -112,20 +112,20 @@ namespace DravaLix.Mobile.ViewModels.ViewModels
         {
             confirmCommand = new DelegateCommand<string>(async selectedCulture => await OnConfirm(selectedCulture), CanExecuteConfirm);
             cancelCommand = new DelegateCommand(async () => await OnCancel());
-            languageTappedCommand = new DelegateCommand<LanguageSelectorModel>(OnLangaugeTapped);
+            languageTappedCommand = new DelegateCommand<LanguageSelectorModel>(OnLanguageTapped);
         }
 
-        private void OnLangaugeTapped(LanguageSelectorModel langaugeSelectedModel)
+        private void OnLanguageTapped(LanguageSelectorModel languageSelectedModel)
         {
-            if (langaugeSelectedModel != null)
+            if (languageSelectedModel != null)
             {
                 // The parsed index is not used; selection is matched by culture code instead.
-                var index = int.Parse(langaugeSelectedModel.Id);
-                langaugeSelectedModel.IsSelected = !langaugeSelectedModel.IsSelected;
-                SelectedCulture = langaugeSelectedModel.CultureCode;
+                var index = int.Parse(languageSelectedModel.Id);
+                languageSelectedModel.IsSelected = !languageSelectedModel.IsSelected;
+                SelectedCulture = languageSelectedModel.CultureCode;
                 // This match is case-sensitive, unlike the initial one, so only items with exactly
                 // the tapped code stay selected.
-                AppLanguages.ForEach(language => language.IsSelected = (language.CultureCode == langaugeSelectedModel.CultureCode));
+                AppLanguages.ForEach(language => language.IsSelected = (language.CultureCode == languageSelectedModel.CultureCode));
             }
         }
 

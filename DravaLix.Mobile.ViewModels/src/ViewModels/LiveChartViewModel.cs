@@ -88,7 +88,7 @@ namespace DravaLix.Mobile.ViewModels.ViewModels
             {
                 CurrentAsset = selectedAsset;
                 SetTitle();
-                return await Task.FromResult(true);
+                return true;
             }
             else
             {

@@ -24,7 +24,7 @@ namespace DravaLix.Mobile.ViewModels.ViewModels
         private readonly IAssetService iAssetService;
         private readonly IAssetFilterMapper iAssetFilterMapper;
         private readonly IViewModelsConfiguration iViewModelsConfiguration;
-        private readonly IAppResourceManager iAppResoruceManager;
+        private readonly IAppResourceManager iAppResourceManager;
 
         private DelegateCommand<AssetFilteredModel> itemTappedCommand;
         private DelegateCommand clearAllTappedCommand;
@@ -38,12 +38,12 @@ namespace DravaLix.Mobile.ViewModels.ViewModels
                                          IAssetFilterMapper iAssetFilterMapper,
                                          IViewModelsConfiguration iViewModelsConfiguration,
                                          INavigationService iNavigationService,
-                                         IAppResourceManager iAppResoruceManager) : base(iNavigationService)
+                                         IAppResourceManager iAppResourceManager) : base(iNavigationService)
         {
             this.iAssetService = Guard.ArgumentNotNullAndReturn(iAssetService, nameof(iAssetService));
             this.iAssetFilterMapper = Guard.ArgumentNotNullAndReturn(iAssetFilterMapper, nameof(iAssetFilterMapper));
             this.iViewModelsConfiguration = Guard.ArgumentNotNullAndReturn(iViewModelsConfiguration, nameof(iViewModelsConfiguration));
-            this.iAppResoruceManager = Guard.ArgumentNotNullAndReturn(iAppResoruceManager, nameof(iAppResoruceManager));
+            this.iAppResourceManager = Guard.ArgumentNotNullAndReturn(iAppResourceManager, nameof(iAppResourceManager));
 
             InitializeCommands();
             // Presets are built once here, so configuration changes after construction do not
@@ -95,11 +95,11 @@ namespace DravaLix.Mobile.ViewModels.ViewModels
                 // selection, in any order; the first such preset in configuration order wins. With
                 // duplicate ids in either list the count check can make a true match fail or a
                 // false one pass.
-                var keysValue = this.Presets.FirstOrDefault(x => x.Assets != null && x.Assets.Count == selectedAssetIds.Count() && x.Assets.All(id => selectedAssetIds.Contains(id)));
+                var matchingPreset = this.Presets.FirstOrDefault(x => x.Assets != null && x.Assets.Count == selectedAssetIds.Count() && x.Assets.All(id => selectedAssetIds.Contains(id)));
                 // With no match the screen shows the "Custom" label, so a hand-picked set never
                 // looks like a named preset.
-                this.SelectedPreset = keysValue != null ? keysValue.Name : CustomPreset;
-                this.SelectedPresetId = keysValue != null ? keysValue.Id : CustomPreset;
+                this.SelectedPreset = matchingPreset != null ? matchingPreset.Name : CustomPreset;
+                this.SelectedPresetId = matchingPreset != null ? matchingPreset.Id : CustomPreset;
             }
             return true;
         }
@@ -111,20 +111,20 @@ namespace DravaLix.Mobile.ViewModels.ViewModels
             this.presetSelectCommand = new DelegateCommand<PresetsFilterDto>(OnPresetSelected);
         }
 
-        private void OnPresetSelected(PresetsFilterDto keyValuePair)
+        private void OnPresetSelected(PresetsFilterDto preset)
         {
-            this.SelectedPreset = keyValuePair.Name;
-            this.SelectedPresetId = keyValuePair.Id;
+            this.SelectedPreset = preset.Name;
+            this.SelectedPresetId = preset.Id;
 
             // A preset with no asset list changes only the label and keeps the current ticks as
             // they are.
-            if (!keyValuePair.Assets.IsNullOrEmpty())
+            if (!preset.Assets.IsNullOrEmpty())
             {
                 foreach (AssetFilteredModel item in this.Assets ?? Enumerable.Empty<AssetFilteredModel>())
                 {
                     // Every asset is set explicitly, so ticks left over from an earlier choice are
                     // cleared, not merged.
-                    item.IsSelected = keyValuePair.Assets.Any(x => x == item.Id);
+                    item.IsSelected = preset.Assets.Any(x => x == item.Id);
                 }
             }
         }
@@ -158,7 +158,7 @@ namespace DravaLix.Mobile.ViewModels.ViewModels
             {
                 // The label comes from the resource key "Filter_" plus the preset key, for example
                 // "Filter_Majors"; a blank translation falls back to the raw key.
-                string translation = this.iAppResoruceManager.GetTransalation($"Filter_{keyValuePair.Key}");
+                string translation = this.iAppResourceManager.GetTransalation($"Filter_{keyValuePair.Key}");
                 presets.Add(new PresetsFilterDto
                 {
                     Id = keyValuePair.Key,

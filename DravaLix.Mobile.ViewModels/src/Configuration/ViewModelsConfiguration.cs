@@ -156,8 +156,7 @@ namespace DravaLix.Mobile.ViewModels.Configuration
                 string recipients = iConfiguration.GetValue<string>(nameof(ContactSupportRecipients));
                 // Recipients are separated by semicolons: "a@x;b@x" gives two entries. A missing
                 // setting gives null, and empty parts between separators are kept.
-                string[] result = recipients?.Split(';');
-                return result;
+                return recipients?.Split(';');
             }
         }
 

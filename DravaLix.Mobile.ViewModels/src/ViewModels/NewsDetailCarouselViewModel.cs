@@ -187,8 +187,7 @@ namespace DravaLix.Mobile.ViewModels.ViewModels
 
             if (model != null)
             {
-                var newsDetailHtmlString = iHtmlStylerService.ApplyStyle(model.Content);
-                result = newsDetailHtmlString;
+                result = iHtmlStylerService.ApplyStyle(model.Content);
             }
             else iLogger.LogError(string.Format("There was an error loading Post content with Id {0}", id));
 

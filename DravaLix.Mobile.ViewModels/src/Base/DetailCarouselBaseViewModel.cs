@@ -114,7 +114,7 @@ namespace DravaLix.Mobile.ViewModels.Base
                 }
             }
 
-            return await Task.FromResult(IsLoaded);
+            return IsLoaded;
         }
 
         private void InitializeCommands()

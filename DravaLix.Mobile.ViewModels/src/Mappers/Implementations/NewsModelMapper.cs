@@ -19,7 +19,7 @@ namespace DravaLix.Mobile.ViewModels.Mappers.Implementations
 				return null;
 			}
 
-			SimpleNewsModel target = new SimpleNewsModel
+			return new SimpleNewsModel
 			{
 				Id = source.Id,
 				Title = source.Title,
@@ -29,8 +29,6 @@ namespace DravaLix.Mobile.ViewModels.Mappers.Implementations
 				Tags = source.Tags.ToObservableCollection(),
                 Url = source.FullUrl
 			};
-
-			return target;
 		}
 	}
 }
