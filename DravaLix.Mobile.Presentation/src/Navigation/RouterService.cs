@@ -30,7 +30,7 @@ namespace DravaLix.Mobile.Presentation.Navigation
         #region Constructor
         public RouterService(IMainTabRouteStrategy iMainTabRouteStrategy
             , IRatesTableRouteStrategy iRatesTableRouteStrategy
-            , IRatesTableFilterRouteStrategy iAssetFilterRouteStrategy
+            , IRatesTableFilterRouteStrategy iRatesTableFilterRouteStrategy
             , ILiveChartRouteStrategy iLiveChartRouteStrategy
             , ICandlePeriodPickerRouteStrategy iCandlePeriodPickerRouteStrategy
             , INewsListRouteStrategy iNewsListRouteStrategy
@@ -51,7 +51,7 @@ namespace DravaLix.Mobile.Presentation.Navigation
             {
                 Guard.ArgumentNotNullAndReturn(iMainTabRouteStrategy, nameof(iMainTabRouteStrategy)),
                 Guard.ArgumentNotNullAndReturn(iRatesTableRouteStrategy, nameof(iRatesTableRouteStrategy)),
-                Guard.ArgumentNotNullAndReturn(iAssetFilterRouteStrategy, nameof(iAssetFilterRouteStrategy)),
+                Guard.ArgumentNotNullAndReturn(iRatesTableFilterRouteStrategy, nameof(iRatesTableFilterRouteStrategy)),
                 Guard.ArgumentNotNullAndReturn(iLiveChartRouteStrategy, nameof(iLiveChartRouteStrategy)),
                 Guard.ArgumentNotNullAndReturn(iCandlePeriodPickerRouteStrategy, nameof(iCandlePeriodPickerRouteStrategy)),
                 Guard.ArgumentNotNullAndReturn(iNewsListRouteStrategy, nameof(iNewsListRouteStrategy)),

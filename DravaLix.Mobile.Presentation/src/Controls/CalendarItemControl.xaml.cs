@@ -22,7 +22,7 @@ namespace DravaLix.Mobile.Presentation.Controls
     public partial class CalendarItemControl : ContentView
     {
         #region Static Fields
-        static IImageResourcesMapper IImageResourceMapper;
+        static IImageResourcesMapper ImageResourceMapper;
         static CountryCodeToImageConverter CountryCodeConverter;
         static List<string> VolatilityImageResources;
         #endregion
@@ -358,13 +358,13 @@ namespace DravaLix.Mobile.Presentation.Controls
         }
 
         /// <summary>
-        /// IImageResourceMapper and the other static fields are shared by every instance. Each new
+        /// ImageResourceMapper and the other static fields are shared by every instance. Each new
         /// instance replaces them, so all rows use the mapper passed to the most recently built
         /// control.
         /// </summary>
         public CalendarItemControl(IImageResourcesMapper iImageResourcesMapper, ILogger iLogger)
         {
-            IImageResourceMapper = ArgumentNotNullAndReturn(iImageResourcesMapper, nameof(iImageResourcesMapper));
+            ImageResourceMapper = ArgumentNotNullAndReturn(iImageResourcesMapper, nameof(iImageResourcesMapper));
             ArgumentNotNull(iLogger, nameof(iLogger));
 
             // Failures in InitializeComponent or InitializeProperties are logged and not rethrown.
@@ -497,7 +497,7 @@ namespace DravaLix.Mobile.Presentation.Controls
             if ((newValue is int intValue) && !Equals(oldValue, newValue))
             {
                 if (intValue < VolatilityImageResources.Count && intValue >= 0)
-                    VolatilityImage.Source = (ImageSource)IImageResourceMapper.Convert(VolatilityImageResources[intValue], ImageType.Image);
+                    VolatilityImage.Source = ImageResourceMapper.Convert(VolatilityImageResources[intValue], ImageType.Image);
             }
         }
 

@@ -79,7 +79,7 @@ namespace DravaLix.Mobile.Presentation.Background.Implementations.TeletraderPush
 		{
 			iMessaging.Subscribe<ITTPushReceiver, ViewModels.Models.DTOs.PushSubscribeDto>(
 				this,
-				"SubscribeToPush",
+				Constants.Messages.SubscribeToPush,
 				async (sender, pushSubscribeDto) =>
 				{
 					var backgroundEvent = new TTPushBackgroundEventSubscribe
@@ -96,7 +96,7 @@ namespace DravaLix.Mobile.Presentation.Background.Implementations.TeletraderPush
 
 			iMessaging.Subscribe<ITTPushReceiver>(
 				this,
-				"UnsubscribeFromPush",
+				Constants.Messages.UnsubscribeFromPush,
 				async (sender) =>
 				{
 					var backgroundEvent = new TTPushBackgroundEventUnsubscribe();

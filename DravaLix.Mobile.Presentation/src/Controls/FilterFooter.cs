@@ -12,7 +12,7 @@ namespace DravaLix.Mobile.Presentation.Controls
 		{
 			get
 			{
-				return (String)GetValue(ClearAllAutomationIdProperty);
+				return (string)GetValue(ClearAllAutomationIdProperty);
 			}
 			set
 			{
@@ -24,7 +24,7 @@ namespace DravaLix.Mobile.Presentation.Controls
 		{
 			get
 			{
-				return (String)GetValue(ConfirmAutomationIdProperty);
+				return (string)GetValue(ConfirmAutomationIdProperty);
 			}
 			set
 			{
@@ -60,15 +60,15 @@ namespace DravaLix.Mobile.Presentation.Controls
 		/// The changed callback copies each new value onto the inner button. The default is null,
 		/// so ClearAllButton has no command until the page binds one.
 		/// </summary>
-		public static readonly BindableProperty ClearAllTappedCommandProperty = BindableProperty.Create("ClearAllTappedCommand", typeof(ICommand), typeof(FilterFooter), (object)null, BindingMode.OneWay, (BindableProperty.ValidateValueDelegate)null, (BindableProperty.BindingPropertyChangedDelegate)((bindable, oldValue, newValue) =>
+		public static readonly BindableProperty ClearAllTappedCommandProperty = BindableProperty.Create("ClearAllTappedCommand", typeof(ICommand), typeof(FilterFooter), null, BindingMode.OneWay, propertyChanged: (bindable, oldValue, newValue) =>
 		{
 			((FilterFooter)bindable).OnClearAllTappedCommandChanged(oldValue, newValue);
-		}), null, null, null);
+		});
 
-		public static readonly BindableProperty ClearAllTappedCommandParameterProperty = BindableProperty.Create("ClearAllTappedCommandParameter", typeof(Object), typeof(FilterFooter), (object)null, BindingMode.OneWay, (BindableProperty.ValidateValueDelegate)null, (BindableProperty.BindingPropertyChangedDelegate)((bindable, oldValue, newValue) =>
+		public static readonly BindableProperty ClearAllTappedCommandParameterProperty = BindableProperty.Create("ClearAllTappedCommandParameter", typeof(object), typeof(FilterFooter), null, BindingMode.OneWay, propertyChanged: (bindable, oldValue, newValue) =>
 		{
 			((FilterFooter)bindable).OnClearAllTappedCommandParameterChanged(oldValue, newValue);
-		}), null, null, null);
+		});
 
 		public ICommand ConfirmTappedCommand
 		{
@@ -94,25 +94,25 @@ namespace DravaLix.Mobile.Presentation.Controls
 			}
 		}
 
-		public static readonly BindableProperty ConfirmTappedCommandProperty = BindableProperty.Create("ConfirmTappedCommand", typeof(ICommand), typeof(FilterFooter), (object)null, BindingMode.OneWay, (BindableProperty.ValidateValueDelegate)null, (BindableProperty.BindingPropertyChangedDelegate)((bindable, oldValue, newValue) =>
+		public static readonly BindableProperty ConfirmTappedCommandProperty = BindableProperty.Create("ConfirmTappedCommand", typeof(ICommand), typeof(FilterFooter), null, BindingMode.OneWay, propertyChanged: (bindable, oldValue, newValue) =>
 		{
 			((FilterFooter)bindable).OnConfirmTappedCommandChanged(oldValue, newValue);
-		}), null, null, null);
+		});
 
-		public static readonly BindableProperty ConfirmTappedCommandParameterProperty = BindableProperty.Create("ConfirmTappedCommandParameter", typeof(Object), typeof(FilterFooter), (object)null, BindingMode.OneWay, (BindableProperty.ValidateValueDelegate)null, (BindableProperty.BindingPropertyChangedDelegate)((bindable, oldValue, newValue) =>
+		public static readonly BindableProperty ConfirmTappedCommandParameterProperty = BindableProperty.Create("ConfirmTappedCommandParameter", typeof(object), typeof(FilterFooter), null, BindingMode.OneWay, propertyChanged: (bindable, oldValue, newValue) =>
 		{
 			((FilterFooter)bindable).OnConfirmTappedCommandParameterChanged(oldValue, newValue);
-		}), null, null, null);
+		});
 
-        public static readonly BindableProperty ClearAllAutomationIdProperty = BindableProperty.Create("ClearAllAutomationId", typeof(string), typeof(FilterFooter), (object)null, BindingMode.OneWay, (BindableProperty.ValidateValueDelegate)null, (BindableProperty.BindingPropertyChangedDelegate)((bindable, oldValue, newValue) =>
+        public static readonly BindableProperty ClearAllAutomationIdProperty = BindableProperty.Create("ClearAllAutomationId", typeof(string), typeof(FilterFooter), null, BindingMode.OneWay, propertyChanged: (bindable, oldValue, newValue) =>
 		{
 			((FilterFooter)bindable).OnClearAllAutomationIdChanged(oldValue, newValue);
-		}), null, null, null);
+		});
 
-		public static readonly BindableProperty ConfirmAutomationIdProperty = BindableProperty.Create("ConfirmAutomationId", typeof(string), typeof(FilterFooter), (object)null, BindingMode.OneWay, (BindableProperty.ValidateValueDelegate)null, (BindableProperty.BindingPropertyChangedDelegate)((bindable, oldValue, newValue) =>
+		public static readonly BindableProperty ConfirmAutomationIdProperty = BindableProperty.Create("ConfirmAutomationId", typeof(string), typeof(FilterFooter), null, BindingMode.OneWay, propertyChanged: (bindable, oldValue, newValue) =>
 		{
 			((FilterFooter)bindable).OnConfirmAutomationIdChanged(oldValue, newValue);
-		}), null, null, null);
+		});
 
         /// <summary>
         /// The button fields exist only after InitializeComponent. The property callbacks use them,

@@ -10,13 +10,13 @@ namespace DravaLix.Mobile.Presentation.Converters
         {
             var color = type == AttributesElementEnum.TextColor ? ColorResources.SecondaryColor : ColorResources.DefaultColor;
 
-            if (value is string flagCountrie)
+            if (value is string selectedPreset)
             {
                 var binding = parameter as Binding;
 
                 if (binding != null)
                 {
-                    if ((binding.Source as Button)?.Text == flagCountrie)
+                    if ((binding.Source as Button)?.Text == selectedPreset)
                     {
                         color = type == AttributesElementEnum.TextColor ? ColorResources.DefaultColor : ColorResources.SecondaryColor;
                     }

@@ -65,7 +65,7 @@ namespace DravaLix.Mobile.Presentation.Background.Implementations.TeletraderPush
 
                 if (tick != null)
                 {
-                    iMessaging.Send<ITTPushSender, Tick>(this, "TTPushData", tick);
+                    iMessaging.Send<ITTPushSender, Tick>(this, Constants.Messages.TTPushData, tick);
                 }
             }
         }

@@ -109,14 +109,12 @@ namespace DravaLix.Mobile.Presentation.Navigation
             var page = CreatePage<TViewModel>();
             // The wrapper shares the page's binding context so bindings on the navigation bar see
             // the same view model.
-            var result = new NavigationView(page) { BindingContext = page.BindingContext };
-            return result;
+            return new NavigationView(page) { BindingContext = page.BindingContext };
         }
 
         public Page CreatePageWithNavigationBar(Page page)
         {
-            var result = new NavigationView(page) { BindingContext = page.BindingContext };
-            return result;
+            return new NavigationView(page) { BindingContext = page.BindingContext };
         }
         
         private Type GetPageTypeForViewModel(Type viewModelType)

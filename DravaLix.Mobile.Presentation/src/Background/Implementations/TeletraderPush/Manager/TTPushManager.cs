@@ -183,6 +183,7 @@ namespace DravaLix.Mobile.Presentation.Background.Implementations.TeletraderPush
 
 			return iConvert.DeserializeObject<Dictionary<string, object>>(handshakeRequestJson);
 		}
+
+		#endregion
 	}
-	#endregion
 }

@@ -21,8 +21,7 @@ namespace DravaLix.Mobile.Presentation.Controls
            BindableProperty.Create("Title", typeof(string), typeof(NewsItemControl), string.Empty, BindingMode.TwoWay, null,
                (bindable, value, newValue) =>
                {
-                   NewsItemControl uxNewsItemControl = (NewsItemControl)bindable;
-                   uxNewsItemControl.OnTitleChanged(value, newValue);
+                   ((NewsItemControl)bindable).OnTitleChanged(value, newValue);
                });
         /// <summary>
         /// Title for the news item
@@ -37,8 +36,7 @@ namespace DravaLix.Mobile.Presentation.Controls
           BindableProperty.Create("AuthorName", typeof(string), typeof(NewsItemControl), string.Empty, BindingMode.TwoWay, null,
               (bindable, value, newValue) =>
               {
-                  NewsItemControl uxNewsItemControl = (NewsItemControl)bindable;
-                  uxNewsItemControl.OnAuthorNameChanged(value, newValue);
+                  ((NewsItemControl)bindable).OnAuthorNameChanged(value, newValue);
               });
         /// <summary>
         /// AuthorName for the news item
@@ -53,8 +51,7 @@ namespace DravaLix.Mobile.Presentation.Controls
           BindableProperty.Create("PublicationDate", typeof(string), typeof(NewsItemControl), string.Empty, BindingMode.TwoWay, null,
               (bindable, value, newValue) =>
               {
-                  NewsItemControl uxNewsItemControl = (NewsItemControl)bindable;
-                  uxNewsItemControl.OnPublicationDateChanged(value, newValue);
+                  ((NewsItemControl)bindable).OnPublicationDateChanged(value, newValue);
               });
         /// <summary>
         /// PublicationDate for the news item
@@ -69,8 +66,7 @@ namespace DravaLix.Mobile.Presentation.Controls
            BindableProperty.Create("AuthorPreposition", typeof(string), typeof(NewsItemControl), AppResources.AuthorPreposition, BindingMode.TwoWay, null,
                (bindable, oldValue, newValue) =>
                {
-                   NewsItemControl uxNewsItemControl = (NewsItemControl)bindable;
-                   uxNewsItemControl.OnAuthorPrepositionChanged(oldValue, newValue);
+                   ((NewsItemControl)bindable).OnAuthorPrepositionChanged(oldValue, newValue);
                });
 
         /// <summary>
@@ -86,8 +82,7 @@ namespace DravaLix.Mobile.Presentation.Controls
           BindableProperty.Create("AutomationId", typeof(string), typeof(NewsItemControl), null, BindingMode.TwoWay, null,
               (bindable, oldValue, newValue) =>
               {
-                  NewsItemControl uxNewsItemControl = (NewsItemControl)bindable;
-                  uxNewsItemControl.OnAutomationIdChanged(oldValue, newValue);
+                  ((NewsItemControl)bindable).OnAutomationIdChanged(oldValue, newValue);
               });
         /// <summary>
         /// AutomationId for the news item
@@ -102,8 +97,7 @@ namespace DravaLix.Mobile.Presentation.Controls
             BindableProperty.Create("BackgroundColor", typeof(Color), typeof(NewsItemControl), Color.FromHex(ColorResources.DefaultColor), BindingMode.TwoWay, null,
                 (bindable, oldValue, newValue) =>
                 {
-                    NewsItemControl uxNewsItemControl = (NewsItemControl)bindable;
-                    uxNewsItemControl.OnBackgroundColorChanged(oldValue, newValue);
+                    ((NewsItemControl)bindable).OnBackgroundColorChanged(oldValue, newValue);
                 });
         /// <summary>
         /// BackgroundColor for the news item
@@ -189,8 +183,7 @@ namespace DravaLix.Mobile.Presentation.Controls
 
             // For "Jan 5" the label reads "| Jan 5". A null date still shows "| " because
             // interpolation writes null as empty text.
-            var pipeCharacter = $"| {newValue as string}";
-            PublicationDateLabel.Text = pipeCharacter;
+            PublicationDateLabel.Text = $"| {newValue as string}";
         }
 
         private void OnAuthorPrepositionChanged(object oldValue, object newValue)
