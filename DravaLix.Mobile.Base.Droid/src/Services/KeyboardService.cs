@@ -19,7 +19,7 @@ namespace DravaLix.Mobile.Base.Droid.Services
             {
                 var activity = ctx as Activity;
                 // The token is null when no view has focus.
-                var token = ((Activity)ctx).CurrentFocus?.WindowToken;
+                var token = activity.CurrentFocus?.WindowToken;
                 manager.HideSoftInputFromWindow(token, HideSoftInputFlags.None);
                 activity.Window.DecorView.ClearFocus();
             }

@@ -55,8 +55,8 @@ namespace DravaLix.Mobile.Base.Droid.Renderers
                 if (fxWebView.TryGetTarget(out var xElement))
                 {
                     // Wait until page is rendered and content height is set
-                    int contentHeight = 10;
-                    while (view.ContentHeight == 0 && contentHeight-- > 0)
+                    int attemptsLeft = 10;
+                    while (view.ContentHeight == 0 && attemptsLeft-- > 0)
                         await Task.Delay(100);
 
                     xElement.HeightRequest = view.ContentHeight;

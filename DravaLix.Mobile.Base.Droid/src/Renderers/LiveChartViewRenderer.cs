@@ -86,8 +86,8 @@ namespace DravaLix.Mobile.Base.Droid.Renderers
                 // Unsubscribing after base.Dispose still runs when disposing is false. The empty
                 // catch makes sure a failure here never escapes Dispose.
                 base.Dispose(disposing);
-                this.iMessaging.Unsubscribe<ILiveChartViewModel, KeyValuePair<ChartSettings, List<Candle>>>(this, "ChartCandlesLoaded");
-                this.iMessaging.Unsubscribe<ILiveChartViewModel, Tick>(this, "ChartTickReceived");
+                this.iMessaging.Unsubscribe<ILiveChartViewModel, KeyValuePair<ChartSettings, List<Candle>>>(this, Constants.Messages.ChartCandlesLoaded);
+                this.iMessaging.Unsubscribe<ILiveChartViewModel, Tick>(this, Constants.Messages.ChartTickReceived);
             }
             catch (Exception)
             {
@@ -102,14 +102,14 @@ namespace DravaLix.Mobile.Base.Droid.Renderers
         {
             // Message names and argument types must match what the sending view model uses
             // exactly, or the messages are never delivered.
-            this.iMessaging.Subscribe<ILiveChartViewModel, KeyValuePair<ChartSettings, List<Candle>>>(this, "ChartCandlesLoaded", (sender, parameters) =>
+            this.iMessaging.Subscribe<ILiveChartViewModel, KeyValuePair<ChartSettings, List<Candle>>>(this, Constants.Messages.ChartCandlesLoaded, (sender, parameters) =>
             {
                 var settings = parameters.Key;
                 var allCandles = parameters.Value;
                 this.iFinancialChart.OnCandlesReceived(allCandles, settings);
             });
 
-            this.iMessaging.Subscribe<ILiveChartViewModel, Tick>(this, "ChartTickReceived", (sender, lastCandle) =>
+            this.iMessaging.Subscribe<ILiveChartViewModel, Tick>(this, Constants.Messages.ChartTickReceived, (sender, lastCandle) =>
             {
                 this.iFinancialChart.OnTickReceived(lastCandle);
             });
