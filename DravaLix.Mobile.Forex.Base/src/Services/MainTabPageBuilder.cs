@@ -36,7 +36,7 @@ namespace DravaLix.Mobile.Forex.Base.Services
             };
             var page = iFactoryPage.CreatePageWithTabs<CalendarListViewModel>(tabPages);
             // The automation id lets UI tests locate the tabbed calendar page.
-            listOfPages.Add(CreateVM(page, "CalendarTabbedPage"));
+            listOfPages.Add(WithAutomationId(page, "CalendarTabbedPage"));
 
             listOfPages.Add(iFactoryPage.CreatePageWithNavigationBar<SettingsViewModel>());
 
@@ -46,7 +46,7 @@ namespace DravaLix.Mobile.Forex.Base.Services
         /// <summary>
         /// Only sets the automation id and returns the same page instance.
         /// </summary>
-        private Page CreateVM(Page page, String automationId)
+        private Page WithAutomationId(Page page, String automationId)
         {
             page.AutomationId = automationId;
             return page;
