@@ -20,7 +20,7 @@ namespace DravaLix.Mobile.Tests.Helpers
     public sealed class PhoneApp : IAsyncDisposable
     {
         public const string Forex = "009_DravaLixMobileForexDroid";
-        public const string Cryptos = "001_DravaLixMobileCryptosDroid";
+        public const string Cryptos = "DravaLix.Mobile.Cryptos.Droid";
 
         private static readonly Lazy<Task<WebApplication>> server = new Lazy<Task<WebApplication>>(() => TestApp.StartServerAsync());
         private static readonly OutputCapture capture = new OutputCapture();
