@@ -131,7 +131,7 @@ namespace DravaLix.StandIn.AndroidHost
         /// </summary>
         public static int Main(string[] args)
         {
-            var heads = new[] { ("cryptos", "DravaLix.Mobile.Cryptos.Droid"), ("forex", "009_DravaLixMobileForexDroid") };
+            var heads = new[] { ("cryptos", "DravaLix.Mobile.Cryptos.Droid"), ("forex", "DravaLix.Mobile.Forex.Droid") };
             var head = heads.FirstOrDefault(h => h.Item1 == args.FirstOrDefault()).Item2;
             if (head == null)
             {

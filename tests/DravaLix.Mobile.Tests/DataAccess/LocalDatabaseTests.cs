@@ -16,7 +16,7 @@ namespace DravaLix.Mobile.Tests.DataAccess
         public LocalDatabaseTests()
         {
             TestApp.UseNewDataFolder();
-            TestApp.LoadSettings("009_DravaLixMobileForexDroid", "http://127.0.0.1:1");
+            TestApp.LoadSettings("DravaLix.Mobile.Forex.Droid", "http://127.0.0.1:1");
             TestApp.RegisterServices();
         }
 

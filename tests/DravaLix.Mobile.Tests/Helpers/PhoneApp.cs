@@ -19,7 +19,7 @@ namespace DravaLix.Mobile.Tests.Helpers
     /// </summary>
     public sealed class PhoneApp : IAsyncDisposable
     {
-        public const string Forex = "009_DravaLixMobileForexDroid";
+        public const string Forex = "DravaLix.Mobile.Forex.Droid";
         public const string Cryptos = "DravaLix.Mobile.Cryptos.Droid";
 
         private static readonly Lazy<Task<WebApplication>> server = new Lazy<Task<WebApplication>>(() => TestApp.StartServerAsync());

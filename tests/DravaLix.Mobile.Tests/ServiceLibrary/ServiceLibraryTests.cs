@@ -17,7 +17,7 @@ namespace DravaLix.Mobile.Tests.ServiceLibrary
 {
     public sealed class ServiceLibraryTests : IAsyncLifetime
     {
-        private const string Forex = "009_DravaLixMobileForexDroid";
+        private const string Forex = "DravaLix.Mobile.Forex.Droid";
         private WebApplication server;
         private string url;
 

@@ -17,14 +17,12 @@ namespace DravaLix.Mobile.Forex.Droid.IoC
         {
             // Shared base modules come first and this Android module last; each call builds fresh
             // module instances.
-            var list = new List<IModule>
+            return new List<IModule>
             {
                 new DravaLix.Mobile.Base.Droid.IoC.IoCModule(),
                 new DravaLix.Mobile.Forex.Base.IoC.IoCModule(),
                 new IoCModule()
             };
-
-            return list;
         }
     }
 
