@@ -65,16 +65,13 @@ namespace DravaLix.Mobile.Presentation.Background.Implementations.TeletraderPush
 			// connected, so it is not left running beside the new one.
 			Disconnect();
 
-			if (client == null || !client.Connected)
-			{
-				// The lists must exist before AddListeners and SubscribeToPush, because both
-				// append to them.
-				subscribedChannels = new List<IClientSessionChannel>();
-				listenerChannels = new List<IClientSessionChannel>();
+			// The lists must exist before AddListeners and SubscribeToPush, because both append
+			// to them.
+			subscribedChannels = new List<IClientSessionChannel>();
+			listenerChannels = new List<IClientSessionChannel>();
 
-				await InitializeClientAsync(pushType);
-				SubscribeToPush(assets, pushType);
-			}
+			await InitializeClientAsync(pushType);
+			SubscribeToPush(assets, pushType);
 		}
 
 		public void Disconnect()
