@@ -83,8 +83,16 @@ namespace DravaLix.Mobile.ServiceLibrary.Services.Implementations
 			// An automatic reconnect is a new connection for the server, so it is subscribed again.
 			hubConnection.Reconnected += async (connectionId) =>
 			{
-				await hubConnection.InvokeAsync("subscribe", iUserConfigurationService.CurrentCulture, iSignalsNotificationConfiguration.PushNotificationSubscription);
+				await SubscribeAsync();
 			};
+		}
+
+		/// <summary>
+		/// Subscribes on the server with the current culture and the configured subscription.
+		/// </summary>
+		private Task SubscribeAsync()
+		{
+			return hubConnection.InvokeAsync("subscribe", iUserConfigurationService.CurrentCulture, iSignalsNotificationConfiguration.PushNotificationSubscription);
 		}
 
 		private async Task ConnectAsync()
@@ -98,7 +106,7 @@ namespace DravaLix.Mobile.ServiceLibrary.Services.Implementations
                     // After a successful start, the first one or a restart in the Closed handler,
                     // subscribes on the server with the current culture and the configured
                     // subscription; a failed subscribe is logged.
-                    hubConnection.InvokeAsync("subscribe", iUserConfigurationService.CurrentCulture, iSignalsNotificationConfiguration.PushNotificationSubscription)
+                    SubscribeAsync()
                         .ContinueWith((subscribe) => iLogger.LogError(subscribe.Exception.GetBaseException(), $"NewsSignalrNotificationService:: subscribe fail"), TaskContinuationOptions.OnlyOnFaulted);
                 }
                 else
